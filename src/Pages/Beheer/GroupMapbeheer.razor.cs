@@ -1,0 +1,141 @@
+using Microsoft.AspNetCore.Components;
+using System.Net.Http.Json;
+using RennoLia.Shared;
+
+namespace RennoLia.Client.Pages.Beheer
+{
+    /// <summary>
+    /// Code-behind for the street-to-district and alert-group mapping page; numitems is the row
+    /// count the page shows, maxitems the default page size.
+    /// </summary>
+    public class GroupMapbeheerBase : ComponentBase
+    {
+        public List<AddressMappings> amList = new List<AddressMappings>();
+        public AddressMappings am = new AddressMappings();
+        public List<Wijken> wkList = new List<Wijken>();
+        public List<AlertGroepen> agList = new List<AlertGroepen>();
+        public bool IsEditorVisible { get; set; } = true;
+        public bool IsAddEditorVisible { get; set; } = true;
+        protected int x;
+        protected int numitems, maxitems;
+        public List<AddressMappings> searchData = new List<AddressMappings>();
+        protected string adderrorcode;
+        [Inject]
+
+        HttpClient Http { get; set; }
+        protected string SearchString { get; set; }
+
+        protected override async Task OnInitializedAsync()
+        {
+            // Set before loading, because GetAddressMappings copies it into numitems.
+            maxitems = 20;
+            IsEditorVisible = false;
+            IsAddEditorVisible = false;
+            await GetAddressMappings();
+            await GetWijken();
+            await GetWaGroups();
+        }
+        protected async Task GetAddressMappings()
+        {
+            var data = await Http.GetFromJsonAsync<List<AddressMappings>>("address/GroupMap");
+            amList = data;
+            searchData = amList;
+            // An unfiltered list shows maxitems rows (20), not the full count.
+            numitems = maxitems;
+        }
+
+        protected void EditMapping(int mapID)
+        {
+            // Edits the object held in the list itself, so changes show in the table before the
+            // PUT is sent.
+            am = amList.FirstOrDefault(x => x.MappingId == mapID);
+            IsEditorVisible = true;
+        }
+        protected void CancelClick()
+        {
+            IsEditorVisible = false;
+            IsAddEditorVisible = false;
+        }
+        protected async Task UpdateMappingData()
+        {
+            await Http.PutAsJsonAsync("address/GroupMap", am);
+            await GetAddressMappings();
+            IsEditorVisible = false;
+        }
+        protected async Task AddMappingData()
+        {
+            await Http.PostAsJsonAsync("address/GroupMap", am);
+            await GetAddressMappings();
+            IsAddEditorVisible = false;
+        }
+        protected async Task GetWijken()
+        {
+            var data = await Http.GetFromJsonAsync<List<Wijken>>("wijk/WijkData");
+            wkList = data;
+        }
+        protected async Task GetWaGroups()
+        {
+            var data = await Http.GetFromJsonAsync<List<AlertGroepen>>("wa/GroupMap");
+            agList = data;
+        }
+        protected string LookupWijkNaam(int wId)
+        {
+            var wijkn = "";
+            // An int never turns into an empty string, so this check always passes; an unknown id
+            // makes FirstOrDefault return null, and reading wijkNaam then throws.
+            if (!string.IsNullOrEmpty(wId.ToString()))
+            {
+                wijkn = wkList.Where(x => x.wijkId == wId).FirstOrDefault().wijkNaam;
+            }
+
+            return wijkn;
+        }
+
+        protected string LookupWaNaam(int gId)
+        {
+            var wagId= "";
+            if (!string.IsNullOrEmpty(gId.ToString()))
+            {
+                // Same as the district lookup: an unknown group id returns null and reading
+                // GroepNaam throws.
+                wagId= agList.Where(x => x.GroepId == gId).FirstOrDefault().GroepNaam;
+            }
+
+            return wagId;
+        }
+
+        protected void AddMapping()
+        {
+            // A fresh object, so the add form does not change the mapping that was last edited or
+            // selected.
+            am = new AddressMappings(); 
+            IsAddEditorVisible = true;
+        }
+
+            protected void FilterMappings()
+        {
+            if(!string.IsNullOrEmpty(SearchString))
+            {
+                amList = searchData.Where(x => x.StraatNaam.IndexOf(SearchString, StringComparison.OrdinalIgnoreCase) != -1).ToList();
+                // A filtered list shows all of its matches, for example 35 matches give 35 rows
+                // rather than the 20-row default.
+                numitems = amList.Count;
+            }
+            else
+            {
+                amList = searchData;
+                numitems = maxitems;
+            }
+        }
+        protected void DeleteConfirm(int mpID)
+        {
+            am = amList.FirstOrDefault(x => x.MappingId == mpID);
+        }
+        protected async Task DeleteMapping(int mpID)
+        {
+            // The delete goes to "wa/WA/", while loading and saving use "address/GroupMap".
+            await Http.DeleteAsync("wa/WA/" + mpID);
+            await GetAddressMappings();
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using RennoLia.Client.Services;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.WebUtilities;
+using System;
+using System.Net.Http.Json;
+using System.Threading.Tasks;
+using RennoLia.Shared;
+using Microsoft.AspNetCore.SignalR.Client;
+using RennoLia.Shared.Services;
+
+namespace RennoLia.Client.Pages.Beheer
+{
+    /// <summary>
+    /// Code-behind for the newsletter preview page: loads the rendered preview body and the
+    /// newsletter record for nbID, and sends a test copy to an address typed into TargetData.
+    /// </summary>
+    public class NieuwsbriefPreviewBase : ComponentBase
+    {
+        [Inject]
+        private ToastService ToastService { get; set; }
+
+        [Inject]
+        private HttpClient Http { get; set; }
+
+        [Inject]
+        public NavigationManager NavigationManager { get; set; }
+
+        [Parameter]
+        public int nbID { get; set; }
+
+        public string nbBody = "";
+
+        public Nieuwsbrief nb = new Nieuwsbrief();
+
+        protected override async Task OnInitializedAsync()
+        {
+        }
+
+        protected override async Task OnParametersSetAsync()
+        {
+            // nbID 0 means no newsletter was routed in, so nothing is fetched and the page keeps
+            // its empty defaults.
+            if (nbID != 0)
+            {
+                try
+                {
+                    // The preview endpoint returns the rendered body as a plain string, not JSON,
+                    // so GetStringAsync is used.
+                    string nl = await Http.GetStringAsync($"api/Nieuwsbrief/preview/{nbID}");
+
+                    nbBody = nl; 
+
+                    Nieuwsbrief nieuwsbrief = await Http.GetFromJsonAsync<Nieuwsbrief>($"api/Nieuwsbrief/{nbID}");
+                    nb = nieuwsbrief;
+                    // TargetData is reused here as the test-recipient address field, so it is
+                    // blanked to make the user enter an address before SendPreview.
+                    nb.TargetData = "";
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        protected async Task SendPreview()
+        {
+            // Only emptiness is checked; any non-empty text is posted as the test address.
+            if (string.IsNullOrEmpty(nb.TargetData))
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Preview niet verzonden!", Content = "Graag een valide e-mail adres invullen!", IsError = true });
+            }
+            else
+            {
+                // The response is discarded, so the success toast below shows even if the server
+                // rejects the request.
+                _ = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendTestMailing", nb);
+                ToastService.ShowToast(new ToastOption { Title = "Preview verzonden", Content = "We hebben de nieuwsbrief ter controle aan " + nb.TargetData + " verzonden!", IsError = false });
+
+            }
+        }
+
+        public void Cancel()
+        {
+            NavigationManager.NavigateTo($"/beheer/nieuwsbrief");
+        }
+
+        public void Verzenden()
+        {
+            NavigationManager.NavigateTo($"/beheer/nieuwsbriefverzenden/{nbID}");
+        }
+
+    }
+}

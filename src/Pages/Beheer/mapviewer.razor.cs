@@ -1,0 +1,184 @@
+using System.Net.Http;
+using Microsoft.AspNetCore.WebUtilities;
+using System.Collections.Generic;
+using System.Security.Claims;
+using System;
+using Microsoft.AspNetCore.Components;
+using RennoLia.Shared;
+using System.Net.Http.Json;
+using RennoLia.Shared.Services;
+using Syncfusion.Blazor.DropDowns;
+using Microsoft.Extensions.Options;
+using RennoLia.Shared.Nominatim.GeoJSON;
+using Syncfusion.Blazor.Data;
+
+namespace RennoLia.Client.Pages.Beheer
+{
+    /// <summary>
+    /// Code-behind for the map page: centre (lat, lon), zoom zf, optional markers, and a place
+    /// search through GeoService.
+    /// </summary>
+    public class MapviewerBase : ComponentBase
+    {
+        public double lat;
+        public double lon;
+        public double zf;
+        public  List<MapMarker> Locations;
+       
+        public List<Wijken> wijkList = new List<Wijken>();
+      
+        public string selWijk;
+        public bool markersChecked;
+        public bool waNamesChecked;
+
+
+
+
+        [Inject]
+
+        private HttpClient Http { get; set; }
+        [Inject]
+
+        private NavigationManager NavManager { get; set; }
+        [Inject]
+
+        private GeoService GeoService { get; set; }
+
+        public List<SearchData> SearchResults = new();
+        /// <summary>
+        /// Starting query for the search box; OnFilterSearchBar replaces it on every keystroke.
+        /// </summary>
+        public Query DataQuery = new Query().Select(new List<string> { "Name", "Coordinates" }).Take(10);
+
+        public SfAutoComplete<string, SearchData> searchBar;
+
+        public async Task OnFilterSearchBar(FilteringEventArgs args)
+        {
+            // Stops the component's own filtering, so results come only from GeoService.
+            args.PreventDefaultAction = true;
+            var data = await GeoService.GetFeatures(args.Text);
+            if (data != null)
+            {
+                SearchResults.Clear();
+                foreach (var result in data)
+                {
+                    var newresult = new SearchData();
+                    newresult.Name = result.Properties.DisplayName;
+                    newresult.Coordinates = result.Geometry.Coordinates;
+                    SearchResults.Add(newresult);
+                }
+                args.PreventDefaultAction = true;
+                // Keeps only results whose name contains both the typed text and this place name.
+                var searchArea = "Assen";
+                var predicate = new WhereFilter();
+                predicate = WhereFilter.And(new List<WhereFilter> {
+                    new WhereFilter() {Condition="or",Field="Name",Operator="contains",value=args.Text,IgnoreCase=true},
+                    new WhereFilter() {Condition="and",Field="Name",Operator="contains",value=searchArea,IgnoreCase=true}
+            });
+
+                DataQuery = new Query().Where(predicate).Take(10);
+                // The results are filtered on the client by name; the GeoService call is not
+                // narrowed.
+                await searchBar.FilterAsync(null, DataQuery);
+            }
+        }
+
+        public void OnValueSelecthandler(SelectEventArgs<SearchData> args)
+        {
+            var coordinates = args.ItemData.Coordinates;
+            // GeoJSON stores positions as [longitude, latitude], so index 1 is the latitude.
+            var tlat = coordinates[1];
+            var tlon = coordinates[0];
+            lat = tlat;
+            lon = tlon;
+            // Zooms in close on the chosen place and replaces any district markers with this
+            // single one.
+            zf = 17;
+            Locations = new List<MapMarker>();
+            Locations.Add(new MapMarker()
+            {
+                Latitude = lat,
+                Longitude = lon
+            });
+            markersChecked = true;
+            StateHasChanged();
+           
+        }
+        public class SearchData
+        {
+            public string Name { get; set; }
+            public List<double> Coordinates { get; set; }
+        }
+        protected async override Task OnInitializedAsync()
+        { bool cusLocation = false;
+            // A DefaultLat in the query string also turns on a marker at that spot; DefaultLon
+            // alone does not.
+            if (QueryHelpers.ParseQuery(NavManager.ToAbsoluteUri(NavManager.Uri).Query).TryGetValue("DefaultLat", out var Lat))
+            {
+                Lat = Lat.ToString().Replace(".", ",");
+                lat = Convert.ToDouble(Lat);
+                cusLocation = true;
+            }
+            else
+            {
+                lat = 52.9954;
+            }
+            if (QueryHelpers.ParseQuery(NavManager.ToAbsoluteUri(NavManager.Uri).Query).TryGetValue("DefaultLon", out var Lon))
+            {
+                Lon = Lon.ToString().Replace(".", ",");
+                lon = Convert.ToDouble(Lon);
+            }
+            else{
+                lon=6.562;
+            }
+            if (QueryHelpers.ParseQuery(NavManager.ToAbsoluteUri(NavManager.Uri).Query).TryGetValue("ZoomFactor", out var Zf))
+            {
+                // ZoomFactor has no dot-to-comma swap, so a fractional value depends on the
+                // current culture.
+                zf = Convert.ToDouble(Zf);
+            }
+            else
+            {
+                zf = 12;
+
+            }
+            var data = await Http.GetFromJsonAsync<List<Wijken>>("wijk/WijkData");
+            wijkList = data;
+            if(cusLocation)
+            { Locations = new List<MapMarker>();
+                Locations.Add(new MapMarker()
+                {
+                    Latitude = lat,
+                    Longitude = lon
+                });
+                   markersChecked=true;
+                }
+        }
+        /// <summary>
+        /// async void: the caller does not wait for it, and exceptions from the request are not
+        /// passed back to the caller.
+        /// </summary>
+        async void SetupMarkers()
+        {
+            var data = await Http.GetFromJsonAsync<List<MapMarker>>("usr/getmadata?w=" + selWijk);
+            Locations = data;
+            StateHasChanged();
+        }
+        public void onMarkerSelectChange(ChangeEventArgs args)
+        {
+
+        }
+
+        public void wijkChangeHandler(Syncfusion.Blazor.DropDowns.ChangeEventArgs<string, Wijken> args)
+        {
+            // Markers are fetched only while markersChecked is set; otherwise only the chosen
+            // district is remembered.
+            selWijk = args.ItemData.wijkId.ToString();
+            if (markersChecked)
+            {
+                SetupMarkers();
+            }
+        }
+
+    }
+}
