@@ -1,0 +1,47 @@
+using Bunit;
+using Bunit.TestDoubles;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using RennoLia.Server;
+
+namespace RennoLia.Tests
+{
+    /// <summary>
+    /// The stand-in server, started once per test class.
+    /// </summary>
+    public class ServerFactory : WebApplicationFactory<Program>
+    {
+        public Store Store => Services.GetRequiredService<Store>();
+    }
+
+    /// <summary>
+    /// A bUnit context with the client's services registered as Program registers them, talking
+    /// to the stand-in server, with bUnit's own authorisation in place.
+    /// </summary>
+    public abstract class ClientTest : BunitContext, IClassFixture<ServerFactory>
+    {
+        protected readonly ServerFactory Server;
+        protected readonly BunitAuthorizationContext Auth;
+
+        protected ClientTest(ServerFactory server)
+        {
+            Server = server;
+            RennoLia.Client.Program.AddServices(Services, "http://localhost/");
+            Services.AddScoped(_ => server.CreateClient());
+            Auth = AddAuthorization();
+            JSInterop.Mode = JSRuntimeMode.Loose;
+        }
+
+        /// <summary>
+        /// Retries an assertion on the server's store, which changes without a render.
+        /// </summary>
+        protected static void Eventually(Action assertion)
+        {
+            for (var i = 0; ; i++)
+            {
+                try { assertion(); return; }
+                catch when (i < 50) { Thread.Sleep(100); }
+            }
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using RennoLia.Client.Shared;
+
+namespace RennoLia.Tests
+{
+    public class LayoutTests : ClientTest
+    {
+        public LayoutTests(ServerFactory server) : base(server) { }
+
+        private class Throwing : ComponentBase
+        {
+            protected override void OnInitialized() => throw new InvalidOperationException("kapot");
+        }
+
+        [Fact]
+        public void Layout_shows_menu_body_footer_and_cookie_block()
+        {
+            var cut = Render<MainLayout>(p => p.Add(l => l.Body, b => b.AddMarkupContent(0, "<p id=\"body\">inhoud</p>")));
+
+            Assert.NotNull(cut.Find("header nav a[href='berichten']"));
+            Assert.Equal("inhoud", cut.Find("#body").TextContent);
+            Assert.Equal(10, cut.FindAll("footer a[href^='wijkinfo/']").Count);
+            cut.WaitForAssertion(() => Assert.Contains("Cookies accepteren", cut.Find("footer .cookie-consent").TextContent));
+        }
+
+        [Fact]
+        public void Cookie_choice_is_kept_in_localStorage_and_taken_back()
+        {
+            JSInterop.Setup<string>("localStorage.getItem", "cookieConsent").SetResult("accepted");
+            var cut = Render<BytexDigital.Blazor.Components.CookieConsent.GDPRManager>();
+
+            cut.WaitForAssertion(() => cut.Find("button").MarkupMatches("<button type=\"button\" class=\"btn btn-sm btn-outline-secondary\">Cookies verwijderen</button>"));
+            cut.Find("button").Click();
+            JSInterop.VerifyInvoke("localStorage.removeItem");
+            cut.Find("button").Click();
+            Assert.Equal("accepted", JSInterop.VerifyInvoke("localStorage.setItem").Arguments[1]);
+        }
+
+        [Fact]
+        public void Exception_in_page_shows_notice_and_reaches_server()
+        {
+            var cut = Render<MainLayout>(p => p.Add(l => l.Body, b => { b.OpenComponent<Throwing>(0); b.CloseComponent(); }));
+
+            Assert.Contains("onbekende technische fout", cut.Find(".alert-danger").TextContent);
+            Eventually(() => Assert.Contains(Server.Store.SysMessages, m => m.Contains("kapot")));
+        }
+    }
+}
