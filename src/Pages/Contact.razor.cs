@@ -7,6 +7,7 @@ namespace RennoLia.Client.Pages
     /// <summary>
     /// Tijdelijke contactpagina
     /// </summary>
+    [Route("/contact")]
     public class Contact : ComponentBase
     {
         /// <summary>

@@ -1,5 +1,4 @@
 using RennoLia.Shared;
-using RennoLia.Client.Managers;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

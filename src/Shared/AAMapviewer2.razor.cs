@@ -1,6 +1,5 @@
 using RennoLia.Shared;
 using RennoLia.Shared.Nominatim.GeoJSON;
-using RennoLia.Shared.OSM.Overpass;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

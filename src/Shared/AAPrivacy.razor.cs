@@ -13,6 +13,7 @@ namespace RennoLia.Client.Shared
 	/// parties, the right to view, correct, delete and export data, a minimum age of 16, and how to
 	/// complain or ask questions.
 	/// </summary>
+	[Route("/privacy")]
 	public class AAPrivacy : ComponentBase
 	{
 		/// <summary>

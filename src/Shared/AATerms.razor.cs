@@ -7,6 +7,7 @@ namespace RennoLia.Client.Shared;
 /// Fixed terms-of-use page with no parameters, state or injected services, so its output is the
 /// same on every render.
 /// </summary>
+[Route("/terms")]
 public class AATerms : ComponentBase
 {
 	/// <summary>

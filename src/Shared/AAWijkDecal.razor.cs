@@ -8,6 +8,8 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Lists;
 using RennoLia.Shared;
+using WijkAgentData = RennoLia.Shared.WijkAgentData;
+using WijkBoaData = RennoLia.Shared.WijkBoaData;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

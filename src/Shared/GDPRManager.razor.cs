@@ -10,6 +10,7 @@ namespace RennoLia.Client.Shared
     /// holds the GDPRManager component so visitors can change consent right on this page. The
     /// English settings block is text only.
     /// </summary>
+    [Route("/cookies")]
     public class AACookies : ComponentBase
     {
         /// <summary>

@@ -9,7 +9,6 @@ using RennoLia.Shared;
 using RennoLia.Shared.WijkBoaData;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.DropDowns;
-using RennoLia.Client.Components.Dialogs;
 using System.Text.Json;
 
 

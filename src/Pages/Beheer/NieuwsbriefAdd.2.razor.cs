@@ -4,9 +4,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.RichTextEditor;
-using RennoLia.Client.Services.ArticleService;
 using RennoLia.Shared.Articles;
-using RennoLia.Shared.Nieuwsbrief;
+using static RennoLia.Shared.Nieuwsbrief;
 using Syncfusion.Blazor.DropDowns;
 
 namespace RennoLia.Client.Pages.Beheer

@@ -1,5 +1,4 @@
 using RennoLia.Shared;
-using RennoLia.Shared.RESTVerbs;
 using RennoLia.Shared.ApplicationUser;
 using RennoLia.Client.Shared;
 using Microsoft.AspNetCore.Authorization;

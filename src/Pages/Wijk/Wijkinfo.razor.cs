@@ -1,5 +1,5 @@
 using RennoLia.Shared;
-using RennoLia.Client.Managers;
+using WijkAgentData = RennoLia.Shared.WijkAgentData;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
