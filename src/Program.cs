@@ -27,6 +27,12 @@ namespace RennoLia.Client
             services.AddScoped(sp => new HttpClient { BaseAddress = new Uri(baseAddress) });
             services.AddScoped<ToastService>();
             services.AddScoped<SysService>();
+            services.AddScoped<AADataService>();
+            services.AddScoped<PolDataService>();
+            services.AddScoped<AAUserService>();
+            services.AddScoped<ArticleService>();
+            services.AddScoped<GeoService>();
+            services.AddScoped<BeheerService>();
             services.AddScoped<CookieConsentService>();
             services.AddApiAuthorization()
                 .AddAccountClaimsPrincipalFactory<CustomUserFactory>();

@@ -1,0 +1,7 @@
+namespace RennoLia.Shared.Articles
+{
+    public class TeaserFile
+    {
+        public string filename { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RennoLia.Shared
+{
+    public class MailRecipient
+    {
+        public string uid { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace RennoLia.Shared.Gezochtpersonen
+{
+    public class Opsporingsberichten
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RennoLia.Shared.VermisteVolwassenen
+{
+    public class Vermist
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace RennoLia.Shared
+{
+    public class UserNotes
+    {
+        public string note { get; set; }
+    }
+}
