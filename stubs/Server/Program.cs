@@ -18,6 +18,7 @@ app.UseAuthentication();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapPublicApi();
 app.MapAccountApi();
 
 app.MapFallbackToFile("index.html");
