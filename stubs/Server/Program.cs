@@ -5,6 +5,8 @@ using RennoLia.Server;
 using RennoLia.Server.Api;
 
 var builder = WebApplication.CreateBuilder(args);
+// Serves the client's files from the build output in every environment, not only Development.
+builder.WebHost.UseStaticWebAssets();
 builder.Services.AddSingleton<Store>();
 builder.Services.AddSignalR();
 builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
