@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Syncfusion.Blazor.Lists
 {
-    public enum SortOrder { None, Ascending, Descending }
+    public enum SortOrder { None, Ascending }
 
     public class ClickEventArgs<T>
     {
@@ -47,7 +47,6 @@ namespace Syncfusion.Blazor.Lists
             SfUtil.Cascade<ISfParent>(builder, 0, this, ChildContent);
             IEnumerable<TValue> items = DataSource ?? Enumerable.Empty<TValue>();
             if (SortOrder == SortOrder.Ascending) items = items.OrderBy(TextOf, StringComparer.CurrentCulture);
-            else if (SortOrder == SortOrder.Descending) items = items.OrderByDescending(TextOf, StringComparer.CurrentCulture);
             var template = children.OfType<ListViewTemplates<TValue>>().LastOrDefault()?.Template;
 
             builder.OpenElement(1, "div");

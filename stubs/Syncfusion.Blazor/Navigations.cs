@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Syncfusion.Blazor.Navigations
 {
-    public enum CarouselAnimationEffect { Slide, Fade, None }
+    public enum CarouselAnimationEffect { Slide, Fade }
 
     public class SfTab : ComponentBase, ISfParent
     {
