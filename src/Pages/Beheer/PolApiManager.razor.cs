@@ -1,4 +1,5 @@
 using RennoLia.Shared;
+using ApplicationUser = RennoLia.Shared.ApplicationUser;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using System.Net.Http.Json;
