@@ -1,0 +1,158 @@
+using Bunit;
+using Microsoft.AspNetCore.Components.Web;
+using RennoLia.Client.Pages;
+using RennoLia.Client.Pages.Wijk;
+using RennoLia.Client.Shared;
+using RennoLia.Shared.ApplicationUser;
+using Vermissingen = RennoLia.Client.Client.Pages.Berichten.Vermissingen;
+
+namespace RennoLia.Tests
+{
+    public class PublicPagesTests : ClientTest
+    {
+        public PublicPagesTests(ServerFactory server) : base(server) { }
+
+        [Fact]
+        public void Home_guest_sees_carousel_news_and_counters()
+        {
+            var cut = Render<RennoLia.Client.Pages.Index>();
+
+            Assert.Contains("Digitale Buurtpreventie", cut.Find(".e-carousel").TextContent);
+            cut.WaitForAssertion(() => Assert.Contains("Landelijke actie tegen phishing", cut.Markup));
+            var text = cut.Markup;
+            Assert.Contains("AMBER Alert: Sophie (8) vermist", text);
+            // Pinned first, then the other published articles newest first; the draft is hidden.
+            Assert.True(text.IndexOf("Welkom bij de buurtpreventie") < text.IndexOf("Fietsdiefstal bij het station"));
+            Assert.True(text.IndexOf("Fietsdiefstal bij het station") < text.IndexOf("Inbraakpreventie in de donkere dagen"));
+            Assert.DoesNotContain("Concept: nieuwe wijkavond", text);
+            Assert.Contains("Inbraak in woning aan de Dorpsstraat", text);
+            Assert.Empty(cut.FindAll(".newsmenu-item"));
+            var wijken = Server.Store.Wijken.Count.ToString();
+            var fb = Server.Store.Wijken.Count(w => !string.IsNullOrEmpty(w.facebookUrl)).ToString();
+            cut.WaitForAssertion(() => Assert.Equal(new[] { Server.Store.Users.Count.ToString(), wijken, Server.Store.AlertGroepen.Count.ToString(), fb },
+                cut.FindAll(".counter-value").Select(e => e.TextContent)));
+        }
+
+        [Fact]
+        public void Home_member_sees_news_menu_instead_of_carousel_and_counters()
+        {
+            Auth.SetAuthorized("lid");
+            var cut = Render<RennoLia.Client.Pages.Index>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Welkom bij de buurtpreventie", cut.Markup));
+            Assert.NotEmpty(cut.FindAll(".newsmenu-item"));
+            Assert.Empty(cut.FindAll(".e-carousel"));
+            Assert.Empty(cut.FindAll(".counter-value"));
+        }
+
+        [Fact]
+        public void About_lists_every_wijk_and_the_group_counts()
+        {
+            var cut = Render<About>();
+
+            cut.WaitForAssertion(() => Assert.Equal(Server.Store.Wijken.Select(w => "wijkinfo/" + w.wijkNaam),
+                cut.FindAll("a[href^='wijkinfo/']").Select(a => a.GetAttribute("href"))));
+            Assert.Contains("Platform", cut.Markup);
+            cut.WaitForAssertion(() => Assert.Contains($" WhatsApp groepen verspreid over {Server.Store.Wijken.Count}", cut.Markup));
+        }
+
+        [Fact]
+        public void Berichten_overview_and_news_local_before_national()
+        {
+            Assert.Equal(6, Render<Berichten>().FindAll("a[href^='berichten/']").Select(a => a.GetAttribute("href")).Distinct().Count());
+
+            var cut = Render<Berichten_Nieuws>();
+            cut.WaitForAssertion(() => Assert.Equal(Server.Store.Nieuws.Count + Server.Store.NieuwsNationaal.Count, cut.FindComponents<AANewsItemCard>().Count));
+            var text = cut.Markup;
+            Assert.True(text.IndexOf("Aanhouding na winkeldiefstal") < text.IndexOf("Landelijke actie tegen phishing"));
+            Assert.Contains("Assen - 12-02-2025", text);
+        }
+
+        [Fact]
+        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta()
+        {
+            var head = Render<HeadOutlet>();
+            var cut = Render<Uitgelicht>(p => p.Add(u => u.artID, 3));
+
+            cut.WaitForAssertion(() => Assert.Contains("gebruik een tweede slot", cut.Markup));
+            Assert.Equal("/images/teasers/seed-teaser3.png", cut.Find("img.float-md-left").GetAttribute("src"));
+            var text = cut.Markup;
+            Assert.True(text.IndexOf("Welkom bij de buurtpreventie") < text.IndexOf("Inbraakpreventie in de donkere dagen"));
+            Assert.Equal(2, cut.FindAll("a[href^='/berichten/uitgelicht/']").Select(a => a.GetAttribute("href")).Distinct().Count());
+            head.WaitForAssertion(() => Assert.Equal("Fietsdiefstal bij het station",
+                head.Find("meta[property='og:title']").GetAttribute("content")));
+            Assert.Equal("https://lannevik.example/berichten/uitgelicht/3", head.Find("meta[property='og:url']").GetAttribute("content"));
+        }
+
+        [Fact]
+        public void Gezocht_dossiers_and_vermissingen_show_their_feeds_and_photo_modal()
+        {
+            var gezocht = Render<Gezocht>();
+            gezocht.WaitForAssertion(() => Assert.Contains("Wie herkent deze pinpasfraudeur?", gezocht.Markup));
+
+            var dossiers = Render<Dossiers>();
+            dossiers.WaitForAssertion(() => Assert.Contains("De fiets werd teruggevonden in het bos.", dossiers.Markup));
+
+            var cut = Render<Vermissingen>();
+            cut.WaitForAssertion(() => Assert.Contains("Onbekende man gevonden bij het Asserbos", cut.Markup));
+            Assert.Contains("Sophie droeg een gele regenjas.", cut.Markup);
+            Assert.Contains("Vermist: Marieke Dijkstra (42)", cut.Markup);
+            Assert.Contains("Vermist: Daan (14)", cut.Markup);
+            cut.FindAll("a[data-target='#showImage']")[1].Click();
+            Assert.Equal("/assets/img/profile_icon.png", cut.Find("#showImage img").GetAttribute("src"));
+        }
+
+        [Fact]
+        public void Wijkagenten_officers_tab_and_boa_tab()
+        {
+            var cut = Render<Wijkagenten>();
+            cut.WaitForAssertion(() => Assert.Contains("Henk Visser", cut.Markup));
+
+            var wb = Render<Wijkagenten>(p => p.Add(w => w.def, "wb"));
+            wb.WaitForAssertion(() => Assert.Contains("Lotte Jansen", wb.Markup));
+            Assert.Equal("/images/boas/seed-boa1.png", wb.Find("img[alt='Sanne de Vries']").GetAttribute("src"));
+            Assert.DoesNotContain("Henk Visser", wb.Markup);
+        }
+
+        [Fact]
+        public void Wijkinfo_shows_description_officers_participants_and_links()
+        {
+            lock (Server.Store.Lock)
+                Server.Store.Users.Add(new ApplicationUser { Id = "wi-1", NormalizedEmail = "WI1@EXAMPLE.ORG", WijkId = "Peelo" });
+            var count = Server.Store.Users.Count(u => u.WijkId == "Peelo").ToString();
+
+            var cut = Render<Wijkinfo>(p => p.Add(w => w.wijknaam, "Peelo"));
+
+            cut.WaitForAssertion(() => Assert.Contains("gebouwd in de jaren zeventig", cut.Markup));
+            cut.WaitForAssertion(() => Assert.Contains("Petra Mulder", cut.Markup));
+            Assert.DoesNotContain("Jan Hoekstra", cut.Markup);
+            Assert.Contains(count, cut.Markup);
+            Assert.NotNull(cut.Find("a[href='https://www.facebook.com/groups/peelo-alert']"));
+        }
+
+        [Fact]
+        public void Wijkinfo_of_unknown_wijk_ends_in_the_layout_notice_and_reaches_server()
+        {
+            var cut = Render<MainLayout>(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<Wijkinfo>(0);
+                b.AddAttribute(1, nameof(Wijkinfo.wijknaam), "Nergens");
+                b.CloseComponent();
+            }));
+
+            cut.WaitForAssertion(() => Assert.Contains("onbekende technische fout", cut.Find(".alert-danger").TextContent));
+            Eventually(() => Assert.Contains(Server.Store.SysMessages, m => m.Contains("404")));
+        }
+
+        [Fact]
+        public void Privacy_terms_cookies_and_contact_pages_render()
+        {
+            Assert.Contains("Privacy verklaring", Render<AAPrivacy>().Markup);
+            Assert.Contains("Gebruiksvoorwaarden", Render<AATerms>().Markup);
+            var cookies = Render<AACookies>();
+            Assert.Contains("Hoe gebruiken wij cookies", cookies.Markup);
+            Assert.Single(cookies.FindComponents<BytexDigital.Blazor.Components.CookieConsent.GDPRManager>());
+            Assert.NotNull(Render<Contact>().Find("#contactForm"));
+        }
+    }
+}
