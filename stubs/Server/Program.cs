@@ -15,6 +15,7 @@ app.UseRouting();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapNieuwsbriefApi();
 
 app.MapFallbackToFile("index.html");
 
