@@ -73,11 +73,15 @@ namespace RennoLia.Server.Api
                 return Results.Ok();
             });
 
-            // {hood} is a wijk name (users keep their wijk's name in WijkId) or "all".
+            // {hood} is a buurt or wijk name, or "all". Users keep only their wijk's name (in WijkId),
+            // so a buurt stands for the users of the wijk it lies in.
             app.MapGet("api/Nieuwsbrief/getusersforhood/{id:int}/{hood}/{coordinators:bool}", (int id, string hood, bool coordinators, Store store) =>
             {
                 lock (store.Lock)
-                    return Recipients(store.Users.Where(u => hood == "all" || u.WijkId == hood), coordinators);
+                {
+                    var wijk = store.Wijken.FirstOrDefault(w => w.wijkNaam == hood || (w.wijkBuurten ?? "").Split(',').Contains(hood))?.wijkNaam ?? hood;
+                    return Recipients(store.Users.Where(u => hood == "all" || u.WijkId == wijk), coordinators);
+                }
             });
 
             // {uids} is a comma-separated list of user ids.
