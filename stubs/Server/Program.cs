@@ -15,6 +15,8 @@ app.UseRouting();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapUsersApi();
+app.MapMapsApi();
 
 app.MapFallbackToFile("index.html");
 
