@@ -20,6 +20,8 @@ app.UseAuthentication();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapUsersApi();
+app.MapMapsApi();
 app.MapAccountApi();
 app.MapNieuwsbriefApi();
 
