@@ -1,0 +1,144 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using RennoLia.Client.Pages.Beheer;
+using RennoLia.Client.Shared;
+using RennoLia.Shared;
+using RennoLia.Shared.ApplicationUser;
+using RennoLia.Shared.Articles;
+
+namespace RennoLia.Tests
+{
+    public class NewsletterTests : ClientTest
+    {
+        public NewsletterTests(ServerFactory server) : base(server)
+        {
+            Auth.SetAuthorized("admin");
+            Auth.SetRoles("Admin");
+        }
+
+        private Nieuwsbrief Seed(string subject, string articles = "", Nieuwsbrief.TargetTypes type = Nieuwsbrief.TargetTypes.Allemaal)
+        {
+            var nb = new Nieuwsbrief { NewsSubject = subject, NewsText = "<p>Intro van " + subject + "</p>", Articles = articles, TargetType = type, TargetData = "" };
+            lock (Server.Store.Lock)
+            {
+                nb.Id = Server.Store.Nieuwsbrieven.Max(n => n.Id) + 1;
+                Server.Store.Nieuwsbrieven.Add(nb);
+            }
+            return nb;
+        }
+
+        private Articles SeedArticle(string title)
+        {
+            lock (Server.Store.Lock)
+            {
+                var art = new Articles { Id = Server.Store.Articles.Select(a => a.Id).DefaultIfEmpty(0).Max() + 100, Title = title, Intro = "Intro " + title };
+                Server.Store.Articles.Add(art);
+                return art;
+            }
+        }
+
+        private ApplicationUser SeedUser(string email, string wijk)
+        {
+            var user = new ApplicationUser { Id = Guid.NewGuid().ToString(), NormalizedEmail = email.ToUpperInvariant(), WijkId = wijk, GeoLat = "52.9954", GeoLon = "6.562" };
+            lock (Server.Store.Lock) Server.Store.Users.Add(user);
+            return user;
+        }
+
+        [Fact]
+        public void List_deletes_a_newsletter_after_confirmation()
+        {
+            var nb = Seed("Weg ermee");
+            var cut = Render<Nieuwsbrieven>();
+
+            var row = cut.WaitForElement($"tr:has(a[href='/beheer/editnieuwsbrief/{nb.Id}'])");
+            Assert.Contains("Weg ermee", row.TextContent);
+            row.QuerySelector("button").Click();
+            Assert.Contains("Weg ermee verwijderen?", cut.Find(".modal-body").TextContent);
+            cut.Find(".modal-footer .btn-danger").Click();
+
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Weg ermee", cut.Find("tbody").TextContent));
+            Assert.DoesNotContain(Server.Store.Nieuwsbrieven, n => n.Id == nb.Id);
+        }
+
+        [Fact]
+        public void Add_saves_target_subject_intro_and_articles()
+        {
+            var art = SeedArticle("Fietsendiefstal");
+            var nav = Services.GetRequiredService<NavigationManager>();
+            var cut = Render<NieuwsbriefAdd>();
+
+            cut.WaitForAssertion(() => cut.FindAll(".e-ddl > button")[1].Click());
+            cut.WaitForAssertion(() => cut.FindAll(".e-ddl li").Single(li => li.TextContent == "Fietsendiefstal").Click());
+            cut.Find(".e-ddl > button").Click();
+            cut.FindAll(".e-ddl li").Single(li => li.TextContent == "Wijk").Click();
+            cut.Find("input.e-input").Change("Nieuw onderwerp");
+            cut.Find("textarea.e-rte-content").Change("<p>Beste buren</p>");
+            cut.Find("form").Submit();
+
+            Eventually(() => Assert.Contains(Server.Store.Nieuwsbrieven, n => n.NewsSubject == "Nieuw onderwerp"));
+            var saved = Server.Store.Nieuwsbrieven.Single(n => n.NewsSubject == "Nieuw onderwerp");
+            Assert.Equal((Nieuwsbrief.TargetTypes.Wijk, "<p>Beste buren</p>", art.Id.ToString()), (saved.TargetType, saved.NewsText, saved.Articles));
+            cut.WaitForAssertion(() => Assert.EndsWith("/beheer/nieuwsbrief", nav.Uri));
+        }
+
+        [Fact]
+        public void Edit_loads_the_newsletter_and_puts_the_change()
+        {
+            var a1 = SeedArticle("Eerste");
+            var a2 = SeedArticle("Tweede");
+            var nb = Seed("Oud onderwerp", a1.Id + "," + a2.Id, Nieuwsbrief.TargetTypes.gebruiker);
+            var cut = Render<NieuwsbriefAdd>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForAssertion(() => Assert.Equal("Oud onderwerp", cut.Find("input.e-input").GetAttribute("value")));
+            Assert.Equal(new[] { "gebruiker", "Eerste", "Tweede", "Artikel selecteren..." }, cut.FindAll(".e-ddl > button").Take(4).Select(b => b.TextContent));
+            cut.Find("input.e-input").Change("Nieuw onderwerp 2");
+            cut.Find("form").Submit();
+
+            Eventually(() => Assert.Equal("Nieuw onderwerp 2", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).NewsSubject));
+            Assert.Equal(a1.Id + "," + a2.Id, Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).Articles);
+        }
+
+        [Fact]
+        public void Preview_shows_the_mail_and_sends_a_test_only_to_an_address()
+        {
+            var art = SeedArticle("Buurtpreventie");
+            var nb = Seed("Voorjaar", art.Id.ToString());
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefPreview>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForAssertion(() => Assert.Contains("Buurtpreventie", cut.Find(".nieuwsbrief-preview").TextContent));
+            Assert.Contains("Intro van Voorjaar", cut.Find(".nieuwsbrief-preview").TextContent);
+
+            cut.Find("button.btn-info").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Preview niet verzonden!", toast.Markup));
+
+            cut.Find("input[type=email]").Input("test@example.org");
+            cut.Find("button.btn-info").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Preview verzonden", toast.Markup));
+            Eventually(() => Assert.Contains("testmailing aan test@example.org", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).Log));
+        }
+
+        [Fact]
+        public void Send_to_a_chosen_buurt_counts_its_wijk_users_and_logs_the_mailing()
+        {
+            SeedUser("anna@example.org", "Marsdijk");
+            SeedUser("bert@example.org", "Marsdijk");
+            SeedUser("carla@example.org", "Peelo");
+            var nb = Seed("Naar Marsdijk", type: Nieuwsbrief.TargetTypes.Wijk);
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForElement(".e-multiselect button").Click();
+            cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == "Marsdijk-Noord").QuerySelector("input").Change(true);
+            cut.Find(".e-multiselect button").Click();
+            cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Nieuwsbrief 'Naar Marsdijk' aan '2' gebruikers versturen?", cut.Markup));
+
+            cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));
+            cut.FindAll("button").Single(b => b.TextContent == "Refresh").Click();
+            cut.WaitForAssertion(() => Assert.Contains("verzonden aan 2 gebruikers: anna@example.org, bert@example.org", cut.Markup));
+        }
+    }
+}
