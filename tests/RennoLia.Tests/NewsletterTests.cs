@@ -38,9 +38,9 @@ namespace RennoLia.Tests
             }
         }
 
-        private ApplicationUser SeedUser(string email, string wijk)
+        private ApplicationUser SeedUser(string email, string wijk, string street = "Dorpsstraat", string lat = "52.9", string lon = "6.4")
         {
-            var user = new ApplicationUser { Id = Guid.NewGuid().ToString(), NormalizedEmail = email.ToUpperInvariant(), WijkId = wijk, GeoLat = "52.9954", GeoLon = "6.562" };
+            var user = new ApplicationUser { Id = Guid.NewGuid().ToString(), NormalizedEmail = email.ToUpperInvariant(), WijkId = wijk, StreetName = street, HouseNumber = "1", PostCode = "9401 AA", City = "Assen", GeoLat = lat, GeoLon = lon };
             lock (Server.Store.Lock) Server.Store.Users.Add(user);
             return user;
         }
@@ -139,6 +139,29 @@ namespace RennoLia.Tests
             toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));
             cut.FindAll("button").Single(b => b.TextContent == "Refresh").Click();
             cut.WaitForAssertion(() => Assert.Contains("verzonden aan 2 gebruikers: anna@example.org, bert@example.org", cut.Markup));
+        }
+    
+        [Fact]
+        public void Send_to_users_picked_on_the_map_around_a_searched_address()
+        {
+            SeedUser("dirk@example.org", "Loon", "Proefweg", "53.05", "6.6");
+            SeedUser("eva@example.org", "Loon", "Proefweg", "53.0502", "6.6");
+            var nb = Seed("Rond de Proefweg", type: Nieuwsbrief.TargetTypes.gebruiker);
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForElement("button.btn-info").Click();
+            cut.Find(".e-autocomplete input").Input("Proefweg");
+            cut.WaitForAssertion(() => cut.Find(".e-autocomplete li").Click());
+            cut.Find(".e-maps").DoubleClick();
+            cut.WaitForAssertion(() => Assert.Contains("2 Assen-Alert! deelnemers binnen een straal van 100m gevonden!", cut.Markup));
+            cut.FindAll("button").Single(b => b.TextContent == "Doorgaan met 2 adressen").Click();
+            cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Nieuwsbrief 'Rond de Proefweg' aan '2' gebruikers versturen?", cut.Markup));
+
+            cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));
+            Eventually(() => Assert.Contains("dirk@example.org, eva@example.org", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).TargetData));
         }
     }
 }
