@@ -208,6 +208,7 @@ namespace RennoLia.Client.Pages.Beheer
         public void ChangeTargetType(ChangeEventArgs<Nieuwsbrief.TargetTypes, string> args)
         {
             this.userList = "";
+            this.allSelected = false;
             // Copies ddlVal, the bound dropdown value, and drops the old selection because its
             // values belong to the previous target type.
             this.nb.TargetType = ddlVal;

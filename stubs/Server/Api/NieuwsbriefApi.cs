@@ -135,7 +135,7 @@ namespace RennoLia.Server.Api
                 if (art == null) continue;
                 html.Append("<div class=\"nieuwsbrief-artikel\"><h2>").Append(WebUtility.HtmlEncode(art.Title ?? "")).Append("</h2>");
                 if (!string.IsNullOrEmpty(art.TeaserImage))
-                    html.Append("<img src=\"").Append(WebUtility.HtmlEncode(art.TeaserImage)).Append("\" alt=\"\" style=\"max-width:100%\" />");
+                    html.Append("<img src=\"/images/teasers/").Append(WebUtility.HtmlEncode(art.TeaserImage)).Append("\" alt=\"\" style=\"max-width:100%\" />");
                 html.Append("<p>").Append(WebUtility.HtmlEncode(art.Intro ?? "")).Append("</p>");
                 html.Append("<a href=\"/berichten/uitgelicht/").Append(art.Id).Append("\">Lees verder...</a></div>");
             }
