@@ -23,6 +23,12 @@ namespace RennoLia.Tests
         protected readonly ServerFactory Server;
         protected readonly BunitAuthorizationContext Auth;
 
+        static ClientTest()
+        {
+            // The test classes run side by side against their own servers; give renders time.
+            DefaultWaitTimeout = TimeSpan.FromSeconds(15);
+        }
+
         protected ClientTest(ServerFactory server)
         {
             Server = server;
