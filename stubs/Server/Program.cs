@@ -15,6 +15,7 @@ app.UseRouting();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapMembersApi();
 
 app.MapFallbackToFile("index.html");
 
