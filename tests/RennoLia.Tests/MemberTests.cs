@@ -1,0 +1,151 @@
+using System.Globalization;
+using System.Security.Claims;
+using System.Text.Json;
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
+using Microsoft.Extensions.DependencyInjection;
+using RennoLia.Client;
+using RennoLia.Client.Pages;
+using RennoLia.Client.Shared;
+using RennoLia.Shared.ApplicationUser;
+using RennoLia.Shared.WijkAgentData;
+
+namespace RennoLia.Tests
+{
+    public class MemberTests : ClientTest
+    {
+        public MemberTests(ServerFactory server) : base(server) { }
+
+        /// <summary>Puts a member of Marsdijk in the store and signs them in with bUnit's authorisation.</summary>
+        private ApplicationUser SignIn()
+        {
+            var user = new ApplicationUser
+            {
+                Id = Guid.NewGuid().ToString(), FirstName = "Anna", LastName = "de Vries", NormalizedEmail = "ANNA@EXAMPLE.ORG",
+                PhoneNumber = "0612345678", StreetName = "Kerkstraat", HouseNumber = "1", PostCode = "9401 AA", City = "Assen",
+                WijkId = "Marsdijk", AlertGroepId = "Marsdijk-Noord", JoinedWA = true,
+            };
+            lock (Server.Store.Lock) Server.Store.Users.Add(user);
+            Auth.SetAuthorized("anna@example.org");
+            Auth.SetClaims(new Claim("sub", user.Id));
+            return user;
+        }
+
+        [Fact]
+        public async Task Role_array_becomes_separate_claims_and_header_and_footer_follow_sign_in()
+        {
+            var factory = Services.GetRequiredService<AccountClaimsPrincipalFactory<RemoteUserAccount>>();
+            var account = JsonSerializer.Deserialize<RemoteUserAccount>("{\"sub\":\"1\",\"name\":\"anna@example.org\",\"role\":[\"Admin\",\"User\"]}");
+            var principal = await factory.CreateUserAsync(account, new RemoteAuthenticationUserOptions { AuthenticationType = "oidc", NameClaim = "name", RoleClaim = "role" });
+            Assert.True(principal.IsInRole("Admin") && principal.IsInRole("User"));
+
+            var guest = Render<MainLayout>();
+            Assert.NotNull(guest.Find("footer a[href='authentication/register']"));
+            Assert.NotNull(guest.Find("header a[href='authentication/login']"));
+
+            Auth.SetAuthorized("anna@example.org");
+            Auth.SetRoles("Admin");
+            var member = Render<MainLayout>();
+            Assert.NotNull(member.Find("footer a[href='authentication/profile']"));
+            Assert.NotNull(member.Find("header a[href='authentication/logout']"));
+            Assert.NotNull(member.Find("header a[href='beheer']"));
+            Assert.Empty(member.FindAll("a[href='authentication/login']"));
+        }
+
+        [Fact]
+        public void Portal_shows_profile_wijk_card_alert_groups_and_opens_the_chip_links()
+        {
+            lock (Server.Store.Lock)
+                Server.Store.Wijkagenten.Add(new Wijkagentenn { uid = "wa1", naam = "Agent Jansen", werkgebied = "Assen Marsdijk", url = "https://example.org/jansen", afbeelding = new Afbeelding(), twitter = new Twitter() });
+            SignIn();
+
+            var cut = Render<Portaal>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Anna de Vries", cut.Markup), TimeSpan.FromSeconds(5));
+            cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll(".e-grid tr.e-row").Count), TimeSpan.FromSeconds(5));
+            Assert.Contains("Agent Jansen", cut.Markup);
+            Assert.Contains("Politie Inloop spreekuur", cut.Markup);
+            Assert.Contains("Marsdijk ligt in het noordoosten", cut.Markup);
+            Assert.Contains("Marsdijk-Noord", cut.Markup);
+
+            cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Profiel bewerken")).Click();
+            var open = JSInterop.VerifyInvoke("open");
+            Assert.Equal(new object[] { "/Identity/Account/Manage", "_self" }, open.Arguments);
+            cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Meer informatie")).Click();
+            Assert.Equal("_blank", JSInterop.VerifyInvoke("open", 2)[1].Arguments[1]);
+        }
+
+        [Fact]
+        public void WhatsApp_re_add_request_is_confirmed_and_held_by_the_server()
+        {
+            var user = SignIn();
+            var cut = Render<Portaal>();
+
+            cut.WaitForElement(".e-chip", TimeSpan.FromSeconds(5));
+            cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Vraag het hier aan")).Click();
+            cut.FindAll(".e-dialog button").First(b => b.TextContent == "Verzenden").Click();
+
+            cut.WaitForAssertion(() => Assert.Contains("Verzoek verstuurd", cut.Find(".e-dialog").TextContent), TimeSpan.FromSeconds(5));
+            Assert.False(Server.Store.FindUserById(user.Id).JoinedWA);
+        }
+
+        [Fact]
+        public void Mijn_wijk_charts_the_monthly_totals_with_range_and_buurt_choice_and_top_lists()
+        {
+            SignIn();
+            var cut = Render<MijnWijk>();
+
+            cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".e-chart table").Count), TimeSpan.FromSeconds(5));
+            var wijk = cut.FindAll(".e-chart table")[0];
+            Assert.Equal("Marsdijk", wijk.QuerySelector("caption").TextContent);
+            Assert.Equal(6, wijk.QuerySelectorAll("tbody tr").Length);
+            var now = DateTime.Now;
+            Assert.Equal(CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(now.Month) + " " + now.Year,
+                wijk.QuerySelector("tbody tr:last-child td").TextContent);
+            Assert.Equal("Marsdijk-Noord", cut.FindAll(".e-chart table")[1].QuerySelector("caption").TextContent);
+            Assert.Equal(2, cut.FindAll(".alert-danger ul").Count);
+            Assert.All(cut.FindAll(".alert-danger ul"), ul => Assert.Equal(3, ul.QuerySelectorAll("li").Length));
+
+            cut.Find("input[name='dataRange'][value='3']").Change(true);
+            Assert.Equal(3, cut.FindAll(".e-chart table")[0].QuerySelectorAll("tbody tr").Length);
+            cut.Find("input[name='selbuurt'][value='Marsdijk-Zuid']").Change(true);
+            Assert.Equal("Marsdijk-Zuid", cut.FindAll(".e-chart table")[1].QuerySelector("caption").TextContent);
+            Assert.Contains("in de buurt Marsdijk-Zuid", cut.Markup);
+        }
+
+        [Fact]
+        public void Guest_opening_the_portal_is_sent_to_sign_in()
+        {
+            var nav = Services.GetRequiredService<NavigationManager>();
+            nav.NavigateTo("mijnportaal");
+
+            Render<App>();
+
+            Assert.EndsWith("authentication/login", nav.Uri);
+        }
+    }
+
+    /// <summary>The admin's info board, on a server of its own so that its store holds only these users.</summary>
+    public class AdminInfoTests : ClientTest
+    {
+        public AdminInfoTests(ServerFactory server) : base(server) { }
+
+        [Fact]
+        public void Admin_sees_the_management_menu_and_counts_computed_from_the_store()
+        {
+            lock (Server.Store.Lock)
+            {
+                Server.Store.Users.Add(new ApplicationUser { Id = "a", WijkId = "Peelo", JoinedWA = true });
+                Server.Store.Users.Add(new ApplicationUser { Id = "b", WijkId = "Peelo", JoinedWA = false });
+                Server.Store.Users.Add(new ApplicationUser { Id = "c", WijkId = "Nergenshuizen", JoinedWA = false });
+            }
+            Auth.SetAuthorized("admin@example.org");
+            Auth.SetRoles("Admin");
+
+            Assert.NotNull(Render<AABeheerMenu>().Find("a[href='/beheer/gebruikers']"));
+            var info = Render<AABeheerInfo>();
+            info.WaitForAssertion(() => Assert.Equal(new[] { "2", "1" }, info.FindAll(".col-4").Select(c => c.TextContent)), TimeSpan.FromSeconds(5));
+        }
+    }
+}
