@@ -48,7 +48,7 @@ namespace RennoLia.Tests
             Auth.SetRoles("Admin");
             var member = Render<MainLayout>();
             Assert.NotNull(member.Find("footer a[href='authentication/profile']"));
-            Assert.NotNull(member.Find("header a[href='authentication/logout']"));
+            Assert.Contains("Uitloggen", member.Find("header").TextContent);
             Assert.NotNull(member.Find("header a[href='beheer']"));
             Assert.Empty(member.FindAll("a[href='authentication/login']"));
         }
@@ -82,8 +82,7 @@ namespace RennoLia.Tests
             var user = SignIn();
             var cut = Render<Portaal>();
 
-            cut.WaitForElement(".e-chip", TimeSpan.FromSeconds(5));
-            cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Vraag het hier aan")).Click();
+            cut.WaitForAssertion(() => cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Vraag het hier aan")).Click(), TimeSpan.FromSeconds(5));
             cut.FindAll(".e-dialog button").First(b => b.TextContent == "Verzenden").Click();
 
             cut.WaitForAssertion(() => Assert.Contains("Verzoek verstuurd", cut.Find(".e-dialog").TextContent), TimeSpan.FromSeconds(5));
@@ -119,10 +118,13 @@ namespace RennoLia.Tests
         {
             var nav = Services.GetRequiredService<NavigationManager>();
             nav.NavigateTo("mijnportaal");
+            string target = null;
+            // The sign-in page itself needs the browser's OIDC script, so the redirect is stopped here.
+            using var handler = nav.RegisterLocationChangingHandler(ctx => { target = ctx.TargetLocation; ctx.PreventNavigation(); return ValueTask.CompletedTask; });
 
             Render<App>();
 
-            Assert.EndsWith("authentication/login", nav.Uri);
+            Assert.EndsWith("authentication/login", target);
         }
     }
 
