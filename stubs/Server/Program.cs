@@ -21,7 +21,11 @@ app.UseAuthentication();
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
 app.MapMembersApi();
+app.MapUsersApi();
+app.MapMapsApi();
+app.MapPublicApi();
 app.MapAccountApi();
+app.MapNieuwsbriefApi();
 
 app.MapFallbackToFile("index.html");
 
