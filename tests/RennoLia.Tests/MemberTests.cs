@@ -70,10 +70,9 @@ namespace RennoLia.Tests
             Assert.Contains("Marsdijk-Noord", cut.Markup);
 
             cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Profiel bewerken")).Click();
-            var open = JSInterop.VerifyInvoke("open");
-            Assert.Equal(new object[] { "/Identity/Account/Manage", "_self" }, open.Arguments);
+            cut.WaitForAssertion(() => Assert.Equal(new object[] { "/Identity/Account/Manage", "_self" }, JSInterop.VerifyInvoke("open").Arguments));
             cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Meer informatie")).Click();
-            Assert.Equal("_blank", JSInterop.VerifyInvoke("open", 2)[1].Arguments[1]);
+            cut.WaitForAssertion(() => Assert.Equal("_blank", JSInterop.VerifyInvoke("open", 2)[1].Arguments[1]));
         }
 
         [Fact]
@@ -107,9 +106,9 @@ namespace RennoLia.Tests
             Assert.All(cut.FindAll(".alert-danger ul"), ul => Assert.Equal(3, ul.QuerySelectorAll("li").Length));
 
             cut.Find("input[name='dataRange'][value='3']").Change(true);
-            Assert.Equal(3, cut.FindAll(".e-chart table")[0].QuerySelectorAll("tbody tr").Length);
+            cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll(".e-chart table")[0].QuerySelectorAll("tbody tr").Length));
             cut.Find("input[name='selbuurt'][value='Marsdijk-Zuid']").Change(true);
-            Assert.Equal("Marsdijk-Zuid", cut.FindAll(".e-chart table")[1].QuerySelector("caption").TextContent);
+            cut.WaitForAssertion(() => Assert.Equal("Marsdijk-Zuid", cut.FindAll(".e-chart table")[1].QuerySelector("caption").TextContent));
             Assert.Contains("in de buurt Marsdijk-Zuid", cut.Markup);
         }
 
