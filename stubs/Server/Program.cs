@@ -20,6 +20,7 @@ app.UseAuthentication();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapMembersApi();
 app.MapUsersApi();
 app.MapMapsApi();
 app.MapPublicApi();
