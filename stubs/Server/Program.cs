@@ -22,6 +22,7 @@ app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
 app.MapUsersApi();
 app.MapMapsApi();
+app.MapPublicApi();
 app.MapAccountApi();
 
 app.MapFallbackToFile("index.html");
