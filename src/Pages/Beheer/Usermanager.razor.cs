@@ -82,11 +82,11 @@ public class Usermanager : UsermanagerBase
         builder.AddAttribute(6, "class", "form-control");
         builder.AddAttribute(7, "placeholder", "Zoeken voornaam, achternaam or e-mail");
         builder.AddAttribute(8, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, CatchEnter));
-        // Compiled two-way binding: value goes out as a string and onchange writes it back. It
-        // updates on change, not on every keystroke.
+        // Compiled two-way binding: value goes out as a string and oninput writes it back on every
+        // keystroke, so Enter (keydown, before change) searches for the text as typed.
         builder.AddAttribute(9, "value", BindConverter.FormatValue(SearchString));
-        builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder(this, (string value) => SearchString = value, SearchString));
-        // Tells the renderer that onchange alters "value" in the browser, so its stored copy stays
+        builder.AddAttribute(10, "oninput", EventCallback.Factory.CreateBinder(this, (string value) => SearchString = value, SearchString));
+        // Tells the renderer that oninput alters "value" in the browser, so its stored copy stays
         // in step and a later render with the same value is not skipped wrongly.
         builder.SetUpdatesAttributeName("value");
         builder.CloseElement();

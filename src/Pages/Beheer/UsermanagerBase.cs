@@ -132,6 +132,8 @@ namespace RennoLia.Client.Pages.Beheer
             aau = allUsers.FirstOrDefault(x => x.Id == uid);
             usrNotes = await Http.GetFromJsonAsync<List<UserNotes>>("usr/getnotes?uid=" + uid);
             userRoles = await Http.GetFromJsonAsync<List<uRole>>("usr/getroles?uid=" + uid);
+            // The page starts this without waiting for it, so it renders the notes and roles itself.
+            StateHasChanged();
         }
 
         protected async Task UpdateUser(string uid)
