@@ -115,8 +115,7 @@ namespace RennoLia.Client.Pages.Beheer
             // alone does not.
             if (QueryHelpers.ParseQuery(NavManager.ToAbsoluteUri(NavManager.Uri).Query).TryGetValue("DefaultLat", out var Lat))
             {
-                Lat = Lat.ToString().Replace(".", ",");
-                lat = Convert.ToDouble(Lat);
+                lat = Convert.ToDouble(Lat.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 cusLocation = true;
             }
             else
@@ -125,8 +124,7 @@ namespace RennoLia.Client.Pages.Beheer
             }
             if (QueryHelpers.ParseQuery(NavManager.ToAbsoluteUri(NavManager.Uri).Query).TryGetValue("DefaultLon", out var Lon))
             {
-                Lon = Lon.ToString().Replace(".", ",");
-                lon = Convert.ToDouble(Lon);
+                lon = Convert.ToDouble(Lon.ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else{
                 lon=6.562;

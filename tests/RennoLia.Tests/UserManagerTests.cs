@@ -1,0 +1,185 @@
+using System.Globalization;
+using AngleSharp.Dom;
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using RennoLia.Client.Pages.Beheer;
+using RennoLia.Shared.ApplicationUser;
+
+namespace RennoLia.Tests
+{
+    /// <summary>The participant manager, the alert groups, the address mappings and the map, as an Admin.</summary>
+    public class UserManagerTests : ClientTest
+    {
+        public UserManagerTests(ServerFactory server) : base(server)
+        {
+            Auth.SetAuthorized("Ad Min");
+            Auth.SetRoles("Admin");
+        }
+
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+        private ApplicationUser Seed(string first, string last)
+        {
+            var user = new ApplicationUser
+            {
+                Id = Guid.NewGuid().ToString(), FirstName = first, LastName = last, NormalizedEmail = (first + "@EXAMPLE.ORG").ToUpperInvariant(),
+                AlertGroepId = "1", StreetName = "Brink", HouseNumber = "4", PostCode = "9401 HS", City = "Assen", WijkId = "Centrum", GeoLat = "52.9936", GeoLon = "6.5614",
+            };
+            lock (Server.Store.Lock) { Server.Store.Users.Add(user); Server.Store.Roles[user.Id] = new() { "User" }; }
+            return user;
+        }
+
+        private static IElement Row(IRenderedComponent<IComponent> cut, string text) => cut.Find("tbody").Children.Single(tr => tr.TextContent.Contains(text));
+        private static IElement Button(IRenderedComponent<IComponent> cut, string textOrIcon) =>
+            cut.FindAll("button").Single(b => b.TextContent.Trim() == textOrIcon || b.InnerHtml.Contains("\"fa " + textOrIcon + "\""));
+        private static IElement In(IElement scope, string selectorOrText) =>
+            scope.QuerySelectorAll("button, a").Single(b => b.TextContent.Trim() == selectorOrText);
+
+        private static void Search(IRenderedComponent<IComponent> cut, string text)
+        {
+            var box = cut.Find("input[placeholder^='Zoeken']");
+            box.Input(text);
+            box.KeyDown(new KeyboardEventArgs { Key = "Enter" });
+        }
+
+        [Fact]
+        public void Admin_finds_ticks_filters_changes_roles_asks_a_check_and_deletes_a_user()
+        {
+            var user = Seed("Greet", "Zoekmij");
+            IRenderedComponent<IComponent> cut = Render<Usermanager>();
+            cut.WaitForAssertion(() => Row(cut, "Zoekmij"), Wait);
+
+            Search(cut, "zoekmij");
+            cut.WaitForAssertion(() => Assert.Equal("Zoekmij", cut.Find("tbody tr td:nth-child(2)").TextContent), Wait);
+            cut.Find("tbody td[align=center] input").Click();
+            Eventually(() => Assert.True(Server.Store.FindUserById(user.Id).JoinedWA));
+            cut.FindAll("input[type=checkbox]")[0].Click();
+            Assert.DoesNotContain("Zoekmij", cut.Find("tbody").TextContent);
+            cut.FindAll("input[type=checkbox]")[0].Click();
+
+            In(Row(cut, "Zoekmij"), "Details").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Coordinator", cut.Find("#userdetailsModal .e-listview").TextContent), Wait);
+            cut.FindAll("#userdetailsModal li").Single(li => li.TextContent == "Coordinator").QuerySelector("input").Change(true);
+            Button(cut, "Sluiten").Click();
+            Eventually(() => Assert.Equal(new[] { "Coordinator", "User" }, Server.Store.RolesOf(user.Id).OrderBy(r => r)));
+
+            Button(cut, "Gegevens controle verzoek versturen").Click();
+            Assert.Contains("Beste Greet", cut.Find(".e-dialog").TextContent);
+            Button(cut, "Verzoek versturen").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Controleverzoek verstuurd aan GREET@EXAMPLE.ORG", cut.Markup), Wait);
+            Assert.Single(Server.Store.Notes[user.Id]);
+
+            cut.WaitForAssertion(() => In(Row(cut, "Zoekmij"), "Verwijderen").Click(), Wait);
+            Button(cut, "Gebruiker verwijderen").Click();
+            Eventually(() => Assert.Null(Server.Store.FindUserById(user.Id)));
+        }
+
+        [Fact]
+        public void Added_user_is_listed_a_second_with_that_email_is_refused_and_an_unknown_name_finds_nobody()
+        {
+            IRenderedComponent<IComponent> cut = Render<Usermanager>();
+            cut.WaitForAssertion(() => cut.Find("tbody"), Wait);
+            void Add(string first, string email)
+            {
+                cut.WaitForAssertion(() => Button(cut, "fa-user").Click(), Wait);
+                cut.FindAll(".e-dialog input")[0].Change(first);
+                cut.FindAll(".e-dialog input")[2].Change(email);
+                Button(cut, "Gebruiker toevoegen").Click();
+            }
+
+            Add("Nieuwe", "nieuw@example.org");
+            cut.WaitForAssertion(() => Row(cut, "NIEUW@EXAMPLE.ORG"), Wait);
+            Add("Dubbel", "Nieuw@Example.org ");
+            cut.WaitForAssertion(() => Assert.Equal("Er is al een gebruiker met dit e-mailadres.", cut.Find(".e-dialog label").TextContent), Wait);
+            Assert.Single(Server.Store.Users, u => u.NormalizedEmail == "NIEUW@EXAMPLE.ORG");
+
+            Search(cut, "Niemandhier");
+            cut.WaitForAssertion(() => Assert.Empty(cut.Find("tbody").Children), Wait);
+        }
+
+        [Fact]
+        public void Admin_adds_edits_filters_and_deletes_an_alert_group()
+        {
+            IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
+            cut.WaitForAssertion(() => Row(cut, "Pittelo"), Wait);
+
+            Button(cut, "fa-plus").Click();
+            cut.Find(".e-dialog input.e-input").Change("Loon Zuid");
+            cut.Find(".e-dialog textarea").Change("53.01,6.55 53.01,6.57 53.00,6.57");
+            cut.Find(".e-dialog form").Submit();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            cut.WaitForAssertion(() => In(Row(cut, "Loon Zuid"), "Bewerken").Click(), Wait);
+            cut.Find(".e-dialog input.e-input").Change("Loon Noord");
+            cut.Find(".e-dialog form").Submit();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            cut.WaitForAssertion(() => Row(cut, "Loon Noord"), Wait);
+            var id = Server.Store.AlertGroepen.Single(g => g.GroepNaam == "Loon Noord").GroepId;
+
+            var filter = cut.Find("input[placeholder^='Search group']");
+            filter.Input("loon");
+            filter.KeyUp(new KeyboardEventArgs());
+            Assert.Single(cut.Find("tbody").Children);
+
+            In(Row(cut, "Loon Noord"), "Verwijderen").Click();
+            Assert.Contains("Loon Noord verwijderen?", cut.Find("#deleteAgModal").TextContent);
+            cut.Find("#deleteAgModal .btn-danger").Click();
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Loon Noord", cut.Find("tbody").TextContent), Wait);
+            Assert.DoesNotContain(Server.Store.AlertGroepen, g => g.GroepId == id);
+        }
+
+        [Fact]
+        public void Admin_adds_edits_filters_and_deletes_an_address_mapping_shown_with_its_names()
+        {
+            IRenderedComponent<IComponent> cut = Render<GroupMapbeheer>();
+            cut.WaitForAssertion(() => Row(cut, "Kerkstraat"), Wait);
+
+            Button(cut, "fa-plus").Click();
+            cut.WaitForAssertion(() => cut.Find(".e-dialog #Wijk").Change("5"), Wait);
+            cut.Find(".e-dialog #AlertGroup").Change("3");
+            cut.Find(".e-dialog textarea").Change("Larikslaan");
+            cut.Find(".e-dialog form").Submit();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            cut.WaitForAssertion(() => Assert.Equal("LariksPittelo", string.Concat(Row(cut, "Larikslaan").Children.Take(2).Select(td => td.TextContent))), Wait);
+            In(Row(cut, "Larikslaan"), "Bewerken").Click();
+            cut.Find(".e-dialog textarea").Change("Larikslaan\nEikenlaan");
+            cut.Find(".e-dialog form").Submit();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            cut.WaitForAssertion(() => Row(cut, "Eikenlaan"), Wait);
+
+            var filter = cut.Find("input[placeholder=Straatnaam]");
+            filter.Input("eikenl");
+            filter.KeyUp(new KeyboardEventArgs());
+            Assert.Single(cut.Find("tbody").Children);
+
+            In(Row(cut, "Eikenlaan"), "Verwijderen").Click();
+            cut.Find("#deleteArtModal .btn-danger").Click();
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Eikenlaan", cut.Find("tbody").TextContent), Wait);
+            Assert.DoesNotContain(Server.Store.AddressMappings, m => m.StraatNaam.Contains("Eikenlaan"));
+        }
+
+        [Fact]
+        public void Map_shows_the_groups_the_link_centre_markers_of_a_wijk_and_a_found_address()
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            var user = Seed("Marja", "Kaartmans");
+            Services.GetRequiredService<NavigationManager>().NavigateTo("/beheer/map?DefaultLat=52.9935&DefaultLon=6.5614&ZoomFactor=18");
+            IRenderedComponent<IComponent> cut = Render<Mapviewer>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Centrum Binnenstad", cut.Find(".e-maps-shapes").TextContent), Wait);
+            Assert.Equal("Centre: 52.9935, 6.5614", cut.Find(".e-maps-centre").TextContent);
+            Assert.Equal("Zoom: 18", cut.Find(".e-maps-zoom").TextContent);
+
+            cut.Find(".e-checkbox-wrapper input").Change(true);
+            cut.InvokeAsync(() => cut.Find(".e-ddl button").Click());
+            cut.InvokeAsync(() => cut.FindAll(".e-ddl li").Single(li => li.TextContent == "Centrum").Click());
+            cut.WaitForAssertion(() => Assert.Contains(cut.FindAll(".e-maps-marker"), m => m.TextContent == "52.9936, 6.5614"), Wait);
+
+            cut.Find(".e-autocomplete input").Input("Brink 4");
+            cut.WaitForAssertion(() => cut.FindAll(".e-autocomplete li").Single(li => li.TextContent == "Brink 4, 9401 HS Assen").Click(), Wait);
+            Assert.Equal("Zoom: 17", cut.Find(".e-maps-zoom").TextContent);
+            Assert.Equal("52.9936, 6.5614", cut.Find(".e-maps-marker").TextContent);
+        }
+    }
+}
