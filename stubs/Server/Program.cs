@@ -24,6 +24,7 @@ app.MapUsersApi();
 app.MapMapsApi();
 app.MapPublicApi();
 app.MapAccountApi();
+app.MapNieuwsbriefApi();
 
 app.MapFallbackToFile("index.html");
 
