@@ -52,7 +52,7 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Row(cut, "Zoekmij"), Wait);
 
             Search(cut, "zoekmij");
-            cut.WaitForAssertion(() => Assert.Equal("Zoekmij", cut.Find("tbody tr td:nth-child(2)").TextContent), Wait);
+            cut.WaitForAssertion(() => Assert.Equal("Zoekmij", cut.Find("tbody").Children.Single().Children[1].TextContent), Wait);
             cut.Find("tbody td[align=center] input").Click();
             Eventually(() => Assert.True(Server.Store.FindUserById(user.Id).JoinedWA));
             cut.FindAll("input[type=checkbox]")[0].Click();
