@@ -130,6 +130,7 @@ namespace RennoLia.Tests
             var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForElement(".e-multiselect button").Click();
+            cut.WaitForState(() => cut.FindAll(".e-multiselect li.e-list-item").Any(li => li.TextContent.Trim() == "Marsdijk-Noord"));
             cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == "Marsdijk-Noord").QuerySelector("input").Change(true);
             cut.Find(".e-multiselect button").Click();
             cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
