@@ -15,6 +15,7 @@ app.UseRouting();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapBeheerApi();
 
 app.MapFallbackToFile("index.html");
 
