@@ -5,6 +5,8 @@ using RennoLia.Server;
 using RennoLia.Server.Api;
 
 var builder = WebApplication.CreateBuilder(args);
+// Serves the client's files from the build output in every environment, not only Development.
+builder.WebHost.UseStaticWebAssets();
 builder.Services.AddSingleton<Store>();
 builder.Services.AddSignalR();
 builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
@@ -18,6 +20,7 @@ app.UseAuthentication();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapPublicApi();
 app.MapAccountApi();
 app.MapBeheerApi();
 
