@@ -83,6 +83,7 @@ namespace RennoLia.Client.Shared
 
         protected override async Task OnInitializedAsync()
         {
+            sm = await beheerService.GetScheduleMonitor();
             // Leaves AccessToken empty, not null, when no token can be obtained.
             var tokenResult = await TokenProvider.RequestAccessToken();
 
@@ -95,12 +96,11 @@ namespace RennoLia.Client.Shared
         }
 
         /// <summary>
-        /// Only asks for a re-render. It does not fetch data, so the grid shows whatever sm already
-        /// holds.
+        /// Fetches the rows again; the callback re-renders the grid once they are in.
         /// </summary>
-        private async void RefreshScheduleMonitor()
+        private async Task RefreshScheduleMonitor()
         {
-            StateHasChanged();
+            sm = await beheerService.GetScheduleMonitor();
         }
     }
 }

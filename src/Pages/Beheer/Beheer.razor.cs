@@ -191,17 +191,18 @@ namespace RennoLia.Client.Pages.Beheer
         }
 
         /// <summary>
-        /// The two counts are awaited one after the other, so the second request starts only when
-        /// the first has returned. If either call throws, the fields keep their earlier values: 0
-        /// on the first load.
+        /// The schedule rows and the two counts are awaited one after the other, so each request
+        /// starts only when the one before has returned.
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
+            sm = await BeheerService.GetScheduleMonitor();
             waitingtobeadded = await AAUserService.CountWaitingToBeAdded();
             addressproblems = await AAUserService.CountAddressProblems();
         }
-        private async void RefreshScheduleMonitor()
+        private async Task RefreshScheduleMonitor()
         {
+            sm = await BeheerService.GetScheduleMonitor();
         }
     }
 }

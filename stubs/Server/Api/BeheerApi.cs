@@ -120,6 +120,20 @@ namespace RennoLia.Server.Api
                 }
                 return Results.Ok(p);
             });
+
+            // What the feed store holds: one entry per feed, loaded when the store started.
+            app.MapGet("api/getpentries", (Store store) =>
+            {
+                lock (store.Lock)
+                    return store.Feeds().Select(f => new PolDataEntry { dataclass = f.dataclass, cityid = 1, lastupdated = store.StartedAt }).ToList();
+            });
+
+            // The stand-in's own tasks: loading each feed at start, with its result.
+            app.MapGet("api/beheer/schedulemonitor", (Store store) =>
+            {
+                lock (store.Lock)
+                    return store.Feeds().Select(f => new ScheduleMonitor { Name = "Feed laden: " + f.dataclass, Result = f.count > 0 ? "OK" : "Leeg", LastRun = store.StartedAt }).ToList();
+            });
         }
 
         /// <summary>The folder under the web root, made when missing.</summary>
