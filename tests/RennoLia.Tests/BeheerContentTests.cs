@@ -1,0 +1,144 @@
+using System.Security.Claims;
+using Bunit;
+using Microsoft.AspNetCore.Components.Forms;
+using RennoLia.Client.Pages.Beheer;
+using RennoLia.Shared;
+using RennoLia.Shared.Articles;
+using RennoLia.Shared.TwitterData;
+using RennoLia.Shared.WijkBoaData;
+using AppUser = RennoLia.Shared.ApplicationUser.ApplicationUser;
+
+namespace RennoLia.Tests
+{
+    /// <summary>The beheer pages of an Admin, each on records the test makes itself.</summary>
+    public class BeheerContentTests : ClientTest
+    {
+        public BeheerContentTests(ServerFactory server) : base(server)
+        {
+            Auth.SetAuthorized("admin");
+            Auth.SetRoles("Admin");
+        }
+
+        private Articles Seed(string title)
+        {
+            var a = new Articles { Title = title, Intro = "intro " + title, Maintext = "<p>tekst</p>", Publish = true };
+            lock (Server.Store.Lock)
+            {
+                a.Id = Server.Store.Articles.Max(x => x.Id) + 1;
+                Server.Store.Articles.Add(a);
+            }
+            return a;
+        }
+
+        [Fact]
+        public void Article_list_filters_previews_and_deletes()
+        {
+            var a = Seed("Lijsttest zebra");
+            var cut = Render<Article>();
+            cut.WaitForAssertion(() => Assert.Contains("Lijsttest zebra", cut.Markup));
+
+            cut.Find("input.form-control").Input("ZEBRA");
+            cut.Find("input.form-control").KeyUp();
+            Assert.Single(cut.FindAll("tbody tr"));
+            cut.FindAll("tbody button").First(b => b.TextContent == "Voorbeeld").Click();
+            Assert.Contains("intro Lijsttest zebra", cut.Find(".e-dialog").TextContent);
+
+            cut.FindAll("tbody button").First(b => b.TextContent == "Verwijderen").Click();
+            cut.Find("#deleteArtModal .btn-danger").Click();
+            Eventually(() => Assert.DoesNotContain(Server.Store.Articles, x => x.Id == a.Id));
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Lijsttest zebra", cut.Find("tbody").TextContent));
+        }
+
+        [Fact]
+        public void New_article_is_posted_then_edited()
+        {
+            var cut = Render<AddArticle>();
+            cut.WaitForAssertion(() =>
+            {
+                cut.Find(".e-ddl button").Click();
+                cut.FindAll(".e-list-item").First(li => li.TextContent.Contains("seed-teaser2.png")).Click();
+            });
+            cut.Find("input.form-control").Change("Nieuw artikel");
+            cut.Find("textarea.e-input").Change("Korte intro");
+            cut.Find("textarea.e-rte-content").Change("<p>Body</p>");
+            cut.FindAll("input[type=checkbox]")[1].Change(true);
+            cut.Find("form").Submit();
+
+            Articles saved = null;
+            Eventually(() => saved = Assert.Single(Server.Store.Articles, x => x.Title == "Nieuw artikel"));
+            Assert.Equal(("Korte intro", "<p>Body</p>", "seed-teaser2.png", false, true),
+                (saved.Intro, saved.Maintext, saved.TeaserImage, saved.Pinned, saved.Publish));
+
+            var edit = Render<AddArticle>(p => p.Add(x => x.artID, saved.Id));
+            edit.WaitForAssertion(() => Assert.Equal("Nieuw artikel", edit.Find("input.form-control").GetAttribute("value")));
+            edit.Find("input.form-control").Change("Gewijzigd artikel");
+            edit.Find("form").Submit();
+            Eventually(() => Assert.Equal("Gewijzigd artikel", Server.Store.Articles.Single(x => x.Id == saved.Id).Title));
+        }
+
+        [Fact]
+        public void Article_without_title_is_not_saved()
+        {
+            int before = Server.Store.Articles.Count;
+            var cut = Render<AddArticle>();
+            cut.WaitForState(() => cut.Instance.tfiles.Count > 0);
+            cut.Find("textarea.e-input").Change("Alleen een intro");
+            cut.WaitForAssertion(() => { cut.Find("form").Submit(); Assert.NotEmpty(cut.FindAll(".validation-message")); });
+            Thread.Sleep(300);
+            Assert.Equal(before, Server.Store.Articles.Count);
+        }
+
+        [Fact]
+        public void Site_is_added_and_renamed()
+        {
+            var cut = Render<Sitebeheer>();
+            cut.WaitForAssertion(() => Assert.Contains("Assen", cut.Find("tbody").TextContent));
+            cut.Find("button.btn-border").Click();
+            cut.Find(".e-dialog input.form-control").Change("Testsite");
+            cut.Find(".e-dialog form").Submit();
+            AAParams site = null;
+            Eventually(() => site = Assert.Single(Server.Store.Sites, s => s.cityName == "Testsite"));
+
+            cut.WaitForAssertion(() => Assert.Contains("Testsite", cut.Find("tbody").TextContent));
+            cut.FindAll("tbody tr").First(r => r.TextContent.Contains("Testsite")).QuerySelector("button").Click();
+            cut.Find(".e-dialog input.form-control").Change("Testsite hernoemd");
+            cut.Find(".e-dialog form").Submit();
+            Eventually(() => Assert.Equal("Testsite hernoemd", Server.Store.Sites.Single(s => s.cityId == site.cityId).cityName));
+        }
+
+        [Fact]
+        public void Boa_is_added_edited_given_a_photo_and_deleted()
+        {
+            var cut = Render<Boabeheer>();
+            cut.WaitForAssertion(() => Assert.Contains("Sanne de Vries", cut.Find(".e-grid").TextContent));
+            cut.WaitForAssertion(() => { Button(cut, "Add").Click(); cut.Find("input[name=naam]").Change("Test Boa"); });
+            cut.Find("input[name=werkgebied]").Change("Kloosterveen");
+            Button(cut, "Update").Click();
+            WijkBoa boa = null;
+            Eventually(() => boa = Assert.Single(Server.Store.Boas, b => b.naam == "Test Boa"));
+            Assert.False(string.IsNullOrEmpty(boa.uid));
+
+            cut.WaitForAssertion(() => Row(cut).Click());
+            Button(cut, "Edit").Click();
+            cut.Find("input[name=email]").Change("test@boa.example");
+            Button(cut, "Update").Click();
+            Eventually(() => Assert.Equal("test@boa.example", Server.Store.Boas.Single(b => b.uid == boa.uid).email));
+
+            cut.WaitForAssertion(() => Row(cut).Click());
+            cut.FindComponents<InputFile>().Last().UploadFiles(InputFileContent.CreateFromText("png", "test-boa.png"));
+            Eventually(() => Assert.Equal("test-boa.png", Server.Store.Boas.Single(b => b.uid == boa.uid).afbeelding));
+            cut.WaitForAssertion(() => Row(cut).QuerySelector(".buttondelete").Click());
+            Eventually(() => Assert.Equal("", Server.Store.Boas.Single(b => b.uid == boa.uid).afbeelding));
+
+            cut.WaitForAssertion(() => Row(cut).Click());
+            Button(cut, "Delete").Click();
+            Eventually(() => Assert.DoesNotContain(Server.Store.Boas, b => b.uid == boa.uid));
+        }
+
+        private static AngleSharp.Dom.IElement Button(IRenderedComponent<Boabeheer> cut, string text) =>
+            cut.FindAll(".e-toolbar button").First(b => b.TextContent == text);
+
+        private static AngleSharp.Dom.IElement Row(IRenderedComponent<Boabeheer> cut) =>
+            cut.FindAll("tr.e-row").First(r => r.TextContent.Contains("Test Boa"));
+    }
+}
