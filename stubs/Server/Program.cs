@@ -20,8 +20,11 @@ app.UseAuthentication();
 
 app.MapHub<AAHub>("/hubs/aahub");
 app.MapSysApi();
+app.MapUsersApi();
+app.MapMapsApi();
 app.MapPublicApi();
 app.MapAccountApi();
+app.MapNieuwsbriefApi();
 app.MapBeheerApi();
 
 app.MapFallbackToFile("index.html");
