@@ -31,6 +31,41 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Dashboard_shows_schedule_monitor_and_reloads_it()
+        {
+            var cut = Render<Beheer>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Feed laden: nieuws/lokaal", cut.Find(".e-grid").TextContent));
+            Assert.NotNull(cut.Find("a[href='/beheer/articles']"));
+            lock (Server.Store.Lock) Server.Store.Tweets["BeheerTest"] = new List<Tweet>();
+            cut.Find("button.btn-danger").Click();
+            cut.WaitForAssertion(() => Assert.Contains("Feed laden: twitter/BeheerTest", cut.Find(".e-grid").TextContent));
+        }
+
+        [Fact]
+        public void Feed_parameters_are_added_with_own_location_and_edited()
+        {
+            var user = new AppUser { Id = "beheer-admin", GeoLat = "52.9876", GeoLon = "6.5432" };
+            lock (Server.Store.Lock) Server.Store.Users.Add(user);
+            Auth.SetClaims(new Claim("sub", user.Id));
+            var cut = Render<PolApiManager>();
+            cut.WaitForAssertion(() => Assert.Contains("gezocht/dossiers", cut.Find("tbody").TextContent));
+
+            cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "gezocht/dossiers").QuerySelector("button").Click());
+            cut.WaitForAssertion(() => Assert.Equal("52.9876", cut.Find(".e-dialog input[placeholder='Lattitude invullen']").GetAttribute("value")));
+            cut.InvokeAsync(() => cut.Find(".e-dialog form").Submit());
+            PolDataParams p = null;
+            Eventually(() => p = Assert.Single(Server.Store.PolDataParams, x => x.dataclass == "gezocht/dossiers"));
+            Assert.Equal((1, 10.0, 10, 52.9876, 6.5432), (p.cityid, p.radius, p.maxitems, p.lat, p.lon));
+
+            cut.WaitForAssertion(() => Assert.Null(cut.FindAll(".e-dialog").FirstOrDefault()));
+            cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "gezocht/dossiers").QuerySelector("button").Click());
+            cut.WaitForAssertion(() => cut.FindAll(".e-dialog select")[2].Change("25"));
+            cut.InvokeAsync(() => cut.Find(".e-dialog form").Submit());
+            Eventually(() => Assert.Equal(25, Server.Store.PolDataParams.Single(x => x.dataclass == "gezocht/dossiers").maxitems));
+        }
+
+        [Fact]
         public void Article_list_filters_previews_and_deletes()
         {
             var a = Seed("Lijsttest zebra");
@@ -111,29 +146,37 @@ namespace RennoLia.Tests
         {
             var cut = Render<Boabeheer>();
             cut.WaitForAssertion(() => Assert.Contains("Sanne de Vries", cut.Find(".e-grid").TextContent));
-            cut.WaitForAssertion(() => { Button(cut, "Add").Click(); cut.Find("input[name=naam]").Change("Test Boa"); });
-            cut.Find("input[name=werkgebied]").Change("Kloosterveen");
-            Button(cut, "Update").Click();
+            Do(cut, () => Button(cut, "Add").Click());
+            Do(cut, () => cut.Find("input[name=naam]").Change("Test Boa"));
+            Do(cut, () => cut.Find("input[name=werkgebied]").Change("Kloosterveen"));
+            Do(cut, () => Button(cut, "Update").Click());
             WijkBoa boa = null;
             Eventually(() => boa = Assert.Single(Server.Store.Boas, b => b.naam == "Test Boa"));
             Assert.False(string.IsNullOrEmpty(boa.uid));
 
-            cut.WaitForAssertion(() => Row(cut).Click());
-            Button(cut, "Edit").Click();
-            cut.Find("input[name=email]").Change("test@boa.example");
-            Button(cut, "Update").Click();
+            cut.WaitForAssertion(() => Row(cut));
+            Do(cut, () => Row(cut).Click());
+            Do(cut, () => Button(cut, "Edit").Click());
+            Do(cut, () => cut.Find("input[name=email]").Change("test@boa.example"));
+            Do(cut, () => Button(cut, "Update").Click());
             Eventually(() => Assert.Equal("test@boa.example", Server.Store.Boas.Single(b => b.uid == boa.uid).email));
 
-            cut.WaitForAssertion(() => Row(cut).Click());
+            cut.WaitForAssertion(() => Assert.Contains("test@boa.example", Row(cut).TextContent));
+            Do(cut, () => Row(cut).Click());
             cut.FindComponents<InputFile>().Last().UploadFiles(InputFileContent.CreateFromText("png", "test-boa.png"));
             Eventually(() => Assert.Equal("test-boa.png", Server.Store.Boas.Single(b => b.uid == boa.uid).afbeelding));
-            cut.WaitForAssertion(() => Row(cut).QuerySelector(".buttondelete").Click());
+            cut.WaitForAssertion(() => Row(cut).QuerySelector(".buttondelete"));
+            Do(cut, () => Row(cut).QuerySelector(".buttondelete").Click());
             Eventually(() => Assert.Equal("", Server.Store.Boas.Single(b => b.uid == boa.uid).afbeelding));
 
-            cut.WaitForAssertion(() => Row(cut).Click());
-            Button(cut, "Delete").Click();
+            cut.WaitForAssertion(() => Assert.Null(Row(cut).QuerySelector(".buttondelete")));
+            Do(cut, () => Row(cut).Click());
+            Do(cut, () => Button(cut, "Delete").Click());
             Eventually(() => Assert.DoesNotContain(Server.Store.Boas, b => b.uid == boa.uid));
         }
+
+        /// <summary>Finds and acts in one step on the renderer, so no render comes in between.</summary>
+        private static void Do(IRenderedComponent<Boabeheer> cut, Action action) => cut.InvokeAsync(action);
 
         private static AngleSharp.Dom.IElement Button(IRenderedComponent<Boabeheer> cut, string text) =>
             cut.FindAll(".e-toolbar button").First(b => b.TextContent == text);
