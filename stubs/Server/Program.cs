@@ -26,6 +26,7 @@ app.MapMapsApi();
 app.MapPublicApi();
 app.MapAccountApi();
 app.MapNieuwsbriefApi();
+app.MapBeheerApi();
 
 app.MapFallbackToFile("index.html");
 
