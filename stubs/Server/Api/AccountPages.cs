@@ -128,6 +128,8 @@ namespace RennoLia.Server.Api
                     store.Users.Add(user);
                     store.Roles[user.Id] = roles;
                 }
+                // The address service places the new user's street and finds its alert group.
+                store.Locate();
                 return Results.Redirect(LocalOrLogin(returnUrl));
             });
 
