@@ -27,14 +27,19 @@ namespace RennoLia.Tests
         [Fact]
         public void Cookie_choice_is_kept_in_localStorage_and_taken_back()
         {
-            JSInterop.Setup<string>("localStorage.getItem", "cookieConsent").SetResult("accepted");
-            var cut = Render<BytexDigital.Blazor.Components.CookieConsent.GDPRManager>();
+            JSInterop.Setup<string>("localStorage.getItem", "cookieConsent").SetResult(null);
+            var cut = Render<MainLayout>();
 
-            cut.WaitForAssertion(() => cut.Find("button").MarkupMatches("<button type=\"button\" class=\"btn btn-sm btn-outline-secondary\">Cookies verwijderen</button>"));
-            cut.Find("button").Click();
-            JSInterop.VerifyInvoke("localStorage.removeItem");
-            cut.Find("button").Click();
+            cut.WaitForElement("footer .cookie-consent button").Click();
             Assert.Equal("accepted", JSInterop.VerifyInvoke("localStorage.setItem").Arguments[1]);
+
+            // After a reload the stored choice is read back and can be taken back.
+            JSInterop.Setup<string>("localStorage.getItem", "cookieConsent").SetResult("accepted");
+            var reloaded = Render<MainLayout>();
+            reloaded.WaitForAssertion(() => Assert.Contains("Cookies verwijderen", reloaded.Find("footer .cookie-consent").TextContent));
+            reloaded.Find("footer .cookie-consent button").Click();
+            JSInterop.VerifyInvoke("localStorage.removeItem");
+            Assert.Contains("Cookies accepteren", reloaded.Find("footer .cookie-consent").TextContent);
         }
 
         [Fact]
