@@ -22,6 +22,10 @@ namespace RennoLia.Server
         /// <summary>Tweets by account name.</summary>
         public Dictionary<string, List<Tweet>> Tweets { get; } = Load<Dictionary<string, List<Tweet>>>("tweets.json");
 
+        /// <summary>The wijk with this name (ignoring case), or null.</summary>
+        public WijkRecord WijkNamed(string wijkNaam) =>
+            Wijken.FirstOrDefault(w => string.Equals(w.wijkNaam, wijkNaam, StringComparison.OrdinalIgnoreCase));
+
         /// <summary>
         /// The public view of a wijk: its texts and links, the number of users living in it, and the
         /// wijkagenten and BOAs whose werkgebied names it. Call inside lock (Lock).

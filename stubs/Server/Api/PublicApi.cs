@@ -43,7 +43,7 @@ namespace RennoLia.Server.Api
             {
                 lock (store.Lock)
                 {
-                    var w = store.Wijken.FirstOrDefault(w => string.Equals(w.wijkNaam, wijk, StringComparison.OrdinalIgnoreCase));
+                    var w = store.WijkNamed(wijk);
                     return w == null ? Results.NotFound() : Results.Ok(store.WijkDataOf(w));
                 }
             });
