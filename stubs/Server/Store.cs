@@ -21,6 +21,20 @@ namespace RennoLia.Server
         public List<Articles> Articles { get; } = Load<List<Articles>>("articles.json");
         public List<AlertGroepen> AlertGroepen { get; } = Load<List<AlertGroepen>>("alertgroepen.json");
 
+        /// <summary>The next free number key of a list: one past the highest, 1 for an empty list.</summary>
+        public static int NextId<T>(IEnumerable<T> records, Func<T, int> key) => records.Select(key).DefaultIfEmpty(0).Max() + 1;
+
+        /// <summary>Puts the record in place of the stored one that matches; false when none does.</summary>
+        public bool Replace<T>(List<T> records, Predicate<T> same, T record)
+        {
+            lock (Lock)
+            {
+                var i = records.FindIndex(same);
+                if (i >= 0) records[i] = record;
+                return i >= 0;
+            }
+        }
+
         /// <summary>
         /// Reads data/{file} beside the server's assembly; a missing file gives an empty list.
         /// </summary>

@@ -16,22 +16,14 @@ namespace RennoLia.Server.Api
             {
                 lock (store.Lock)
                 {
-                    a.Id = store.Articles.Select(x => x.Id).DefaultIfEmpty(0).Max() + 1;
+                    a.Id = Store.NextId(store.Articles, x => x.Id);
                     a.Published = DateTime.Now;
                     store.Articles.Add(a);
                 }
                 return Results.Ok(a);
             });
             app.MapPut("api/Article", (Articles a, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.Articles.FindIndex(x => x.Id == a.Id);
-                    if (i < 0) return Results.NotFound();
-                    store.Articles[i] = a;
-                }
-                return Results.Ok(a);
-            });
+                store.Replace(store.Articles, x => x.Id == a.Id, a) ? Results.Ok(a) : Results.NotFound());
             app.MapDelete("api/Article/{id:int}", (int id, Store store) =>
             {
                 lock (store.Lock) return store.Articles.RemoveAll(x => x.Id == id) > 0 ? Results.Ok() : Results.NotFound();
@@ -53,15 +45,7 @@ namespace RennoLia.Server.Api
                 return Results.Ok(b);
             });
             app.MapPut("api/BoaBeheer", (WijkBoa b, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.Boas.FindIndex(x => x.uid == b.uid);
-                    if (i < 0) return Results.NotFound();
-                    store.Boas[i] = b;
-                }
-                return Results.Ok(b);
-            });
+                store.Replace(store.Boas, x => x.uid == b.uid, b) ? Results.Ok(b) : Results.NotFound());
             app.MapDelete("api/BoaBeheer/{uid}", (string uid, Store store) =>
             {
                 lock (store.Lock) return store.Boas.RemoveAll(x => x.uid == uid) > 0 ? Results.Ok() : Results.NotFound();
@@ -81,27 +65,20 @@ namespace RennoLia.Server.Api
             });
 
             // Sites: the same list under two URLs.
-            app.MapGet("api/AAData", (Store store) => { lock (store.Lock) return store.Sites.ToList(); });
-            app.MapGet("api/Sites", (Store store) => { lock (store.Lock) return store.Sites.ToList(); });
+            Func<Store, List<AAParams>> sites = store => { lock (store.Lock) return store.Sites.ToList(); };
+            app.MapGet("api/AAData", sites);
+            app.MapGet("api/Sites", sites);
             app.MapPost("api/AAData", (AAParams s, Store store) =>
             {
                 lock (store.Lock)
                 {
-                    s.cityId = store.Sites.Select(x => x.cityId).DefaultIfEmpty(0).Max() + 1;
+                    s.cityId = Store.NextId(store.Sites, x => x.cityId);
                     store.Sites.Add(s);
                 }
                 return Results.Ok(s);
             });
             app.MapPut("api/AAData", (AAParams s, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.Sites.FindIndex(x => x.cityId == s.cityId);
-                    if (i < 0) return Results.NotFound();
-                    store.Sites[i] = s;
-                }
-                return Results.Ok(s);
-            });
+                store.Replace(store.Sites, x => x.cityId == s.cityId, s) ? Results.Ok(s) : Results.NotFound());
 
             // Police-feed parameters, keyed by dataclass and cityid.
             app.MapGet("api/PolDataParams", (Store store) => { lock (store.Lock) return store.PolDataParams.ToList(); });
@@ -111,15 +88,7 @@ namespace RennoLia.Server.Api
                 return Results.Ok(p);
             });
             app.MapPut("api/PolDataParams", (PolDataParams p, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.PolDataParams.FindIndex(x => x.dataclass == p.dataclass && x.cityid == p.cityid);
-                    if (i < 0) return Results.NotFound();
-                    store.PolDataParams[i] = p;
-                }
-                return Results.Ok(p);
-            });
+                store.Replace(store.PolDataParams, x => x.dataclass == p.dataclass && x.cityid == p.cityid, p) ? Results.Ok(p) : Results.NotFound());
 
             // What the feed store holds: one entry per feed, loaded when the store started.
             app.MapGet("api/getpentries", (Store store) =>

@@ -20,22 +20,14 @@ namespace RennoLia.Server.Api
             {
                 lock (store.Lock)
                 {
-                    ag.GroepId = store.AlertGroepen.Select(g => g.GroepId).DefaultIfEmpty().Max() + 1;
+                    ag.GroepId = Store.NextId(store.AlertGroepen, g => g.GroepId);
                     store.AlertGroepen.Add(ag);
                 }
                 return Results.Ok(ag);
             });
 
             app.MapPut("api/WA", (AlertGroepen ag, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.AlertGroepen.FindIndex(g => g.GroepId == ag.GroepId);
-                    if (i < 0) return Results.NotFound();
-                    store.AlertGroepen[i] = ag;
-                }
-                return Results.Ok();
-            });
+                store.Replace(store.AlertGroepen, g => g.GroepId == ag.GroepId, ag) ? Results.Ok() : Results.NotFound());
 
             // A group that address mappings still point to is kept, as a database would refuse it.
             app.MapDelete("api/WA/{id:int}", (int id, Store store) =>
@@ -56,7 +48,7 @@ namespace RennoLia.Server.Api
             {
                 lock (store.Lock)
                 {
-                    am.MappingId = store.AddressMappings.Select(m => m.MappingId).DefaultIfEmpty().Max() + 1;
+                    am.MappingId = Store.NextId(store.AddressMappings, m => m.MappingId);
                     store.AddressMappings.Add(am);
                 }
                 store.Locate();
@@ -65,12 +57,7 @@ namespace RennoLia.Server.Api
 
             app.MapPut("address/GroupMap", (AddressMappings am, Store store) =>
             {
-                lock (store.Lock)
-                {
-                    var i = store.AddressMappings.FindIndex(m => m.MappingId == am.MappingId);
-                    if (i < 0) return Results.NotFound();
-                    store.AddressMappings[i] = am;
-                }
+                if (!store.Replace(store.AddressMappings, m => m.MappingId == am.MappingId, am)) return Results.NotFound();
                 store.Locate();
                 return Results.Ok();
             });

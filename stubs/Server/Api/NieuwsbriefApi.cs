@@ -30,22 +30,14 @@ namespace RennoLia.Server.Api
             {
                 lock (store.Lock)
                 {
-                    nb.Id = store.Nieuwsbrieven.Count == 0 ? 1 : store.Nieuwsbrieven.Max(n => n.Id) + 1;
+                    nb.Id = Store.NextId(store.Nieuwsbrieven, n => n.Id);
                     store.Nieuwsbrieven.Add(nb);
                 }
                 return Results.Ok(nb);
             });
 
             app.MapPut("api/Nieuwsbrief", (Nieuwsbrief nb, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.Nieuwsbrieven.FindIndex(n => n.Id == nb.Id);
-                    if (i < 0) return Results.NotFound();
-                    store.Nieuwsbrieven[i] = nb;
-                }
-                return Results.Ok(nb);
-            });
+                store.Replace(store.Nieuwsbrieven, n => n.Id == nb.Id, nb) ? Results.Ok(nb) : Results.NotFound());
 
             app.MapDelete("api/Nieuwsbrief/{id:int}", (int id, Store store) =>
             {

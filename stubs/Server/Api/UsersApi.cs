@@ -26,15 +26,7 @@ namespace RennoLia.Server.Api
             });
 
             app.MapPut("usr/updateuser", (ApplicationUser user, Store store) =>
-            {
-                lock (store.Lock)
-                {
-                    var i = store.Users.FindIndex(u => u.Id == user.Id);
-                    if (i < 0) return Results.NotFound();
-                    store.Users[i] = user;
-                }
-                return Results.Ok();
-            });
+                store.Replace(store.Users, u => u.Id == user.Id, user) ? Results.Ok() : Results.NotFound());
 
             app.MapGet("usr/getnotes", (string uid, Store store) =>
             {
