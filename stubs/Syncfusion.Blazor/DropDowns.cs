@@ -42,17 +42,22 @@ namespace Syncfusion.Blazor.DropDowns
         public T Value { get; set; }
     }
 
-    internal interface IFieldSettings
+    /// <summary>The Value and Text field names of the three drop-downs' field settings.</summary>
+    public abstract class FieldSettings : ComponentBase, IDisposable
     {
-        string Value { get; }
-        string Text { get; }
+        [CascadingParameter] private ISfParent Parent { get; set; }
+        private readonly ChildLink link = new();
+        [Parameter] public string Value { get; set; }
+        [Parameter] public string Text { get; set; }
+        protected override void OnParametersSet() => link.Update(Parent, this, Value, Text);
+        public void Dispose() => link.Dispose(this);
     }
 
     /// <summary>Shared by the three drop-downs: children, fields, item value and text.</summary>
     internal sealed class DropDownState
     {
         public readonly List<object> Children = new();
-        public IFieldSettings Fields => Children.OfType<IFieldSettings>().LastOrDefault();
+        public FieldSettings Fields => Children.OfType<FieldSettings>().LastOrDefault();
         public object ValueOf(object item) => Fields?.Value != null ? SfUtil.GetValue(item, Fields.Value) : item;
         public string TextOf(object item) => SfUtil.Text(Fields?.Text != null ? SfUtil.GetValue(item, Fields.Text) : ValueOf(item));
     }
@@ -130,15 +135,7 @@ namespace Syncfusion.Blazor.DropDowns
         }
     }
 
-    public class DropDownListFieldSettings : ComponentBase, IFieldSettings, IDisposable
-    {
-        [CascadingParameter] private ISfParent Parent { get; set; }
-        private readonly ChildLink link = new();
-        [Parameter] public string Value { get; set; }
-        [Parameter] public string Text { get; set; }
-        protected override void OnParametersSet() => link.Update(Parent, this, Value, Text);
-        public void Dispose() => link.Dispose(this);
-    }
+    public class DropDownListFieldSettings : FieldSettings { }
 
     public class DropDownListTemplates<TItem> : ComponentBase, IDisposable
     {
@@ -240,15 +237,7 @@ namespace Syncfusion.Blazor.DropDowns
         }
     }
 
-    public class AutoCompleteFieldSettings : ComponentBase, IFieldSettings, IDisposable
-    {
-        [CascadingParameter] private ISfParent Parent { get; set; }
-        private readonly ChildLink link = new();
-        [Parameter] public string Value { get; set; }
-        [Parameter] public string Text { get; set; }
-        protected override void OnParametersSet() => link.Update(Parent, this, Value, Text);
-        public void Dispose() => link.Dispose(this);
-    }
+    public class AutoCompleteFieldSettings : FieldSettings { }
 
     public class AutoCompleteEvents<TValue, TItem> : ComponentBase, IDisposable
     {
@@ -390,15 +379,7 @@ namespace Syncfusion.Blazor.DropDowns
         }
     }
 
-    public class MultiSelectFieldSettings : ComponentBase, IFieldSettings, IDisposable
-    {
-        [CascadingParameter] private ISfParent Parent { get; set; }
-        private readonly ChildLink link = new();
-        [Parameter] public string Value { get; set; }
-        [Parameter] public string Text { get; set; }
-        protected override void OnParametersSet() => link.Update(Parent, this, Value, Text);
-        public void Dispose() => link.Dispose(this);
-    }
+    public class MultiSelectFieldSettings : FieldSettings { }
 
     public class MultiSelectEvents<TValue, TItem> : ComponentBase, IDisposable
     {
