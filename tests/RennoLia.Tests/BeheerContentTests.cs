@@ -19,17 +19,6 @@ namespace RennoLia.Tests
             Auth.SetRoles("Admin");
         }
 
-        private Articles Seed(string title)
-        {
-            var a = new Articles { Title = title, Intro = "intro " + title, Maintext = "<p>tekst</p>", Publish = true };
-            lock (Server.Store.Lock)
-            {
-                a.Id = Server.Store.Articles.Max(x => x.Id) + 1;
-                Server.Store.Articles.Add(a);
-            }
-            return a;
-        }
-
         [Fact]
         public void Dashboard_shows_schedule_monitor_and_reloads_it()
         {
@@ -68,15 +57,15 @@ namespace RennoLia.Tests
         [Fact]
         public void Article_list_filters_previews_and_deletes()
         {
-            var a = Seed("Lijsttest zebra");
+            var a = SeedArticle("Lijsttest zebra");
             var cut = Render<Article>();
             cut.WaitForAssertion(() => Assert.Contains("Lijsttest zebra", cut.Markup));
 
             cut.Find("input.form-control").Input("ZEBRA");
             cut.Find("input.form-control").KeyUp();
-            Assert.Single(cut.FindAll("tbody tr"));
+            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("tbody tr")));
             cut.FindAll("tbody button").First(b => b.TextContent == "Voorbeeld").Click();
-            Assert.Contains("intro Lijsttest zebra", cut.Find(".e-dialog").TextContent);
+            cut.WaitForAssertion(() => Assert.Contains("intro Lijsttest zebra", cut.Find(".e-dialog").TextContent));
 
             cut.FindAll("tbody button").First(b => b.TextContent == "Verwijderen").Click();
             cut.Find("#deleteArtModal .btn-danger").Click();
@@ -129,14 +118,14 @@ namespace RennoLia.Tests
             var cut = Render<Sitebeheer>();
             cut.WaitForAssertion(() => Assert.Contains("Assen", cut.Find("tbody").TextContent));
             cut.Find("button.btn-border").Click();
-            cut.Find(".e-dialog input.form-control").Change("Testsite");
+            cut.WaitForElement(".e-dialog input.form-control").Change("Testsite");
             cut.Find(".e-dialog form").Submit();
             AAParams site = null;
             Eventually(() => site = Assert.Single(Server.Store.Sites, s => s.cityName == "Testsite"));
 
             cut.WaitForAssertion(() => Assert.Contains("Testsite", cut.Find("tbody").TextContent));
             cut.FindAll("tbody tr").First(r => r.TextContent.Contains("Testsite")).QuerySelector("button").Click();
-            cut.Find(".e-dialog input.form-control").Change("Testsite hernoemd");
+            cut.WaitForElement(".e-dialog input.form-control").Change("Testsite hernoemd");
             cut.Find(".e-dialog form").Submit();
             Eventually(() => Assert.Equal("Testsite hernoemd", Server.Store.Sites.Single(s => s.cityId == site.cityId).cityName));
         }

@@ -3,6 +3,11 @@ using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using RennoLia.Server;
+using RennoLia.Shared.Articles;
+
+// Each test class starts its own server; run them one after the other so that the pages' own
+// loads, not the machine's load, decide when a render happens.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RennoLia.Tests
 {
@@ -36,6 +41,18 @@ namespace RennoLia.Tests
             Services.AddScoped(_ => server.CreateClient());
             Auth = AddAuthorization();
             JSInterop.Mode = JSRuntimeMode.Loose;
+        }
+
+        /// <summary>A published article put straight into the server's store.</summary>
+        protected Articles SeedArticle(string title)
+        {
+            var a = new Articles { Title = title, Intro = "intro " + title, Maintext = "<p>tekst</p>", Publish = true };
+            lock (Server.Store.Lock)
+            {
+                a.Id = Store.NextId(Server.Store.Articles, x => x.Id);
+                Server.Store.Articles.Add(a);
+            }
+            return a;
         }
 
         /// <summary>

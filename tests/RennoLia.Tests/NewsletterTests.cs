@@ -28,16 +28,6 @@ namespace RennoLia.Tests
             return nb;
         }
 
-        private Articles SeedArticle(string title)
-        {
-            lock (Server.Store.Lock)
-            {
-                var art = new Articles { Id = Server.Store.Articles.Select(a => a.Id).DefaultIfEmpty(0).Max() + 100, Title = title, Intro = "Intro " + title };
-                Server.Store.Articles.Add(art);
-                return art;
-            }
-        }
-
         private ApplicationUser SeedUser(string email, string wijk, string street = "Dorpsstraat", string lat = "52.9", string lon = "6.4")
         {
             var user = new ApplicationUser { Id = Guid.NewGuid().ToString(), NormalizedEmail = email.ToUpperInvariant(), WijkId = wijk, StreetName = street, HouseNumber = "1", PostCode = "9401 AA", City = "Assen", GeoLat = lat, GeoLon = lon };
@@ -54,7 +44,7 @@ namespace RennoLia.Tests
             var row = cut.WaitForElement($"tr:has(a[href='/beheer/editnieuwsbrief/{nb.Id}'])");
             Assert.Contains("Weg ermee", row.TextContent);
             row.QuerySelector("button").Click();
-            Assert.Contains("Weg ermee verwijderen?", cut.Find(".modal-body").TextContent);
+            cut.WaitForAssertion(() => Assert.Contains("Weg ermee verwijderen?", cut.Find(".modal-body").TextContent));
             cut.Find(".modal-footer .btn-danger").Click();
 
             cut.WaitForAssertion(() => Assert.DoesNotContain("Weg ermee", cut.Find("tbody").TextContent));
@@ -129,11 +119,13 @@ namespace RennoLia.Tests
             var toast = Render<AAToast>();
             var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
 
-            cut.WaitForElement(".e-multiselect button").Click();
+            // The page loads its newsletter, wijken and log side by side: find and fire in one go.
+            cut.WaitForElement(".e-multiselect button");
+            cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
             cut.WaitForState(() => cut.FindAll(".e-multiselect li.e-list-item").Any(li => li.TextContent.Trim() == "Marsdijk-Noord"));
-            cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == "Marsdijk-Noord").QuerySelector("input").Change(true);
-            cut.Find(".e-multiselect button").Click();
-            cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
+            cut.InvokeAsync(() => cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == "Marsdijk-Noord").QuerySelector("input").Change(true));
+            cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
+            cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
             cut.WaitForAssertion(() => Assert.Contains("Nieuwsbrief 'Naar Marsdijk' aan '2' gebruikers versturen?", cut.Markup));
 
             cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();

@@ -18,7 +18,12 @@ namespace RennoLia.Tests
             var cut = Render<RennoLia.Client.Pages.Index>();
 
             Assert.Contains("Digitale Buurtpreventie", cut.Find(".e-carousel").TextContent);
-            cut.WaitForAssertion(() => Assert.Contains("Landelijke actie tegen phishing", cut.Markup));
+            // The news columns load independently: wait for the last item of each.
+            cut.WaitForAssertion(() =>
+            {
+                Assert.Contains("Landelijke actie tegen phishing", cut.Markup);
+                Assert.Contains("Inbraakpreventie in de donkere dagen", cut.Markup);
+            });
             var text = cut.Markup;
             Assert.Contains("AMBER Alert: Sophie (8) vermist", text);
             // Pinned first, then the other published articles newest first; the draft is hidden.
@@ -99,7 +104,7 @@ namespace RennoLia.Tests
             Assert.Contains("Vermist: Marieke Dijkstra (42)", cut.Markup);
             Assert.Contains("Vermist: Daan (14)", cut.Markup);
             cut.FindAll("a[data-target='#showImage']")[1].Click();
-            Assert.Equal("/assets/img/profile_icon.png", cut.Find("#showImage img").GetAttribute("src"));
+            cut.WaitForAssertion(() => Assert.Equal("/assets/img/profile_icon.png", cut.Find("#showImage img").GetAttribute("src")));
         }
 
         [Fact]

@@ -56,9 +56,10 @@ namespace RennoLia.Tests
             cut.Find("tbody td[align=center] input").Click();
             Eventually(() => Assert.True(Server.Store.FindUserById(user.Id).JoinedWA));
             cut.FindAll("input[type=checkbox]")[0].Click();
-            Assert.DoesNotContain("Zoekmij", cut.Find("tbody").TextContent);
+            cut.WaitForAssertion(() => Assert.DoesNotContain("Zoekmij", cut.Find("tbody").TextContent), Wait);
             cut.FindAll("input[type=checkbox]")[0].Click();
 
+            cut.WaitForAssertion(() => Row(cut, "Zoekmij"), Wait);
             In(Row(cut, "Zoekmij"), "Details").Click();
             cut.WaitForAssertion(() => Assert.Contains("Coordinator", cut.Find("#userdetailsModal .e-listview").TextContent), Wait);
             cut.FindAll("#userdetailsModal li").Single(li => li.TextContent == "Coordinator").QuerySelector("input").Change(true);
@@ -66,7 +67,7 @@ namespace RennoLia.Tests
             Eventually(() => Assert.Equal(new[] { "Coordinator", "User" }, Server.Store.RolesOf(user.Id).OrderBy(r => r)));
 
             Button(cut, "Gegevens controle verzoek versturen").Click();
-            Assert.Contains("Beste Greet", cut.Find(".e-dialog").TextContent);
+            cut.WaitForAssertion(() => Assert.Contains("Beste Greet", cut.Find(".e-dialog").TextContent), Wait);
             Button(cut, "Verzoek versturen").Click();
             cut.WaitForAssertion(() => Assert.Contains("Controleverzoek verstuurd aan GREET@EXAMPLE.ORG", cut.Markup), Wait);
             Assert.Single(Server.Store.Notes[user.Id]);
@@ -123,7 +124,7 @@ namespace RennoLia.Tests
             Assert.Single(cut.Find("tbody").Children);
 
             In(Row(cut, "Loon Noord"), "Verwijderen").Click();
-            Assert.Contains("Loon Noord verwijderen?", cut.Find("#deleteAgModal").TextContent);
+            cut.WaitForAssertion(() => Assert.Contains("Loon Noord verwijderen?", cut.Find("#deleteAgModal").TextContent), Wait);
             cut.Find("#deleteAgModal .btn-danger").Click();
             cut.WaitForAssertion(() => Assert.DoesNotContain("Loon Noord", cut.Find("tbody").TextContent), Wait);
             Assert.DoesNotContain(Server.Store.AlertGroepen, g => g.GroepId == id);
