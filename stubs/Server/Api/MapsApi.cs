@@ -97,7 +97,6 @@ namespace RennoLia.Server.Api
 
             app.MapGet("usr/getmadata", (string w, Store store) =>
             {
-                store.Locate();
                 lock (store.Lock)
                 {
                     var wijk = store.Wijken.FirstOrDefault(x => x.wijkId.ToString() == w)?.wijkNaam;
@@ -108,7 +107,6 @@ namespace RennoLia.Server.Api
 
             app.MapGet("nominatim/search", (string q, Store store) =>
             {
-                store.Locate();
                 lock (store.Lock)
                 {
                     var features = Located(store)
@@ -127,7 +125,6 @@ namespace RennoLia.Server.Api
 
             app.MapGet("api/geo/addresses", (double lat, double lon, double radius, Store store) =>
             {
-                store.Locate();
                 lock (store.Lock)
                     return Located(store).Where(x => Distance(lat, lon, x.lat, x.lon) <= radius)
                         .Select(x => new AddressDetails { uid = x.user.Id, lat = x.lat, lon = x.lon }).ToList();

@@ -15,7 +15,7 @@ namespace RennoLia.Server.Api
             {
                 lock (store.Lock)
                 {
-                    var user = store.Users.FirstOrDefault(u => u.Id == uid);
+                    var user = store.FindUserById(uid);
                     if (user == null) return false;
                     user.JoinedWA = false;
                     return true;

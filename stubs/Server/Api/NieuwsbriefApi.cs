@@ -97,7 +97,7 @@ namespace RennoLia.Server.Api
                     var nb = store.Nieuwsbrieven.FirstOrDefault(n => n.Id == sent.Id);
                     if (nb == null) return Results.NotFound();
                     var emails = store.MailingTarget
-                        .Select(r => store.Users.FirstOrDefault(u => u.Id == r.uid)?.NormalizedEmail?.ToLowerInvariant() ?? r.uid)
+                        .Select(r => store.FindUserById(r.uid)?.NormalizedEmail?.ToLowerInvariant() ?? r.uid)
                         .Distinct()
                         .ToList();
                     nb.TargetData = (string.IsNullOrEmpty(nb.TargetData) ? "" : nb.TargetData + " | ") +

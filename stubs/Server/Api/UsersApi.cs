@@ -13,13 +13,11 @@ namespace RennoLia.Server.Api
         {
             app.MapGet("usr/getusers", (Store store) =>
             {
-                store.Locate();
                 lock (store.Lock) return store.Users.ToList();
             });
 
             app.MapGet("usr/searchusers", (string s, Store store) =>
             {
-                store.Locate();
                 bool Has(string field) => (field ?? "").Contains(s ?? "", StringComparison.OrdinalIgnoreCase);
                 lock (store.Lock)
                     return store.Users.Where(u => Has(u.FirstName) || Has(u.LastName) || Has(u.NormalizedEmail)).ToList();
