@@ -80,42 +80,18 @@ namespace Syncfusion.Blazor.Cards
         }
     }
 
-    public class CardStacked : ComponentBase
+    public class CardStacked : SfWrapper
     {
-        [Parameter] public RenderFragment ChildContent { get; set; }
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder)
-        {
-            builder.OpenElement(0, "div");
-            builder.AddAttribute(1, "class", "e-card-stacked");
-            builder.AddContent(2, ChildContent);
-            builder.CloseElement();
-        }
+        public CardStacked() : base("e-card-stacked") { }
     }
 
-    public class CardFooter : ComponentBase
+    public class CardFooter : SfWrapper
     {
-        [Parameter] public RenderFragment ChildContent { get; set; }
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder)
-        {
-            builder.OpenElement(0, "div");
-            builder.AddAttribute(1, "class", "e-card-actions");
-            builder.AddContent(2, ChildContent);
-            builder.CloseElement();
-        }
+        public CardFooter() : base("e-card-actions") { }
     }
 
-    public class CardFooterContent : ComponentBase
+    public class CardFooterContent : SfWrapper
     {
-        [Parameter] public RenderFragment ChildContent { get; set; }
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder)
-        {
-            builder.OpenElement(0, "div");
-            builder.AddAttribute(1, "class", "e-card-footer-content");
-            builder.AddContent(2, ChildContent);
-            builder.CloseElement();
-        }
+        public CardFooterContent() : base("e-card-footer-content") { }
     }
 }

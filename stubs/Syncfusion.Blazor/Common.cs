@@ -15,6 +15,22 @@ namespace Syncfusion.Blazor
         WebApiAdaptor
     }
 
+    /// <summary>A plain div of one class around the child content (card parts, dialog buttons).</summary>
+    public abstract class SfWrapper : ComponentBase
+    {
+        private readonly string cssClass;
+        protected SfWrapper(string cssClass) => this.cssClass = cssClass;
+        [Parameter] public RenderFragment ChildContent { get; set; }
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", cssClass);
+            builder.AddContent(2, ChildContent);
+            builder.CloseElement();
+        }
+    }
+
     /// <summary>A component that settings children (columns, field settings, events …) register with.</summary>
     internal interface ISfParent
     {

@@ -77,17 +77,9 @@ namespace Syncfusion.Blazor.Popups
         }
     }
 
-    public class DialogButtons : ComponentBase
+    public class DialogButtons : SfWrapper
     {
-        [Parameter] public RenderFragment ChildContent { get; set; }
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder)
-        {
-            builder.OpenElement(0, "div");
-            builder.AddAttribute(1, "class", "e-footer-content");
-            builder.AddContent(2, ChildContent);
-            builder.CloseElement();
-        }
+        public DialogButtons() : base("e-footer-content") { }
     }
 
     public class DialogButton : ComponentBase
