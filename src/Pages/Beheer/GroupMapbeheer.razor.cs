@@ -31,9 +31,11 @@ namespace RennoLia.Client.Pages.Beheer
             maxitems = 20;
             IsEditorVisible = false;
             IsAddEditorVisible = false;
-            await GetAddressMappings();
+            // The names the table looks up come first: a render between the loads (when a load
+            // finishes at once) must not meet mappings without their wijken and groups.
             await GetWijken();
             await GetWaGroups();
+            await GetAddressMappings();
         }
         protected async Task GetAddressMappings()
         {
