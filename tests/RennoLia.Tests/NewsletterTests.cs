@@ -144,12 +144,12 @@ namespace RennoLia.Tests
             var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForElement("button.btn-info").Click();
-            cut.Find(".e-autocomplete input").Input("Proefweg");
+            cut.WaitForElement(".e-autocomplete input").Input("Proefweg");
             cut.WaitForAssertion(() => cut.Find(".e-autocomplete li").Click());
-            cut.Find(".e-maps").DoubleClick();
+            cut.WaitForElement(".e-maps").DoubleClick();
             cut.WaitForAssertion(() => Assert.Contains("2 Assen-Alert! deelnemers binnen een straal van 100m gevonden!", cut.Markup));
             cut.FindAll("button").Single(b => b.TextContent == "Doorgaan met 2 adressen").Click();
-            cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
+            cut.WaitForAssertion(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
             cut.WaitForAssertion(() => Assert.Contains("Nieuwsbrief 'Rond de Proefweg' aan '2' gebruikers versturen?", cut.Markup));
 
             cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();

@@ -107,12 +107,12 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Row(cut, "Pittelo"), Wait);
 
             Button(cut, "fa-plus").Click();
-            cut.Find(".e-dialog input.e-input").Change("Loon Zuid");
+            cut.WaitForElement(".e-dialog input.e-input").Change("Loon Zuid");
             cut.Find(".e-dialog textarea").Change("53.01,6.55 53.01,6.57 53.00,6.57");
             cut.Find(".e-dialog form").Submit();
             cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
             cut.WaitForAssertion(() => In(Row(cut, "Loon Zuid"), "Bewerken").Click(), Wait);
-            cut.Find(".e-dialog input.e-input").Change("Loon Noord");
+            cut.WaitForElement(".e-dialog input.e-input").Change("Loon Noord");
             cut.Find(".e-dialog form").Submit();
             cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
             cut.WaitForAssertion(() => Row(cut, "Loon Noord"), Wait);
@@ -121,7 +121,7 @@ namespace RennoLia.Tests
             var filter = cut.Find("input[placeholder^='Search group']");
             filter.Input("loon");
             filter.KeyUp(new KeyboardEventArgs());
-            Assert.Single(cut.Find("tbody").Children);
+            cut.WaitForAssertion(() => Assert.Single(cut.Find("tbody").Children), Wait);
 
             In(Row(cut, "Loon Noord"), "Verwijderen").Click();
             cut.WaitForAssertion(() => Assert.Contains("Loon Noord verwijderen?", cut.Find("#deleteAgModal").TextContent), Wait);
@@ -152,7 +152,7 @@ namespace RennoLia.Tests
             var filter = cut.Find("input[placeholder=Straatnaam]");
             filter.Input("eikenl");
             filter.KeyUp(new KeyboardEventArgs());
-            Assert.Single(cut.Find("tbody").Children);
+            cut.WaitForAssertion(() => Assert.Single(cut.Find("tbody").Children), Wait);
 
             In(Row(cut, "Eikenlaan"), "Verwijderen").Click();
             cut.Find("#deleteArtModal .btn-danger").Click();
