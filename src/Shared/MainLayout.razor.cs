@@ -38,6 +38,14 @@ namespace RennoLia.Client.Shared
         }
 
         /// <summary>
+        /// A new page comes in as new parameters: leave the error state so that page renders.
+        /// </summary>
+        protected override void OnParametersSet()
+        {
+            errorBoundry.Recover();
+        }
+
+        /// <summary>
         /// The sections run in a fixed order with ascending sequence numbers: header 0–4, content
         /// 5–14, footer 15–65, back-to-top 66–67. Reordering the calls without renumbering breaks
         /// the increasing sequence the diff relies on.

@@ -43,12 +43,17 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Exception_in_page_shows_notice_and_reaches_server()
+        public void Exception_in_page_shows_notice_reaches_server_and_next_page_renders()
         {
             var cut = Render<MainLayout>(p => p.Add(l => l.Body, b => { b.OpenComponent<Throwing>(0); b.CloseComponent(); }));
 
             Assert.Contains("onbekende technische fout", cut.Find(".alert-danger").TextContent);
             Eventually(() => Assert.Contains(Server.Store.SysMessages, m => m.Contains("kapot")));
+
+            // The next page renders instead of the notice.
+            cut.Render(p => p.Add(l => l.Body, b => b.AddMarkupContent(0, "<p id=\"body\">volgende</p>")));
+            Assert.Equal("volgende", cut.Find("#body").TextContent);
+            Assert.Empty(cut.FindAll(".alert-danger"));
         }
     }
 }
