@@ -15,7 +15,10 @@ namespace RennoLia.Shared.Services
 
         public async Task<Articles.Articles> GetNewsArticle(int artID)
         {
-            return await http.GetFromJsonAsync<Articles.Articles>("api/Article/" + artID);
+            // An unknown id (404) is no article, not a fault: the callers show the list instead.
+            var response = await http.GetAsync("api/Article/" + artID);
+            if (response.StatusCode == System.Net.HttpStatusCode.NotFound) return null;
+            return await response.EnsureSuccessStatusCode().Content.ReadFromJsonAsync<Articles.Articles>();
         }
     }
 }

@@ -74,7 +74,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta()
+        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta_and_an_unknown_id_the_list()
         {
             var head = Render<HeadOutlet>();
             var cut = Render<Uitgelicht>(p => p.Add(u => u.artID, 3));
@@ -87,6 +87,11 @@ namespace RennoLia.Tests
             head.WaitForAssertion(() => Assert.Equal("Fietsdiefstal bij het station",
                 head.Find("meta[property='og:title']").GetAttribute("content")));
             Assert.Equal("https://lannevik.example/berichten/uitgelicht/3", head.Find("meta[property='og:url']").GetAttribute("content"));
+
+            // An unknown id leaves the whole list and the fallback texts.
+            cut = Render<Uitgelicht>(p => p.Add(u => u.artID, 100013));
+            cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll("a[href^='/berichten/uitgelicht/']").Select(a => a.GetAttribute("href")).Distinct().Count()));
+            head.WaitForAssertion(() => Assert.Equal("LanneVik!", head.Find("meta[property='og:title']").GetAttribute("content")));
         }
 
         [Fact]
