@@ -138,6 +138,11 @@ namespace RennoLia.Tests
             Assert.DoesNotContain("Jan Hoekstra", cut.Markup);
             Assert.Contains(count, cut.Markup);
             Assert.NotNull(cut.Find("a[href='https://www.facebook.com/groups/peelo-alert']"));
+
+            // "Oost" is matched as a whole word, not inside "Kloosterveen".
+            var oost = Render<Wijkinfo>(p => p.Add(w => w.wijknaam, "Assen-Oost"));
+            oost.WaitForAssertion(() => Assert.Contains("Fatima el Amrani", oost.Markup));
+            Assert.DoesNotContain("Kees Smit", oost.Markup);
         }
 
         [Fact]

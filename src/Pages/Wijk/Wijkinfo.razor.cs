@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Security.Claims;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Localization;
 
@@ -131,7 +132,7 @@ namespace RennoLia.Client.Pages.Wijk
                 {
                     add = false;
                     string area = wijknaam.ToLower().Replace("assen-", "");
-                    if (agent.werkgebied.ToLower().Contains(area))
+                    if (Regex.IsMatch(agent.werkgebied.ToLower(), @"\b" + Regex.Escape(area) + @"\b"))
                     {
                         add = true;
                     }
