@@ -27,7 +27,7 @@ namespace RennoLia.Client.Shared
                             <li><i class=""fa fa-check fa-fw""></i> of een dader op <strong>heterdaad</strong> wordt betrapt op een strafbaar feit of het voorbereiden daarvan</li>
                             <li><i class=""fa fa-check fa-fw""></i> of een levensgevaarlijke of noodsutuatie ontstaat</li></ul>
                         Zo zijn alle buurtbewoners direct op de hoogte en kan men <strong>met elkaar uitkijken maar let altijd eerst op uw eigen veiligheid</strong>. 
-                        Ook meedoen via WhatsApp? Meld je dan aan via de <a href=""/Account/Register"">registratie</a> link in het hoofdmenu.
+                        Ook meedoen via WhatsApp? Meld je dan aan via de <a href=""authentication/register"">registratie</a> link in het hoofdmenu.
                     ";
 
         private const string MailAndTwitterMarkup =

@@ -59,6 +59,8 @@ namespace RennoLia.Tests
                 cut.FindAll("a[href^='wijkinfo/']").Select(a => a.GetAttribute("href"))));
             Assert.Contains("Platform", cut.Markup);
             cut.WaitForAssertion(() => Assert.Contains($" WhatsApp groepen verspreid over {Server.Store.Wijken.Count}", cut.Markup));
+            // The register link goes the footer's way, to the sign-in stand-in's register form.
+            Assert.Equal("authentication/register", cut.FindAll("a").Single(a => a.TextContent == "registratie").GetAttribute("href"));
         }
 
         [Fact]
