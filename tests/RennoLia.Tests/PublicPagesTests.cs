@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components.Web;
 using RennoLia.Client.Pages;
@@ -162,7 +163,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Privacy_terms_cookies_and_contact_pages_render()
+        public async Task Privacy_terms_cookies_and_contact_pages_render_and_a_contact_message_reaches_the_server()
         {
             Assert.Contains("Privacy verklaring", Render<AAPrivacy>().Markup);
             Assert.Contains("Gebruiksvoorwaarden", Render<AATerms>().Markup);
@@ -170,6 +171,11 @@ namespace RennoLia.Tests
             Assert.Contains("Hoe gebruiken wij cookies", cookies.Markup);
             Assert.Single(cookies.FindComponents<BytexDigital.Blazor.Components.CookieConsent.GDPRManager>());
             Assert.NotNull(Render<Contact>().Find("#contactForm"));
+
+            // What the contact form's script posts is kept and passed on as a system message.
+            var sent = await Server.CreateClient().PostAsJsonAsync("api/contact", new { name = "Anna", email = "anna@example.org", subject = "Vraag", message = "Hallo" });
+            sent.EnsureSuccessStatusCode();
+            Assert.Contains(Server.Store.SysMessages, m => m.Contains("anna@example.org") && m.Contains("Vraag") && m.Contains("Hallo"));
         }
     }
 }
