@@ -14,8 +14,19 @@ namespace BytexDigital.Blazor.Components.CookieConsent
         public async Task<bool> IsAcceptedAsync() =>
             await js.InvokeAsync<string>("localStorage.getItem", StorageKey) == "accepted";
 
-        public async Task AcceptAsync() => await js.InvokeVoidAsync("localStorage.setItem", StorageKey, "accepted");
+        /// <summary>Tells every consent block the new choice, so they all show it at once.</summary>
+        public event Action<bool> Changed;
 
-        public async Task RevokeAsync() => await js.InvokeVoidAsync("localStorage.removeItem", StorageKey);
+        public async Task AcceptAsync()
+        {
+            await js.InvokeVoidAsync("localStorage.setItem", StorageKey, "accepted");
+            Changed?.Invoke(true);
+        }
+
+        public async Task RevokeAsync()
+        {
+            await js.InvokeVoidAsync("localStorage.removeItem", StorageKey);
+            Changed?.Invoke(false);
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Cookie_choice_is_kept_in_localStorage_and_taken_back()
+        public void Cookie_choice_is_kept_in_localStorage_taken_back_and_shown_by_every_block()
         {
             JSInterop.Setup<string>("localStorage.getItem", "cookieConsent").SetResult(null);
             var cut = Render<MainLayout>();
@@ -33,13 +33,14 @@ namespace RennoLia.Tests
             cut.WaitForElement("footer .cookie-consent button").Click();
             Assert.Equal("accepted", JSInterop.VerifyInvoke("localStorage.setItem").Arguments[1]);
 
-            // After a reload the stored choice is read back and can be taken back.
+            // After a reload the stored choice is read back and can be taken back; on the cookies
+            // page its own block shows the change at once too.
             JSInterop.Setup<string>("localStorage.getItem", "cookieConsent").SetResult("accepted");
-            var reloaded = Render<MainLayout>();
-            reloaded.WaitForAssertion(() => Assert.Contains("Cookies verwijderen", reloaded.Find("footer .cookie-consent").TextContent));
+            var reloaded = Render<MainLayout>(p => p.Add(l => l.Body, b => { b.OpenComponent<AACookies>(0); b.CloseComponent(); }));
+            reloaded.WaitForAssertion(() => Assert.Equal(2, reloaded.FindAll(".cookie-consent").Count(b => b.TextContent.Contains("Cookies verwijderen"))));
             reloaded.Find("footer .cookie-consent button").Click();
             JSInterop.VerifyInvoke("localStorage.removeItem");
-            Assert.Contains("Cookies accepteren", reloaded.Find("footer .cookie-consent").TextContent);
+            Assert.Equal(2, reloaded.FindAll(".cookie-consent").Count(b => b.TextContent.Contains("Cookies accepteren")));
         }
 
         [Fact]
