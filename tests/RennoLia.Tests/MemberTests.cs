@@ -91,7 +91,7 @@ namespace RennoLia.Tests
         [Fact]
         public void Mijn_wijk_charts_the_monthly_totals_with_range_and_buurt_choice_and_top_lists()
         {
-            SignIn();
+            var user = SignIn();
             var cut = Render<MijnWijk>();
 
             cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".e-chart table").Count), TimeSpan.FromSeconds(5));
@@ -110,6 +110,16 @@ namespace RennoLia.Tests
             cut.Find("input[name='selbuurt'][value='Marsdijk-Zuid']").Change(true);
             cut.WaitForAssertion(() => Assert.Equal("Marsdijk-Zuid", cut.FindAll(".e-chart table")[1].QuerySelector("caption").TextContent));
             Assert.Contains("in de buurt Marsdijk-Zuid", cut.Markup);
+
+            // A member of each wijk of the data sees the wijk's chart and all its buurten to choose from.
+            foreach (var w in Server.Store.Wijken)
+            {
+                lock (Server.Store.Lock) user.WijkId = w.wijkNaam;
+                var buurten = Server.Store.WijkCijfers.Where(r => r.WijkId == w.wijkId && r.WijkBuurtCode.StartsWith("BU")).Select(r => r.WijkBuurtTitel).Distinct().ToList();
+                var page = Render<MijnWijk>();
+                page.WaitForAssertion(() => Assert.Equal(new[] { w.wijkNaam, buurten[0] }, page.FindAll(".e-chart table caption").Select(c => c.TextContent)), TimeSpan.FromSeconds(5));
+                Assert.Equal(buurten, page.FindAll("input[name='selbuurt']").Select(i => i.GetAttribute("value")));
+            }
         }
 
         [Fact]
