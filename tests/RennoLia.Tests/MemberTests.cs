@@ -76,6 +76,22 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public async Task Portal_of_a_member_registered_in_a_wijk_without_facebook_group_or_twitter_shows_neither_line()
+        {
+            var form = new Dictionary<string, string> { ["FirstName"] = "Bram", ["LastName"] = "Bos", ["Email"] = "bram@example.org", ["PhoneNumber"] = "",
+                ["StreetName"] = "Kerkstraat", ["HouseNumber"] = "2", ["PostCode"] = "9401 AB", ["City"] = "Assen", ["WijkId"] = "Centrum" };
+            await Server.CreateClient().PostAsync("Identity/Account/Register", new FormUrlEncodedContent(form));
+            Auth.SetAuthorized("bram@example.org");
+            Auth.SetClaims(new Claim("sub", Server.Store.FindUserByEmail("bram@example.org").Id));
+
+            var cut = Render<Portaal>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Het centrum van Assen", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.DoesNotContain("Facebook groep", cut.Markup);
+            Assert.DoesNotContain("Twitter account", cut.Markup);
+        }
+
+        [Fact]
         public void WhatsApp_re_add_request_is_confirmed_and_held_by_the_server()
         {
             var user = SignIn();
