@@ -68,6 +68,7 @@ namespace RennoLia.Tests
             Assert.Contains("Politie Inloop spreekuur", cut.Markup);
             Assert.Contains("Marsdijk ligt in het noordoosten", cut.Markup);
             Assert.Contains("Marsdijk-Noord", cut.Markup);
+            Assert.Contains("<p>0612345678</p>", cut.Markup);
 
             cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Profiel bewerken")).Click();
             cut.WaitForAssertion(() => Assert.Equal(new object[] { "/Identity/Account/Manage", "_self" }, JSInterop.VerifyInvoke("open").Arguments));
@@ -76,7 +77,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public async Task Portal_of_a_member_registered_in_a_wijk_without_facebook_group_or_twitter_shows_neither_line()
+        public async Task Portal_of_a_member_registered_without_phone_in_a_wijk_without_facebook_group_or_twitter_shows_none_of_these()
         {
             var form = new Dictionary<string, string> { ["FirstName"] = "Bram", ["LastName"] = "Bos", ["Email"] = "bram@example.org", ["PhoneNumber"] = "",
                 ["StreetName"] = "Kerkstraat", ["HouseNumber"] = "2", ["PostCode"] = "9401 AB", ["City"] = "Assen", ["WijkId"] = "Centrum" };
@@ -89,6 +90,8 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Assert.Contains("Het centrum van Assen", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.DoesNotContain("Facebook groep", cut.Markup);
             Assert.DoesNotContain("Twitter account", cut.Markup);
+            Assert.Equal(4, cut.FindAll("div[style*='orange']")[0].QuerySelectorAll("p").Length);
+            Assert.DoesNotContain("Opnieuw aan je buurt WhatsApp groep toegevoegd", cut.Markup);
         }
 
         [Fact]

@@ -109,7 +109,7 @@ namespace RennoLia.Server.Api
                     LastName = Val("LastName"),
                     NormalizedEmail = Val("Email").ToUpperInvariant(),
                     EmailConfirmed = true,
-                    PhoneNumber = Val("PhoneNumber"),
+                    PhoneNumber = Val("PhoneNumber") == "" ? null : Val("PhoneNumber"),
                     StreetName = Val("StreetName"),
                     HouseNumber = Val("HouseNumber"),
                     PostCode = Val("PostCode"),
