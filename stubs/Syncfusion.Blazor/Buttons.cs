@@ -134,7 +134,7 @@ namespace Syncfusion.Blazor.Buttons
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenElement(0, "span");
-            builder.AddAttribute(1, "class", ("e-chip " + CssClass).Trim());
+            builder.AddAttribute(1, "class", ("e-chip btn btn-light btn-sm m-1 " + CssClass).Trim());
             builder.AddAttribute(2, "onclick", EventCallback.Factory.Create(this, () => Parent?.ClickAsync(this) ?? Task.CompletedTask));
             builder.AddContent(3, Text);
             builder.CloseElement();
