@@ -68,11 +68,30 @@ namespace RennoLia.Tests
             Assert.Contains("Politie Inloop spreekuur", cut.Markup);
             Assert.Contains("Marsdijk ligt in het noordoosten", cut.Markup);
             Assert.Contains("Marsdijk-Noord", cut.Markup);
+            Assert.Contains("<p>0612345678</p>", cut.Markup);
 
             cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Profiel bewerken")).Click();
             cut.WaitForAssertion(() => Assert.Equal(new object[] { "/Identity/Account/Manage", "_self" }, JSInterop.VerifyInvoke("open").Arguments));
             cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Meer informatie")).Click();
             cut.WaitForAssertion(() => Assert.Equal("_blank", JSInterop.VerifyInvoke("open", 2)[1].Arguments[1]));
+        }
+
+        [Fact]
+        public async Task Portal_of_a_member_registered_without_phone_in_a_wijk_without_facebook_group_or_twitter_shows_none_of_these()
+        {
+            var form = new Dictionary<string, string> { ["FirstName"] = "Bram", ["LastName"] = "Bos", ["Email"] = "bram@example.org", ["PhoneNumber"] = "",
+                ["StreetName"] = "Kerkstraat", ["HouseNumber"] = "2", ["PostCode"] = "9401 AB", ["City"] = "Assen", ["WijkId"] = "Centrum" };
+            await Server.CreateClient().PostAsync("Identity/Account/Register", new FormUrlEncodedContent(form));
+            Auth.SetAuthorized("bram@example.org");
+            Auth.SetClaims(new Claim("sub", Server.Store.FindUserByEmail("bram@example.org").Id));
+
+            var cut = Render<Portaal>();
+
+            cut.WaitForAssertion(() => Assert.Contains("Het centrum van Assen", cut.Markup), TimeSpan.FromSeconds(5));
+            Assert.DoesNotContain("Facebook groep", cut.Markup);
+            Assert.DoesNotContain("Twitter account", cut.Markup);
+            Assert.Equal(4, cut.FindAll("div[style*='orange']")[0].QuerySelectorAll("p").Length);
+            Assert.DoesNotContain("Opnieuw aan je buurt WhatsApp groep toegevoegd", cut.Markup);
         }
 
         [Fact]
@@ -91,7 +110,7 @@ namespace RennoLia.Tests
         [Fact]
         public void Mijn_wijk_charts_the_monthly_totals_with_range_and_buurt_choice_and_top_lists()
         {
-            SignIn();
+            var user = SignIn();
             var cut = Render<MijnWijk>();
 
             cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".e-chart table").Count), TimeSpan.FromSeconds(5));
@@ -110,6 +129,16 @@ namespace RennoLia.Tests
             cut.Find("input[name='selbuurt'][value='Marsdijk-Zuid']").Change(true);
             cut.WaitForAssertion(() => Assert.Equal("Marsdijk-Zuid", cut.FindAll(".e-chart table")[1].QuerySelector("caption").TextContent));
             Assert.Contains("in de buurt Marsdijk-Zuid", cut.Markup);
+
+            // A member of each wijk of the data sees the wijk's chart and all its buurten to choose from.
+            foreach (var w in Server.Store.Wijken)
+            {
+                lock (Server.Store.Lock) user.WijkId = w.wijkNaam;
+                var buurten = Server.Store.WijkCijfers.Where(r => r.WijkId == w.wijkId && r.WijkBuurtCode.StartsWith("BU")).Select(r => r.WijkBuurtTitel).Distinct().ToList();
+                var page = Render<MijnWijk>();
+                page.WaitForAssertion(() => Assert.Equal(new[] { w.wijkNaam, buurten[0] }, page.FindAll(".e-chart table caption").Select(c => c.TextContent)), TimeSpan.FromSeconds(5));
+                Assert.Equal(buurten, page.FindAll("input[name='selbuurt']").Select(i => i.GetAttribute("value")));
+            }
         }
 
         [Fact]
