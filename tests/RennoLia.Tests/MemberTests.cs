@@ -137,9 +137,9 @@ namespace RennoLia.Tests
         {
             lock (Server.Store.Lock)
             {
-                Server.Store.Users.Add(new ApplicationUser { Id = "a", WijkId = "Peelo", JoinedWA = true });
-                Server.Store.Users.Add(new ApplicationUser { Id = "b", WijkId = "Peelo", JoinedWA = false });
-                Server.Store.Users.Add(new ApplicationUser { Id = "c", WijkId = "Nergenshuizen", JoinedWA = false });
+                Server.Store.Users.Add(new ApplicationUser { Id = "a", WijkId = "Peelo", JoinedWA = true, GeoLat = "53.01" });
+                Server.Store.Users.Add(new ApplicationUser { Id = "b", WijkId = "Peelo", JoinedWA = false, GeoLat = "53.01" });
+                Server.Store.Users.Add(new ApplicationUser { Id = "c", WijkId = "Peelo", JoinedWA = false }); // street not found: no coordinates
             }
             Auth.SetAuthorized("admin@example.org");
             Auth.SetRoles("Admin");

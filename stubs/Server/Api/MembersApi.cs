@@ -29,7 +29,7 @@ namespace RennoLia.Server.Api
 
             app.MapGet("api/users/countaddressproblems", (Store store) =>
             {
-                lock (store.Lock) return store.Users.Count(u => store.WijkNamed(u.WijkId) == null);
+                lock (store.Lock) return store.Users.Count(u => string.IsNullOrEmpty(u.GeoLat));
             });
 
             app.MapGet("api/wijkdata/user", (string uid, Store store) =>
