@@ -133,6 +133,25 @@ namespace RennoLia.Tests
             cut.FindAll("button").Single(b => b.TextContent == "Refresh").Click();
             cut.WaitForAssertion(() => Assert.Contains("verzonden aan 2 gebruikers: anna@example.org, bert@example.org", cut.Markup));
         }
+
+        [Fact]
+        public void Send_to_everyone_counts_every_user_and_logs_the_mailing()
+        {
+            SeedUser("fenna@example.org", "Pittelo");
+            SeedUser("gijs@example.org", "Loon");
+            var all = Server.Store.Users.Count;
+            var nb = Seed("Aan iedereen");
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForState(() => cut.Instance.nb.Id == nb.Id);
+            cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
+            cut.WaitForAssertion(() => Assert.Contains($"Nieuwsbrief 'Aan iedereen' aan '{all}' gebruikers versturen?", cut.Markup));
+
+            cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));
+            Eventually(() => Assert.Contains($"verzonden aan {all} gebruikers", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).Log));
+        }
     
         [Fact]
         public void Send_to_users_picked_on_the_map_around_a_searched_address()

@@ -228,9 +228,9 @@ namespace RennoLia.Client.Pages.Beheer
 
             udList = new List<MailRecipient>();
 
-            // Select-all takes every user through the "all" route and skips the per-district loop
-            // below.
-            if (allSelected)
+            // Allemaal or select-all takes every user through the "all" route and skips the
+            // per-district loop below.
+            if (allSelected || nb.TargetType == Nieuwsbrief.TargetTypes.Allemaal)
             {
                 List<MailRecipient>? users = await Http.GetFromJsonAsync<List<MailRecipient>>($"api/Nieuwsbrief/getusersforhood/{nb.Id}/all/{rolCoordinatoren.ToString()}");
                         
