@@ -153,8 +153,7 @@ namespace RennoLia.Client.Shared
         {
             if (!String.IsNullOrEmpty(DefaultLat))
             {
-                string newString = DefaultLat.Replace(".", ",");
-                lat = Convert.ToDouble(newString);
+                lat = Convert.ToDouble(DefaultLat, System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -163,8 +162,7 @@ namespace RennoLia.Client.Shared
 
             if (!String.IsNullOrEmpty(DefaultLon))
             {
-                string newString = DefaultLon.Replace(".", ",");
-                lon = Convert.ToDouble(newString);
+                lon = Convert.ToDouble(DefaultLon, System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -173,8 +171,7 @@ namespace RennoLia.Client.Shared
 
             if (!String.IsNullOrEmpty(ZoomFactor))
             {
-                string newString = ZoomFactor.Replace(".", ",");
-                zf = Convert.ToDouble(newString);
+                zf = Convert.ToDouble(ZoomFactor, System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

@@ -490,8 +490,7 @@ namespace RennoLia.Client.Shared
             StringValues LatString;
             if (QueryHelpers.ParseQuery(myUri.Query).TryGetValue("DefaultLat", out LatString))
             {
-                LatString = LatString.ToString().Replace(".", ",");
-                lat = Convert.ToDouble(LatString);
+                lat = Convert.ToDouble(LatString.ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -500,8 +499,7 @@ namespace RennoLia.Client.Shared
             StringValues LonString;
             if (QueryHelpers.ParseQuery(myUri.Query).TryGetValue("DefaultLon", out LonString))
             {
-                LonString = LonString.ToString().Replace(".", ",");
-                lon = Convert.ToDouble(LonString);
+                lon = Convert.ToDouble(LonString.ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -510,7 +508,7 @@ namespace RennoLia.Client.Shared
             StringValues ZoomFactorString;
             if (QueryHelpers.ParseQuery(myUri.Query).TryGetValue("ZoomFactor", out ZoomFactorString))
             {
-                // Unlike the coordinates, the zoom value is converted without replacing dots.
+                // Unlike the coordinates, the zoom value is parsed in the browser's culture.
                 zf = Convert.ToDouble(ZoomFactorString);
             }
             else

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -159,10 +160,13 @@ namespace RennoLia.Tests
             SeedUser("dirk@example.org", "Loon", "Proefweg", "53.05", "6.6");
             SeedUser("eva@example.org", "Loon", "Proefweg", "53.0502", "6.6");
             var nb = Seed("Rond de Proefweg", type: Nieuwsbrief.TargetTypes.gebruiker);
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+            Services.GetRequiredService<NavigationManager>().NavigateTo($"/beheer/nieuwsbriefverzenden/{nb.Id}?DefaultLat=53.05&DefaultLon=6.6");
             var toast = Render<AAToast>();
             var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForElement("button.btn-info").Click();
+            cut.WaitForAssertion(() => Assert.Equal("Centre: 53.05, 6.6", cut.Find(".e-maps-centre").TextContent));
             cut.WaitForElement(".e-autocomplete input").Input("Proefweg");
             cut.WaitForAssertion(() => cut.Find(".e-autocomplete li").Click());
             cut.WaitForElement(".e-maps").DoubleClick();

@@ -78,6 +78,16 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Map_of_a_user_is_centred_on_the_user_in_an_english_browser()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+            Seed("Kees", "Middelpunt");
+            IRenderedComponent<IComponent> cut = Render<Usermanager>();
+            cut.WaitForAssertion(() => In(Row(cut, "Middelpunt"), "Kaart").Click(), Wait);
+            cut.WaitForAssertion(() => Assert.Equal("Centre: 52.9936, 6.5614", cut.Find(".e-dialog .e-maps-centre").TextContent), Wait);
+        }
+
+        [Fact]
         public void Added_user_is_listed_a_second_with_that_email_is_refused_and_an_unknown_name_finds_nobody()
         {
             IRenderedComponent<IComponent> cut = Render<Usermanager>();
