@@ -78,6 +78,19 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Delete_dialog_shows_the_notes_of_the_user_to_delete()
+        {
+            var a = Seed("Anna", "Aantekening");
+            var b = Seed("Bob", "Blanco");
+            lock (Server.Store.Lock) { Server.Store.Notes[a.Id] = new() { "Notitie van Anna" }; Server.Store.Notes[b.Id] = new() { "Notitie van Bob" }; }
+            IRenderedComponent<IComponent> cut = Render<Usermanager>();
+            cut.WaitForAssertion(() => In(Row(cut, "Aantekening"), "Details").Click(), Wait);
+            cut.WaitForAssertion(() => Assert.Contains("Notitie van Anna", cut.Find("#userdetailsModal").TextContent), Wait);
+            In(Row(cut, "Blanco"), "Verwijderen").Click();
+            cut.WaitForAssertion(() => Assert.Equal("Notitie van Bob", cut.Find("#deluserModal tr:last-child td").TextContent), Wait);
+        }
+
+        [Fact]
         public void Map_of_a_user_is_centred_on_the_user_in_an_english_browser()
         {
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");

@@ -143,9 +143,11 @@ namespace RennoLia.Client.Pages.Beheer
             await GetUsers();
         }
 
-        protected void DeleteConfirm(string uid)
+        protected async Task DeleteConfirm(string uid)
         {
             aau = allUsers.FirstOrDefault(x => x.Id == uid);
+            usrNotes = await Http.GetFromJsonAsync<List<UserNotes>>("usr/getnotes?uid=" + uid);
+            StateHasChanged();
         }
 
         /// <summary>
