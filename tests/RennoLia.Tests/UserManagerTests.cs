@@ -160,9 +160,12 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Row(cut, "Kerkstraat"), Wait);
 
             Button(cut, "fa-plus").Click();
-            cut.WaitForAssertion(() => cut.Find(".e-dialog #Wijk").Change("5"), Wait);
+            cut.WaitForAssertion(() => cut.Find(".e-dialog textarea").Change("Larikslaan"), Wait);
+            cut.Find(".e-dialog form").Submit();
+            Assert.Equal(2, cut.FindAll(".e-dialog .validation-message").Count);
+            Assert.DoesNotContain(Server.Store.AddressMappings, m => m.StraatNaam == "Larikslaan");
+            cut.Find(".e-dialog #Wijk").Change("5");
             cut.Find(".e-dialog #AlertGroup").Change("3");
-            cut.Find(".e-dialog textarea").Change("Larikslaan");
             cut.Find(".e-dialog form").Submit();
             cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
             cut.WaitForAssertion(() => Assert.Equal("LariksPittelo", string.Concat(Row(cut, "Larikslaan").Children.Take(2).Select(td => td.TextContent))), Wait);
