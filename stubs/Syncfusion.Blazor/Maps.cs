@@ -1,7 +1,8 @@
 // Stand-in for Syncfusion.Blazor (not served by NuGet here): Syncfusion.Blazor.Maps — SfMaps is a map
 // renderer; this plain stand-in shows the centre, the zoom and each layer's markers (latitude,
 // longitude, shape, colour) as lists, fetches a layer's ShapeData URL (a GeoJSON FeatureCollection)
-// and lists the shapes' names, and a double-click fires OnDoubleClick with the current centre.
+// and lists the shapes' names while its data labels are visible, and a double-click fires
+// OnDoubleClick with the current centre.
 using System.Globalization;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -101,7 +102,7 @@ namespace Syncfusion.Blazor.Maps
         protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent);
     }
 
-    public class MapsLayer<TShape> : ComponentBase
+    public class MapsLayer<TShape> : ComponentBase, ISfParent
     {
         [Inject] private HttpClient Http { get; set; }
 
@@ -115,6 +116,10 @@ namespace Syncfusion.Blazor.Maps
 
         private string loadedUrl;
         private List<string> shapeNames = new();
+        private readonly List<object> children = new();
+        void ISfParent.Register(object child) => children.Add(child);
+        void ISfParent.Unregister(object child) => children.Remove(child);
+        void ISfParent.ChildChanged() => StateHasChanged();
 
         private string ShapeUrl => ShapeData as string
             ?? ShapeData?.GetType().GetProperties().Where(p => p.PropertyType == typeof(string))
@@ -152,7 +157,7 @@ namespace Syncfusion.Blazor.Maps
         {
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "e-maps-layer");
-            if (shapeNames.Count > 0)
+            if (shapeNames.Count > 0 && children.OfType<MapsDataLabelSettings>().Any(l => l.Visible))
             {
                 builder.OpenElement(2, "ul");
                 builder.AddAttribute(3, "class", "e-maps-shapes");
@@ -164,7 +169,7 @@ namespace Syncfusion.Blazor.Maps
                 }
                 builder.CloseElement();
             }
-            builder.AddContent(6, ChildContent);
+            SfUtil.Cascade(builder, 6, this, ChildContent);
             builder.CloseElement();
         }
     }
@@ -239,10 +244,14 @@ namespace Syncfusion.Blazor.Maps
         [Parameter] public string Color { get; set; }
     }
 
-    public class MapsDataLabelSettings : ComponentBase
+    public class MapsDataLabelSettings : ComponentBase, IDisposable
     {
+        [CascadingParameter] private ISfParent Parent { get; set; }
+        private readonly ChildLink link = new();
         [Parameter] public bool Visible { get; set; }
         [Parameter] public string LabelPath { get; set; }
+        protected override void OnParametersSet() => link.Update(Parent, this, Visible);
+        public void Dispose() => link.Dispose(this);
     }
 
     public class MapsShapeSettings : ComponentBase

@@ -193,8 +193,12 @@ namespace RennoLia.Tests
             var user = Seed("Marja", "Kaartmans");
             Services.GetRequiredService<NavigationManager>().NavigateTo("/beheer/map?DefaultLat=52.9935&DefaultLon=6.5614&ZoomFactor=18");
             IRenderedComponent<IComponent> cut = Render<Mapviewer>();
+            IElement NamesBox() => cut.FindAll(".e-checkbox-wrapper").Single(l => l.TextContent.Contains("WhatsApp groepnamen zichtbaar")).QuerySelector("input");
 
+            NamesBox().Change(true);
             cut.WaitForAssertion(() => Assert.Contains("Centrum Binnenstad", cut.Find(".e-maps-shapes").TextContent), Wait);
+            NamesBox().Change(false);
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-maps-shapes")), Wait);
             Assert.Equal("Centre: 52.9935, 6.5614", cut.Find(".e-maps-centre").TextContent);
             Assert.Equal("Zoom: 18", cut.Find(".e-maps-zoom").TextContent);
 
