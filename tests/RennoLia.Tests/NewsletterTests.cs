@@ -1,3 +1,4 @@
+using System.Globalization;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -133,6 +134,25 @@ namespace RennoLia.Tests
             cut.FindAll("button").Single(b => b.TextContent == "Refresh").Click();
             cut.WaitForAssertion(() => Assert.Contains("verzonden aan 2 gebruikers: anna@example.org, bert@example.org", cut.Markup));
         }
+
+        [Fact]
+        public void Send_to_everyone_counts_every_user_and_logs_the_mailing()
+        {
+            SeedUser("fenna@example.org", "Pittelo");
+            SeedUser("gijs@example.org", "Loon");
+            var all = Server.Store.Users.Count;
+            var nb = Seed("Aan iedereen");
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForState(() => cut.Instance.nb.Id == nb.Id);
+            cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
+            cut.WaitForAssertion(() => Assert.Contains($"Nieuwsbrief 'Aan iedereen' aan '{all}' gebruikers versturen?", cut.Markup));
+
+            cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));
+            Eventually(() => Assert.Contains($"verzonden aan {all} gebruikers", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).Log));
+        }
     
         [Fact]
         public void Send_to_users_picked_on_the_map_around_a_searched_address()
@@ -140,10 +160,13 @@ namespace RennoLia.Tests
             SeedUser("dirk@example.org", "Loon", "Proefweg", "53.05", "6.6");
             SeedUser("eva@example.org", "Loon", "Proefweg", "53.0502", "6.6");
             var nb = Seed("Rond de Proefweg", type: Nieuwsbrief.TargetTypes.gebruiker);
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+            Services.GetRequiredService<NavigationManager>().NavigateTo($"/beheer/nieuwsbriefverzenden/{nb.Id}?DefaultLat=53.05&DefaultLon=6.6");
             var toast = Render<AAToast>();
             var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForElement("button.btn-info").Click();
+            cut.WaitForAssertion(() => Assert.Equal("Centre: 53.05, 6.6", cut.Find(".e-maps-centre").TextContent));
             cut.WaitForElement(".e-autocomplete input").Input("Proefweg");
             cut.WaitForAssertion(() => cut.Find(".e-autocomplete li").Click());
             cut.WaitForElement(".e-maps").DoubleClick();

@@ -78,6 +78,29 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Delete_dialog_shows_the_notes_of_the_user_to_delete()
+        {
+            var a = Seed("Anna", "Aantekening");
+            var b = Seed("Bob", "Blanco");
+            lock (Server.Store.Lock) { Server.Store.Notes[a.Id] = new() { "Notitie van Anna" }; Server.Store.Notes[b.Id] = new() { "Notitie van Bob" }; }
+            IRenderedComponent<IComponent> cut = Render<Usermanager>();
+            cut.WaitForAssertion(() => In(Row(cut, "Aantekening"), "Details").Click(), Wait);
+            cut.WaitForAssertion(() => Assert.Contains("Notitie van Anna", cut.Find("#userdetailsModal").TextContent), Wait);
+            In(Row(cut, "Blanco"), "Verwijderen").Click();
+            cut.WaitForAssertion(() => Assert.Equal("Notitie van Bob", cut.Find("#deluserModal tr:last-child td").TextContent), Wait);
+        }
+
+        [Fact]
+        public void Map_of_a_user_is_centred_on_the_user_in_an_english_browser()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+            Seed("Kees", "Middelpunt");
+            IRenderedComponent<IComponent> cut = Render<Usermanager>();
+            cut.WaitForAssertion(() => In(Row(cut, "Middelpunt"), "Kaart").Click(), Wait);
+            cut.WaitForAssertion(() => Assert.Equal("Centre: 52.9936, 6.5614", cut.Find(".e-dialog .e-maps-centre").TextContent), Wait);
+        }
+
+        [Fact]
         public void Added_user_is_listed_a_second_with_that_email_is_refused_and_an_unknown_name_finds_nobody()
         {
             IRenderedComponent<IComponent> cut = Render<Usermanager>();
@@ -137,9 +160,12 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Row(cut, "Kerkstraat"), Wait);
 
             Button(cut, "fa-plus").Click();
-            cut.WaitForAssertion(() => cut.Find(".e-dialog #Wijk").Change("5"), Wait);
+            cut.WaitForAssertion(() => cut.Find(".e-dialog textarea").Change("Larikslaan"), Wait);
+            cut.Find(".e-dialog form").Submit();
+            Assert.Equal(2, cut.FindAll(".e-dialog .validation-message").Count);
+            Assert.DoesNotContain(Server.Store.AddressMappings, m => m.StraatNaam == "Larikslaan");
+            cut.Find(".e-dialog #Wijk").Change("5");
             cut.Find(".e-dialog #AlertGroup").Change("3");
-            cut.Find(".e-dialog textarea").Change("Larikslaan");
             cut.Find(".e-dialog form").Submit();
             cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
             cut.WaitForAssertion(() => Assert.Equal("LariksPittelo", string.Concat(Row(cut, "Larikslaan").Children.Take(2).Select(td => td.TextContent))), Wait);
@@ -167,8 +193,12 @@ namespace RennoLia.Tests
             var user = Seed("Marja", "Kaartmans");
             Services.GetRequiredService<NavigationManager>().NavigateTo("/beheer/map?DefaultLat=52.9935&DefaultLon=6.5614&ZoomFactor=18");
             IRenderedComponent<IComponent> cut = Render<Mapviewer>();
+            IElement NamesBox() => cut.FindAll(".e-checkbox-wrapper").Single(l => l.TextContent.Contains("WhatsApp groepnamen zichtbaar")).QuerySelector("input");
 
+            NamesBox().Change(true);
             cut.WaitForAssertion(() => Assert.Contains("Centrum Binnenstad", cut.Find(".e-maps-shapes").TextContent), Wait);
+            NamesBox().Change(false);
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-maps-shapes")), Wait);
             Assert.Equal("Centre: 52.9935, 6.5614", cut.Find(".e-maps-centre").TextContent);
             Assert.Equal("Zoom: 18", cut.Find(".e-maps-zoom").TextContent);
 
