@@ -40,7 +40,7 @@ namespace RennoLia.Server
                             .Split(new[] { '\n', ',', ';' }, StringSplitOptions.TrimEntries)
                             .Contains(street, StringComparer.OrdinalIgnoreCase));
                         if (mapping != null)
-                            user.AlertGroepId = mapping.AlertGroepId.ToString();
+                            user.AlertGroepId = AlertGroepen.FirstOrDefault(g => g.GroepId == mapping.AlertGroepId)?.GroepNaam;
                     }
                 }
             }

@@ -90,6 +90,7 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Assert.Contains("Het centrum van Assen", cut.Markup), TimeSpan.FromSeconds(5));
             Assert.DoesNotContain("Facebook groep", cut.Markup);
             Assert.DoesNotContain("Twitter account", cut.Markup);
+            Assert.Contains("WhatsApp groep is <b>Centrum Binnenstad!</b>", cut.Markup);
             Assert.Equal(4, cut.FindAll("div[style*='orange']")[0].QuerySelectorAll("p").Length);
             Assert.DoesNotContain("Opnieuw aan je buurt WhatsApp groep toegevoegd", cut.Markup);
         }
