@@ -227,11 +227,12 @@ namespace RennoLia.Client.Pages
         }
 
         /// <summary>
-        /// Shared header for both dialogs: the neighbourhood name followed by "-Alert!".
+        /// Shared header for both dialogs: the neighbourhood name followed by "-Alert!" (only
+        /// "-Alert!" while the neighbourhood data is still loading).
         /// </summary>
         private void RenderDialogHeader(RenderTreeBuilder header)
         {
-            header.AddContent(0, wd.wijkNaam);
+            header.AddContent(0, wd?.wijkNaam);
             header.AddContent(1, "-Alert!");
         }
 
@@ -363,11 +364,11 @@ namespace RennoLia.Client.Pages
                     builder.CloseElement();
                     builder.CloseElement();
                 }
-                if (wd.facebookUrl != null)
+                if (wd?.facebookUrl != null)
                 {
                     RenderSocialLink(builder, 16, "fa fa-facebook-official", "Mijn wijk Facebook groep is ", wd.facebookUrl);
                 }
-                if (wd.twitterUrl != null)
+                if (wd?.twitterUrl != null)
                 {
                     RenderSocialLink(builder, 17, "fa-brands fa-x-twitter", "Mijn wijk Twitter account is ", wd.twitterUrl);
                 }

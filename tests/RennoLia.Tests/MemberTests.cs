@@ -108,6 +108,42 @@ namespace RennoLia.Tests
             Assert.False(Server.Store.FindUserById(user.Id).JoinedWA);
         }
 
+        /// <summary>Holds the portal's wijk data request until the test lets it through, as a slow network would.</summary>
+        private class SlowWijkData : DelegatingHandler
+        {
+            public readonly TaskCompletionSource Reached = new(), Release = new();
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                if (request.RequestUri.AbsolutePath == "/api/wijkdata")
+                {
+                    Reached.TrySetResult();
+                    await Release.Task;
+                }
+                return await base.SendAsync(request, cancellationToken);
+            }
+        }
+
+        [Fact]
+        public void Portal_answers_clicks_and_opens_the_re_add_dialog_while_the_wijk_data_still_loads()
+        {
+            var slow = new SlowWijkData();
+            Services.AddScoped(_ => Server.CreateDefaultClient(slow));
+            SignIn();
+            var cut = Render<Portaal>();
+            Assert.True(slow.Reached.Task.Wait(TimeSpan.FromSeconds(15)));
+
+            // The user has loaded, the wijk data not yet: a click renders the page again.
+            cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Meer informatie")).Click();
+            cut.WaitForAssertion(() => Assert.Contains("Marsdijk-Noord", cut.Markup));
+            cut.FindAll(".e-chip").First(c => c.TextContent.Contains("Vraag het hier aan")).Click();
+            cut.WaitForAssertion(() => Assert.Equal("-Alert!", cut.Find(".e-dialog .e-dlg-header").TextContent));
+
+            slow.Release.SetResult();
+            cut.WaitForAssertion(() => Assert.Equal("Marsdijk-Alert!", cut.Find(".e-dialog .e-dlg-header").TextContent));
+            Assert.Contains("Mijn wijk Facebook groep is", cut.Markup);
+        }
+
         [Fact]
         public void Mijn_wijk_charts_the_monthly_totals_with_range_and_buurt_choice_and_top_lists()
         {
