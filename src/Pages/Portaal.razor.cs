@@ -571,11 +571,11 @@ namespace RennoLia.Client.Pages
         }
         /// <summary>
         /// The request dialog is closed before the call, and the result dialog opens only when the
-        /// service returns true. Because this handler is wired as a plain action, the component
-        /// re-renders once when it reaches the await. After the await nothing re-renders on its
-        /// own, so StateHasChanged is what shows the result dialog.
+        /// service returns true. The component re-renders when the handler reaches the await and
+        /// again when its task ends; a failed request surfaces through that task, so the layout
+        /// shows its error notice.
         /// </summary>
-        private async void WAReAddRequest()
+        private async Task WAReAddRequest()
         {
             WaReqIsVisible = false;
             WaResIsVisible = await AAUserService.WaReAddRequest(userObj.Id);
