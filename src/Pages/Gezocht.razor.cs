@@ -45,7 +45,8 @@ namespace RennoLia.Client.Pages
             builder.OpenElement(4, "div");
             builder.AddAttribute(5, "class", "container mx-auto");
 
-            // Only a null result shows the fallback; an empty list gives an empty section.
+            // Null (an empty or failed load) shows the fallback; the empty list held until the
+            // load ends gives an empty section.
             if (gezocht != null)
             {
                 builder.OpenElement(6, "section");
@@ -109,7 +110,8 @@ namespace RennoLia.Client.Pages
         protected override async Task OnInitializedAsync()
         {
             // The persons list is requested only after the notices succeed; if the first call
-            // throws, neither is updated and the exception is swallowed.
+            // throws, neither is updated. Notices left empty, loaded or not, become null, so the
+            // page shows its "no messages" text.
             try
             {
                 gezocht = await PolDataService.GetOpsporingsBerichten();
@@ -117,6 +119,7 @@ namespace RennoLia.Client.Pages
 
             }
             catch (Exception ex) { }
+            if (gezocht?.Count == 0) gezocht = null;
 
         }
     }

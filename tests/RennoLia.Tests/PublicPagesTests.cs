@@ -178,4 +178,20 @@ namespace RennoLia.Tests
             Assert.Contains(Server.Store.SysMessages, m => m.Contains("anna@example.org") && m.Contains("Vraag") && m.Contains("Hallo"));
         }
     }
+
+    /// <summary>The police feed pages on a server of its own, whose feeds hold nothing.</summary>
+    public class EmptyFeedsTests : ClientTest
+    {
+        public EmptyFeedsTests(ServerFactory server) : base(server) { }
+
+        [Fact]
+        public void Feed_pages_with_nothing_to_show_say_so()
+        {
+            lock (Server.Store.Lock)
+                Server.Store.Gezocht.Clear();
+
+            var gezocht = Render<Gezocht>();
+            gezocht.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", gezocht.Markup));
+        }
+    }
 }
