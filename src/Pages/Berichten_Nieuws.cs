@@ -114,8 +114,8 @@ namespace RennoLia.Client.Pages
                 }
             }
 
-            // The message appears only when both lists are null. Two empty lists render an empty
-            // container.
+            // The message appears only when both lists are null: after a load that left both
+            // empty, or failed. The two empty lists of the first render give an empty container.
             if (nieuws == null && nieuwsn == null)
             {
                 builder.AddMarkupContent(38, "<div class=\"row\"><div class=\"col-md-12 col-lg-12 col-xs-12\"><div class=\"services-item wow fadeInRight\" data-wow-delay=\"0.9s\"><div class=\"services-content\"><div class=\"newstitle\">Momenteel geen berichten beschikbaar...</div></div></div></div></div>");
@@ -129,13 +129,15 @@ namespace RennoLia.Client.Pages
             try
             {
                 // National news is fetched first. If that call throws, the local fetch is skipped
-                // and both lists keep their earlier values.
+                // and both lists keep their earlier values; a list left empty becomes null below.
                 nieuwsn = await PolDataService.GetNationalNews();
                 nieuws = await PolDataService.GetLocalNews();
             }
             catch (Exception)
             {
             }
+            if (nieuws?.Count == 0) nieuws = null;
+            if (nieuwsn?.Count == 0) nieuwsn = null;
         }
     }
 }

@@ -188,10 +188,16 @@ namespace RennoLia.Tests
         public void Feed_pages_with_nothing_to_show_say_so()
         {
             lock (Server.Store.Lock)
+            {
                 Server.Store.Gezocht.Clear();
+                Server.Store.Nieuws.Clear();
+                Server.Store.NieuwsNationaal.Clear();
+            }
 
             var gezocht = Render<Gezocht>();
             gezocht.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", gezocht.Markup));
+            var nieuws = Render<Berichten_Nieuws>();
+            nieuws.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", nieuws.Markup));
         }
     }
 }
