@@ -21,8 +21,8 @@ namespace RennoLia.Client.Pages
 
         /// <summary>
         /// Starts as an empty list, not null, so the first render (before loading finishes) shows
-        /// an empty row instead of the "no dossiers" message. It becomes null only if the service
-        /// returns null.
+        /// an empty row instead of the "no dossiers" message. It becomes null when the load gives
+        /// null, nothing or fails.
         /// </summary>
         private List<Opsporingsberichten> gezocht = new List<Opsporingsberichten>();
 
@@ -42,8 +42,8 @@ namespace RennoLia.Client.Pages
             builder.AddAttribute(7, "CurrentItem", "dossiers");
             builder.CloseComponent();
 
-            // The fallback message shows only for null; an empty list, or one where every item
-            // lacks an introduction, renders an empty row with no message.
+            // The fallback message shows only for null; the empty list before loading ends, or one
+            // where every item lacks an introduction, renders an empty row with no message.
             if (gezocht == null)
             {
                 builder.AddMarkupContent(8, "<div class=\"row\"><div class=\"col-md-12 col-lg-12 col-xs-12\"><div class=\"services-item wow fadeInRight\" data-wow-delay=\"0.9s\"><div class=\"services-content\"><div class=\"newstitle\">Momenteel geen dossiers beschikbaar...</div></div></div></div></div>");
@@ -140,13 +140,14 @@ namespace RennoLia.Client.Pages
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            // Any failure while loading leaves the list as it was, empty unless the call already
-            // returned, so the page renders without an error.
+            // A failure while loading leaves the list empty; an empty list then becomes null, so
+            // the page shows its "no dossiers" message.
             try
             {
                 gezocht = await PolDataService.GetGezochtDossiers();
             }
             catch (Exception ex) { }
+            if (gezocht?.Count == 0) gezocht = null;
         }
     }
 }

@@ -192,12 +192,15 @@ namespace RennoLia.Tests
                 Server.Store.Gezocht.Clear();
                 Server.Store.Nieuws.Clear();
                 Server.Store.NieuwsNationaal.Clear();
+                Server.Store.GezochtDossiers.Clear();
             }
 
             var gezocht = Render<Gezocht>();
             gezocht.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", gezocht.Markup));
             var nieuws = Render<Berichten_Nieuws>();
             nieuws.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", nieuws.Markup));
+            var dossiers = Render<Dossiers>();
+            dossiers.WaitForAssertion(() => Assert.Contains("Momenteel geen dossiers beschikbaar...", dossiers.Markup));
         }
     }
 }
