@@ -185,8 +185,9 @@ namespace RennoLia.Client.Pages
                 nieuws = nieuws.Where(x => x.Publish).OrderByDescending(x => x.Published).OrderByDescending(x => x.Pinned).ToList();
             }
             // Runs before OnParametersSetAsync, so art here is normally still the initial empty
-            // instance, and the loaded article's texts are set there instead.
-            if (art != null)
+            // instance without a Title: the fallback texts are set here, and the loaded article's
+            // texts there.
+            if (art != null && !string.IsNullOrEmpty(art.Title))
             {
                 pagetitle = art.Title;
                 pagedescription = art.Intro;

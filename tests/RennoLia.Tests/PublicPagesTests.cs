@@ -77,9 +77,14 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta_and_an_unknown_id_the_list()
+        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta_and_without_or_with_an_unknown_id_the_list()
         {
             var head = Render<HeadOutlet>();
+            // Without an id only the list shows, under the fallback texts.
+            Render<Uitgelicht>();
+            head.WaitForAssertion(() => Assert.Equal(new[] { "LanneVik!", "Samen maken wij Assen veilig" },
+                new[] { head.Find("title").TextContent, head.Find("meta[name='description']").GetAttribute("content") }));
+
             var cut = Render<Uitgelicht>(p => p.Add(u => u.artID, 3));
 
             cut.WaitForAssertion(() => Assert.Contains("gebruik een tweede slot", cut.Markup));
