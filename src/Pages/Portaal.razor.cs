@@ -227,11 +227,12 @@ namespace RennoLia.Client.Pages
         }
 
         /// <summary>
-        /// Shared header for both dialogs: the neighbourhood name followed by "-Alert!".
+        /// Shared header for both dialogs: the neighbourhood name followed by "-Alert!" (only
+        /// "-Alert!" while the neighbourhood data is still loading).
         /// </summary>
         private void RenderDialogHeader(RenderTreeBuilder header)
         {
-            header.AddContent(0, wd.wijkNaam);
+            header.AddContent(0, wd?.wijkNaam);
             header.AddContent(1, "-Alert!");
         }
 
@@ -363,11 +364,11 @@ namespace RennoLia.Client.Pages
                     builder.CloseElement();
                     builder.CloseElement();
                 }
-                if (wd.facebookUrl != null)
+                if (wd?.facebookUrl != null)
                 {
                     RenderSocialLink(builder, 16, "fa fa-facebook-official", "Mijn wijk Facebook groep is ", wd.facebookUrl);
                 }
-                if (wd.twitterUrl != null)
+                if (wd?.twitterUrl != null)
                 {
                     RenderSocialLink(builder, 17, "fa-brands fa-x-twitter", "Mijn wijk Twitter account is ", wd.twitterUrl);
                 }
@@ -570,11 +571,11 @@ namespace RennoLia.Client.Pages
         }
         /// <summary>
         /// The request dialog is closed before the call, and the result dialog opens only when the
-        /// service returns true. Because this handler is wired as a plain action, the component
-        /// re-renders once when it reaches the await. After the await nothing re-renders on its
-        /// own, so StateHasChanged is what shows the result dialog.
+        /// service returns true. The component re-renders when the handler reaches the await and
+        /// again when its task ends; a failed request surfaces through that task, so the layout
+        /// shows its error notice.
         /// </summary>
-        private async void WAReAddRequest()
+        private async Task WAReAddRequest()
         {
             WaReqIsVisible = false;
             WaResIsVisible = await AAUserService.WaReAddRequest(userObj.Id);

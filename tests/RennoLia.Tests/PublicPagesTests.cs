@@ -77,9 +77,14 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta_and_an_unknown_id_the_list()
+        public void Uitgelicht_shows_the_article_the_others_pinned_first_and_its_meta_and_without_or_with_an_unknown_id_the_list()
         {
             var head = Render<HeadOutlet>();
+            // Without an id only the list shows, under the fallback texts.
+            Render<Uitgelicht>();
+            head.WaitForAssertion(() => Assert.Equal(new[] { "LanneVik!", "Samen maken wij Assen veilig" },
+                new[] { head.Find("title").TextContent, head.Find("meta[name='description']").GetAttribute("content") }));
+
             var cut = Render<Uitgelicht>(p => p.Add(u => u.artID, 3));
 
             cut.WaitForAssertion(() => Assert.Contains("gebruik een tweede slot", cut.Markup));
@@ -176,6 +181,31 @@ namespace RennoLia.Tests
             var sent = await Server.CreateClient().PostAsJsonAsync("api/contact", new { name = "Anna", email = "anna@example.org", subject = "Vraag", message = "Hallo" });
             sent.EnsureSuccessStatusCode();
             Assert.Contains(Server.Store.SysMessages, m => m.Contains("anna@example.org") && m.Contains("Vraag") && m.Contains("Hallo"));
+        }
+    }
+
+    /// <summary>The police feed pages on a server of its own, whose feeds hold nothing.</summary>
+    public class EmptyFeedsTests : ClientTest
+    {
+        public EmptyFeedsTests(ServerFactory server) : base(server) { }
+
+        [Fact]
+        public void Feed_pages_with_nothing_to_show_say_so()
+        {
+            lock (Server.Store.Lock)
+            {
+                Server.Store.Gezocht.Clear();
+                Server.Store.Nieuws.Clear();
+                Server.Store.NieuwsNationaal.Clear();
+                Server.Store.GezochtDossiers.Clear();
+            }
+
+            var gezocht = Render<Gezocht>();
+            gezocht.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", gezocht.Markup));
+            var nieuws = Render<Berichten_Nieuws>();
+            nieuws.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", nieuws.Markup));
+            var dossiers = Render<Dossiers>();
+            dossiers.WaitForAssertion(() => Assert.Contains("Momenteel geen dossiers beschikbaar...", dossiers.Markup));
         }
     }
 }
