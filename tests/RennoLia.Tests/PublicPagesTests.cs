@@ -198,6 +198,10 @@ namespace RennoLia.Tests
                 Server.Store.Nieuws.Clear();
                 Server.Store.NieuwsNationaal.Clear();
                 Server.Store.GezochtDossiers.Clear();
+                Server.Store.Vermisten.Clear();
+                Server.Store.VermisteKinderen.Clear();
+                Server.Store.VermisteVolwassenen.Clear();
+                Server.Store.Ongeidentificeerden.Clear();
             }
 
             var gezocht = Render<Gezocht>();
@@ -206,6 +210,8 @@ namespace RennoLia.Tests
             nieuws.WaitForAssertion(() => Assert.Contains("Momenteel geen berichten beschikbaar...", nieuws.Markup));
             var dossiers = Render<Dossiers>();
             dossiers.WaitForAssertion(() => Assert.Contains("Momenteel geen dossiers beschikbaar...", dossiers.Markup));
+            var vermissingen = Render<Vermissingen>();
+            vermissingen.WaitForAssertion(() => Assert.Contains("Momenteel geen vermissingen beschikbaar...", vermissingen.Markup));
         }
     }
 }
