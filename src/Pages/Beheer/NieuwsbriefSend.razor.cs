@@ -157,35 +157,43 @@ namespace RennoLia.Client.Pages.Beheer
         }
 
         /// <summary>
-        /// async void: the caller cannot await this, and an exception thrown after the first await
-        /// is not returned to the caller.
+        /// async void: the caller cannot await this, so a failed request is caught here and shown
+        /// as an error.
         /// </summary>
         protected async void SendMailing()
         {
             // Disabled first so a second click cannot start another send while the requests run.
             senddisabled = true;
 
-            // set recipients list
-            await Http.PostAsJsonAsync($"api/Nieuwsbrief/setmailingtarget/", udList);
-
-            var message = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendMailing", nb);
-            if (message != null)
+            try
             {
-                if (message.StatusCode == HttpStatusCode.OK)
+                // set recipients list; the mailing is not sent when it is not stored
+                (await Http.PostAsJsonAsync($"api/Nieuwsbrief/setmailingtarget/", udList)).EnsureSuccessStatusCode();
+
+                var message = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendMailing", nb);
+                if (message != null)
                 {
-                    SummaryText = "Nieuwsbrief verzonden";
-                    ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = false });
+                    if (message.StatusCode == HttpStatusCode.OK)
+                    {
+                        SummaryText = "Nieuwsbrief verzonden";
+                        ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = false });
+                    }
+                    else
+                    {
+                        SummaryText = "Fout opgetreden bij het verzenden van de nieuwsbrief!";
+                        ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = true });
+                    }
+                    // The selection and resolved recipients are reset after either outcome, so another
+                    // send needs a new Continue.
+                    userList = "";
+                    udList.Clear();
+                    CloseSummary();
                 }
-                else
-                {
-                    SummaryText = "Fout opgetreden bij het verzenden van de nieuwsbrief!";
-                    ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = true });
-                }
-                // The selection and resolved recipients are reset after either outcome, so another
-                // send needs a new Continue.
-                userList = "";
-                udList.Clear();
-                CloseSummary();
+            }
+            catch (Exception)
+            {
+                SummaryText = "Fout opgetreden bij het verzenden van de nieuwsbrief!";
+                ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = true });
             }
             StateHasChanged();
         }
