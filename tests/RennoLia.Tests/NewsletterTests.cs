@@ -91,6 +91,24 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Edit_of_a_newsletter_deleted_meanwhile_says_it_was_not_saved_and_stays()
+        {
+            var nb = Seed("Verdwenen");
+            var nav = Services.GetRequiredService<NavigationManager>();
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefAdd>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForAssertion(() => Assert.Equal("Verdwenen", cut.Find("input.e-input").GetAttribute("value")));
+            lock (Server.Store.Lock) Server.Store.Nieuwsbrieven.Remove(nb);
+            cut.Find("input.e-input").Change("Verdwenen 2");
+            cut.Find("form").Submit();
+
+            toast.WaitForAssertion(() => Assert.Contains("Fout opgetreden bij het opslaan van de nieuwsbrief!", toast.Markup));
+            Assert.DoesNotContain("/beheer/nieuwsbrief", nav.Uri);
+            Assert.Equal("Verdwenen 2", cut.Find("input.e-input").GetAttribute("value"));
+        }
+
+        [Fact]
         public void Preview_shows_the_mail_and_sends_a_test_only_to_an_address()
         {
             var art = SeedArticle("Buurtpreventie");

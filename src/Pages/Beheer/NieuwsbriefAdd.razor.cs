@@ -1,3 +1,4 @@
+using RennoLia.Client.Services;
 using RennoLia.Shared.Articles;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor;
@@ -27,6 +28,8 @@ namespace RennoLia.Client.Pages.Beheer
         public int nbID { get; set; }
         [Inject]
         public NavigationManager NavigationManager { get; set; }
+        [Inject]
+        private ToastService ToastService { get; set; }
 
         public bool Pinned;
         public string selArt1;
@@ -164,16 +167,23 @@ namespace RennoLia.Client.Pages.Beheer
             nb.Log = "Nieuwsbrief aangemaakt";
             // Id 0 marks a newsletter that has not been stored yet, so it is POSTed; otherwise it
             // is PUT.
+            HttpResponseMessage response;
             if (nb.Id != 0)
             {
-                await Http.PutAsJsonAsync("api/Nieuwsbrief", nb);
+                response = await Http.PutAsJsonAsync("api/Nieuwsbrief", nb);
             }
             else
             {
-                await Http.PostAsJsonAsync("api/Nieuwsbrief", nb);
+                response = await Http.PostAsJsonAsync("api/Nieuwsbrief", nb);
             }
 
-            // Goes back to the list right after the request, whatever status code comes back.
+            // Goes back to the list once the server has stored it; otherwise the page stays with
+            // the user's changes and says so.
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Nieuwsbrief niet opgeslagen!", Content = "Fout opgetreden bij het opslaan van de nieuwsbrief!", IsError = true });
+                return;
+            }
             Cancel();
 
 
