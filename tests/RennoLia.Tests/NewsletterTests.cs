@@ -79,6 +79,8 @@ namespace RennoLia.Tests
             var a1 = SeedArticle("Eerste");
             var a2 = SeedArticle("Tweede");
             var nb = Seed("Oud onderwerp", a1.Id + "," + a2.Id, Nieuwsbrief.TargetTypes.gebruiker);
+            nb.DateCreated = new DateTime(2026, 3, 1, 10, 0, 0);
+            nb.Log = "01-03-2026 10:00 Nieuwsbrief aangemaakt\n02-03-2026 11:00 testmailing aan test@example.org";
             var cut = Render<NieuwsbriefAdd>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForAssertion(() => Assert.Equal("Oud onderwerp", cut.Find("input.e-input").GetAttribute("value")));
@@ -87,7 +89,8 @@ namespace RennoLia.Tests
             cut.Find("form").Submit();
 
             Eventually(() => Assert.Equal("Nieuw onderwerp 2", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).NewsSubject));
-            Assert.Equal(a1.Id + "," + a2.Id, Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).Articles);
+            var saved = Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id);
+            Assert.Equal((a1.Id + "," + a2.Id, nb.DateCreated, nb.Log), (saved.Articles, saved.DateCreated, saved.Log));
         }
 
         [Fact]

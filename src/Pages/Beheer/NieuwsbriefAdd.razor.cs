@@ -162,9 +162,12 @@ namespace RennoLia.Client.Pages.Beheer
             // string.
             nb.Articles = newarticles.TrimEnd(',');
             nb.TargetType = ddlVal;
-            // Set on every save, so editing also overwrites the creation time and log text.
-            nb.DateCreated = DateTime.Now;
-            nb.Log = "Nieuwsbrief aangemaakt";
+            // Set only for a new newsletter, so editing keeps the creation time and log.
+            if (nb.Id == 0)
+            {
+                nb.DateCreated = DateTime.Now;
+                nb.Log = "Nieuwsbrief aangemaakt";
+            }
             // Id 0 marks a newsletter that has not been stored yet, so it is POSTed; otherwise it
             // is PUT.
             HttpResponseMessage response;
