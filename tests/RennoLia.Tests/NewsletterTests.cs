@@ -132,6 +132,21 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Preview_of_a_deleted_newsletter_says_it_cannot_be_loaded_or_sent()
+        {
+            var nb = Seed("Al weg");
+            lock (Server.Store.Lock) Server.Store.Nieuwsbrieven.Remove(nb);
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefPreview>(p => p.Add(c => c.nbID, nb.Id));
+
+            toast.WaitForAssertion(() => Assert.Contains("Fout opgetreden bij het laden van de nieuwsbrief!", toast.Markup));
+            cut.InvokeAsync(() => cut.Find("input[type=email]").Input("test@example.org"));
+            cut.InvokeAsync(() => cut.Find("button.btn-info").Click());
+            toast.WaitForAssertion(() => Assert.Contains("Fout opgetreden bij het verzenden van de testmailing!", toast.Markup));
+            Assert.DoesNotContain("Preview verzonden", toast.Markup);
+        }
+
+        [Fact]
         public void Send_to_a_chosen_buurt_counts_its_wijk_users_and_logs_the_mailing()
         {
             SeedUser("anna@example.org", "Marsdijk");

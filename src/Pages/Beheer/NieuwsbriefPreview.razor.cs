@@ -58,6 +58,7 @@ namespace RennoLia.Client.Pages.Beheer
                 }
                 catch (Exception)
                 {
+                    ToastService.ShowToast(new ToastOption { Title = "Preview niet geladen!", Content = "Fout opgetreden bij het laden van de nieuwsbrief!", IsError = true });
                 }
             }
         }
@@ -71,10 +72,16 @@ namespace RennoLia.Client.Pages.Beheer
             }
             else
             {
-                // The response is discarded, so the success toast below shows even if the server
-                // rejects the request.
-                _ = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendTestMailing", nb);
-                ToastService.ShowToast(new ToastOption { Title = "Preview verzonden", Content = "We hebben de nieuwsbrief ter controle aan " + nb.TargetData + " verzonden!", IsError = false });
+                // The success toast shows only when the server accepts the request.
+                var response = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendTestMailing", nb);
+                if (response.IsSuccessStatusCode)
+                {
+                    ToastService.ShowToast(new ToastOption { Title = "Preview verzonden", Content = "We hebben de nieuwsbrief ter controle aan " + nb.TargetData + " verzonden!", IsError = false });
+                }
+                else
+                {
+                    ToastService.ShowToast(new ToastOption { Title = "Preview niet verzonden!", Content = "Fout opgetreden bij het verzenden van de testmailing!", IsError = true });
+                }
 
             }
         }
