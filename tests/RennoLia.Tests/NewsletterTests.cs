@@ -147,7 +147,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Send_to_a_chosen_buurt_counts_its_wijk_users_and_logs_the_mailing()
+        public async Task Send_to_chosen_buurten_counts_each_wijk_user_once_and_logs_the_mailing()
         {
             SeedUser("anna@example.org", "Marsdijk");
             SeedUser("bert@example.org", "Marsdijk");
@@ -160,10 +160,16 @@ namespace RennoLia.Tests
             cut.WaitForElement(".e-multiselect button");
             cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
             cut.WaitForState(() => cut.FindAll(".e-multiselect li.e-list-item").Any(li => li.TextContent.Trim() == "Marsdijk-Noord"));
-            cut.InvokeAsync(() => cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == "Marsdijk-Noord").QuerySelector("input").Change(true));
+            foreach (var buurt in new[] { "Marsdijk-Noord", "Marsdijk-Zuid" })
+                cut.InvokeAsync(() => cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == buurt).QuerySelector("input").Change(true));
             cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
             cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
             cut.WaitForAssertion(() => Assert.Contains("Nieuwsbrief 'Naar Marsdijk' aan '2' gebruikers versturen?", cut.Markup));
+
+            // Closing the summary and going on again finds the same users.
+            cut.InvokeAsync(() => cut.Find(".e-dialog").QuerySelectorAll("button").Single(b => b.TextContent == "Annuleren").Click());
+            await cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").ClickAsync(new()));
+            Assert.Equal("Nieuwsbrief 'Naar Marsdijk' aan '2' gebruikers versturen?", cut.Instance.SummaryText);
 
             cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();
             toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));

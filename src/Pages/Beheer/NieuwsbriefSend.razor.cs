@@ -270,14 +270,14 @@ namespace RennoLia.Client.Pages.Beheer
                 else if (nb.TargetType == Nieuwsbrief.TargetTypes.Wijk)
                 {
                     // One request per selected value; a user matched by several values is added
-                    // once per match, which raises the shown count.
+                    // once only, so the count and the mailing hold each user once.
                     string[] wijklist = nb.TargetData.Split(',');
                     
                     foreach (string w in wijklist)
                     {
                         List<MailRecipient> users = await Http.GetFromJsonAsync<List<MailRecipient>>($"api/Nieuwsbrief/getusersforhood/{nb.Id}/{w}/{rolCoordinatoren.ToString()}");
                         if (users != null)
-                            udList.AddRange(users);
+                            udList.AddRange(users.Where(u => !udList.Any(r => r.uid == u.uid)));
                     }
                 }
 
@@ -287,7 +287,10 @@ namespace RennoLia.Client.Pages.Beheer
                     SummaryText = "Nieuwsbrief '" + nb.NewsSubject + "' aan '" + udList.Count + "' gebruikers versturen?";
                     this.senddisabled = false;
 
-                    this.userList = ConvertMailingObjectToArray(udList);
+                    // A wijk selection stays in userList, as a later Continue reads it as buurt
+                    // names; picked users are replaced by the resolved uids.
+                    if (nb.TargetType == Nieuwsbrief.TargetTypes.gebruiker)
+                        this.userList = ConvertMailingObjectToArray(udList);
                 }
                 else
                 {
