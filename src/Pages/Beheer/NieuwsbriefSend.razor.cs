@@ -245,8 +245,8 @@ namespace RennoLia.Client.Pages.Beheer
                 if (users != null)
                     udList.AddRange(users);
 
-                // Reads users.Count directly, while the null check above guards only the AddRange.
-                SummaryText = "Nieuwsbrief '" + nb.NewsSubject + "' aan '" + users.Count + "' gebruikers versturen?";
+                // Counts udList, which holds no users when the server returns no list.
+                SummaryText = "Nieuwsbrief '" + nb.NewsSubject + "' aan '" + udList.Count + "' gebruikers versturen?";
 
                 // userList becomes the literal "all"; the per-user branch below instead replaces
                 // it with the resolved uids.
