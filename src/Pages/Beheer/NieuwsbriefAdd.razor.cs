@@ -198,8 +198,8 @@ namespace RennoLia.Client.Pages.Beheer
 
         public void art1ChangeHandler(Syncfusion.Blazor.DropDowns.ChangeEventArgs<string, Articles> args)
         {
-            // ItemData is null when the selection is cleared; the old id then stays in the slot
-            // and is still saved.
+            // ItemData is null when the selection is cleared; the bound value has then already
+            // emptied the slot.
             if (args.ItemData != null)
             {
                 selArt1 = args.ItemData.Id.ToString();
