@@ -79,6 +79,8 @@ namespace RennoLia.Tests
             var a1 = SeedArticle("Eerste");
             var a2 = SeedArticle("Tweede");
             var nb = Seed("Oud onderwerp", a1.Id + "," + a2.Id, Nieuwsbrief.TargetTypes.gebruiker);
+            nb.DateCreated = new DateTime(2026, 3, 1, 10, 0, 0);
+            nb.Log = "01-03-2026 10:00 Nieuwsbrief aangemaakt\n02-03-2026 11:00 testmailing aan test@example.org";
             var cut = Render<NieuwsbriefAdd>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForAssertion(() => Assert.Equal("Oud onderwerp", cut.Find("input.e-input").GetAttribute("value")));
@@ -87,7 +89,26 @@ namespace RennoLia.Tests
             cut.Find("form").Submit();
 
             Eventually(() => Assert.Equal("Nieuw onderwerp 2", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).NewsSubject));
-            Assert.Equal(a1.Id + "," + a2.Id, Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).Articles);
+            var saved = Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id);
+            Assert.Equal((a1.Id + "," + a2.Id, nb.DateCreated, nb.Log), (saved.Articles, saved.DateCreated, saved.Log));
+        }
+
+        [Fact]
+        public void Edit_of_a_newsletter_deleted_meanwhile_says_it_was_not_saved_and_stays()
+        {
+            var nb = Seed("Verdwenen");
+            var nav = Services.GetRequiredService<NavigationManager>();
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefAdd>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForAssertion(() => Assert.Equal("Verdwenen", cut.Find("input.e-input").GetAttribute("value")));
+            lock (Server.Store.Lock) Server.Store.Nieuwsbrieven.Remove(nb);
+            cut.Find("input.e-input").Change("Verdwenen 2");
+            cut.Find("form").Submit();
+
+            toast.WaitForAssertion(() => Assert.Contains("Fout opgetreden bij het opslaan van de nieuwsbrief!", toast.Markup));
+            Assert.DoesNotContain("/beheer/nieuwsbrief", nav.Uri);
+            Assert.Equal("Verdwenen 2", cut.Find("input.e-input").GetAttribute("value"));
         }
 
         [Fact]
@@ -111,7 +132,22 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Send_to_a_chosen_buurt_counts_its_wijk_users_and_logs_the_mailing()
+        public void Preview_of_a_deleted_newsletter_says_it_cannot_be_loaded_or_sent()
+        {
+            var nb = Seed("Al weg");
+            lock (Server.Store.Lock) Server.Store.Nieuwsbrieven.Remove(nb);
+            var toast = Render<AAToast>();
+            var cut = Render<NieuwsbriefPreview>(p => p.Add(c => c.nbID, nb.Id));
+
+            toast.WaitForAssertion(() => Assert.Contains("Fout opgetreden bij het laden van de nieuwsbrief!", toast.Markup));
+            cut.InvokeAsync(() => cut.Find("input[type=email]").Input("test@example.org"));
+            cut.InvokeAsync(() => cut.Find("button.btn-info").Click());
+            toast.WaitForAssertion(() => Assert.Contains("Fout opgetreden bij het verzenden van de testmailing!", toast.Markup));
+            Assert.DoesNotContain("Preview verzonden", toast.Markup);
+        }
+
+        [Fact]
+        public async Task Send_to_chosen_buurten_counts_each_wijk_user_once_and_logs_the_mailing()
         {
             SeedUser("anna@example.org", "Marsdijk");
             SeedUser("bert@example.org", "Marsdijk");
@@ -124,10 +160,16 @@ namespace RennoLia.Tests
             cut.WaitForElement(".e-multiselect button");
             cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
             cut.WaitForState(() => cut.FindAll(".e-multiselect li.e-list-item").Any(li => li.TextContent.Trim() == "Marsdijk-Noord"));
-            cut.InvokeAsync(() => cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == "Marsdijk-Noord").QuerySelector("input").Change(true));
+            foreach (var buurt in new[] { "Marsdijk-Noord", "Marsdijk-Zuid" })
+                cut.InvokeAsync(() => cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == buurt).QuerySelector("input").Change(true));
             cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
             cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
             cut.WaitForAssertion(() => Assert.Contains("Nieuwsbrief 'Naar Marsdijk' aan '2' gebruikers versturen?", cut.Markup));
+
+            // Closing the summary and going on again finds the same users.
+            cut.InvokeAsync(() => cut.Find(".e-dialog").QuerySelectorAll("button").Single(b => b.TextContent == "Annuleren").Click());
+            await cut.InvokeAsync(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").ClickAsync(new()));
+            Assert.Equal("Nieuwsbrief 'Naar Marsdijk' aan '2' gebruikers versturen?", cut.Instance.SummaryText);
 
             cut.FindAll("button").Single(b => b.TextContent == "Verzenden").Click();
             toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));

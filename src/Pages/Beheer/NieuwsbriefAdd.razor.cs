@@ -1,3 +1,4 @@
+using RennoLia.Client.Services;
 using RennoLia.Shared.Articles;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor;
@@ -27,6 +28,8 @@ namespace RennoLia.Client.Pages.Beheer
         public int nbID { get; set; }
         [Inject]
         public NavigationManager NavigationManager { get; set; }
+        [Inject]
+        private ToastService ToastService { get; set; }
 
         public bool Pinned;
         public string selArt1;
@@ -159,21 +162,31 @@ namespace RennoLia.Client.Pages.Beheer
             // string.
             nb.Articles = newarticles.TrimEnd(',');
             nb.TargetType = ddlVal;
-            // Set on every save, so editing also overwrites the creation time and log text.
-            nb.DateCreated = DateTime.Now;
-            nb.Log = "Nieuwsbrief aangemaakt";
+            // Set only for a new newsletter, so editing keeps the creation time and log.
+            if (nb.Id == 0)
+            {
+                nb.DateCreated = DateTime.Now;
+                nb.Log = "Nieuwsbrief aangemaakt";
+            }
             // Id 0 marks a newsletter that has not been stored yet, so it is POSTed; otherwise it
             // is PUT.
+            HttpResponseMessage response;
             if (nb.Id != 0)
             {
-                await Http.PutAsJsonAsync("api/Nieuwsbrief", nb);
+                response = await Http.PutAsJsonAsync("api/Nieuwsbrief", nb);
             }
             else
             {
-                await Http.PostAsJsonAsync("api/Nieuwsbrief", nb);
+                response = await Http.PostAsJsonAsync("api/Nieuwsbrief", nb);
             }
 
-            // Goes back to the list right after the request, whatever status code comes back.
+            // Goes back to the list once the server has stored it; otherwise the page stays with
+            // the user's changes and says so.
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Nieuwsbrief niet opgeslagen!", Content = "Fout opgetreden bij het opslaan van de nieuwsbrief!", IsError = true });
+                return;
+            }
             Cancel();
 
 
@@ -185,8 +198,8 @@ namespace RennoLia.Client.Pages.Beheer
 
         public void art1ChangeHandler(Syncfusion.Blazor.DropDowns.ChangeEventArgs<string, Articles> args)
         {
-            // ItemData is null when the selection is cleared; the old id then stays in the slot
-            // and is still saved.
+            // ItemData is null when the selection is cleared; the bound value has then already
+            // emptied the slot.
             if (args.ItemData != null)
             {
                 selArt1 = args.ItemData.Id.ToString();

@@ -157,35 +157,43 @@ namespace RennoLia.Client.Pages.Beheer
         }
 
         /// <summary>
-        /// async void: the caller cannot await this, and an exception thrown after the first await
-        /// is not returned to the caller.
+        /// async void: the caller cannot await this, so a failed request is caught here and shown
+        /// as an error.
         /// </summary>
         protected async void SendMailing()
         {
             // Disabled first so a second click cannot start another send while the requests run.
             senddisabled = true;
 
-            // set recipients list
-            await Http.PostAsJsonAsync($"api/Nieuwsbrief/setmailingtarget/", udList);
-
-            var message = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendMailing", nb);
-            if (message != null)
+            try
             {
-                if (message.StatusCode == HttpStatusCode.OK)
+                // set recipients list; the mailing is not sent when it is not stored
+                (await Http.PostAsJsonAsync($"api/Nieuwsbrief/setmailingtarget/", udList)).EnsureSuccessStatusCode();
+
+                var message = await Http.PostAsJsonAsync($"api/Nieuwsbrief/SendMailing", nb);
+                if (message != null)
                 {
-                    SummaryText = "Nieuwsbrief verzonden";
-                    ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = false });
+                    if (message.StatusCode == HttpStatusCode.OK)
+                    {
+                        SummaryText = "Nieuwsbrief verzonden";
+                        ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = false });
+                    }
+                    else
+                    {
+                        SummaryText = "Fout opgetreden bij het verzenden van de nieuwsbrief!";
+                        ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = true });
+                    }
+                    // The selection and resolved recipients are reset after either outcome, so another
+                    // send needs a new Continue.
+                    userList = "";
+                    udList.Clear();
+                    CloseSummary();
                 }
-                else
-                {
-                    SummaryText = "Fout opgetreden bij het verzenden van de nieuwsbrief!";
-                    ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = true });
-                }
-                // The selection and resolved recipients are reset after either outcome, so another
-                // send needs a new Continue.
-                userList = "";
-                udList.Clear();
-                CloseSummary();
+            }
+            catch (Exception)
+            {
+                SummaryText = "Fout opgetreden bij het verzenden van de nieuwsbrief!";
+                ToastService.ShowToast(new ToastOption { Title = "Preview verzenden", Content = SummaryText, IsError = true });
             }
             StateHasChanged();
         }
@@ -237,8 +245,8 @@ namespace RennoLia.Client.Pages.Beheer
                 if (users != null)
                     udList.AddRange(users);
 
-                // Reads users.Count directly, while the null check above guards only the AddRange.
-                SummaryText = "Nieuwsbrief '" + nb.NewsSubject + "' aan '" + users.Count + "' gebruikers versturen?";
+                // Counts udList, which holds no users when the server returns no list.
+                SummaryText = "Nieuwsbrief '" + nb.NewsSubject + "' aan '" + udList.Count + "' gebruikers versturen?";
 
                 // userList becomes the literal "all"; the per-user branch below instead replaces
                 // it with the resolved uids.
@@ -262,14 +270,14 @@ namespace RennoLia.Client.Pages.Beheer
                 else if (nb.TargetType == Nieuwsbrief.TargetTypes.Wijk)
                 {
                     // One request per selected value; a user matched by several values is added
-                    // once per match, which raises the shown count.
+                    // once only, so the count and the mailing hold each user once.
                     string[] wijklist = nb.TargetData.Split(',');
                     
                     foreach (string w in wijklist)
                     {
                         List<MailRecipient> users = await Http.GetFromJsonAsync<List<MailRecipient>>($"api/Nieuwsbrief/getusersforhood/{nb.Id}/{w}/{rolCoordinatoren.ToString()}");
                         if (users != null)
-                            udList.AddRange(users);
+                            udList.AddRange(users.Where(u => !udList.Any(r => r.uid == u.uid)));
                     }
                 }
 
@@ -279,7 +287,10 @@ namespace RennoLia.Client.Pages.Beheer
                     SummaryText = "Nieuwsbrief '" + nb.NewsSubject + "' aan '" + udList.Count + "' gebruikers versturen?";
                     this.senddisabled = false;
 
-                    this.userList = ConvertMailingObjectToArray(udList);
+                    // A wijk selection stays in userList, as a later Continue reads it as buurt
+                    // names; picked users are replaced by the resolved uids.
+                    if (nb.TargetType == Nieuwsbrief.TargetTypes.gebruiker)
+                        this.userList = ConvertMailingObjectToArray(udList);
                 }
                 else
                 {
