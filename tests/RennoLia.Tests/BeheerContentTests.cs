@@ -2,6 +2,7 @@ using System.Security.Claims;
 using Bunit;
 using Microsoft.AspNetCore.Components.Forms;
 using RennoLia.Client.Pages.Beheer;
+using RennoLia.Client.Shared;
 using RennoLia.Shared;
 using RennoLia.Shared.Articles;
 using RennoLia.Shared.TwitterData;
@@ -163,6 +164,44 @@ namespace RennoLia.Tests
             Do(cut, () => Button(cut, "Delete").Click());
             Eventually(() => Assert.DoesNotContain(Server.Store.Boas, b => b.uid == boa.uid));
         }
+
+        [Fact]
+        public void Boa_photo_goes_to_the_boa_of_the_uploader_used_not_the_selected_row()
+        {
+            var een = new WijkBoa { uid = "foto-een", naam = "Foto Boa Een", werkgebied = "Peelo", afbeelding = "" };
+            var twee = new WijkBoa { uid = "foto-twee", naam = "Foto Boa Twee", werkgebied = "Loon", afbeelding = "" };
+            lock (Server.Store.Lock) Server.Store.Boas.AddRange(new[] { een, twee });
+            var cut = Render<Boabeheer>();
+            cut.WaitForAssertion(() => Assert.Contains("Foto Boa Twee", cut.Find(".e-grid").TextContent));
+
+            Do(cut, () => RowOf(cut, "Foto Boa Een").Click());
+            Uploader(cut, "Foto Boa Twee").UploadFiles(InputFileContent.CreateFromText("png", "foto-twee.png"));
+            Eventually(() => Assert.Equal("foto-twee.png", Server.Store.Boas.Single(b => b.uid == "foto-twee").afbeelding));
+            Assert.Equal("", Server.Store.Boas.Single(b => b.uid == "foto-een").afbeelding);
+        }
+
+        [Fact]
+        public void Boa_photo_changes_for_a_boa_deleted_meanwhile_show_an_error()
+        {
+            var boa = new WijkBoa { uid = "weg-boa", naam = "Weg Boa", werkgebied = "Peelo", afbeelding = "weg.png" };
+            lock (Server.Store.Lock) Server.Store.Boas.Add(boa);
+            var toast = Render<AAToast>();
+            var cut = Render<Boabeheer>();
+            cut.WaitForAssertion(() => Assert.NotNull(RowOf(cut, "Weg Boa").QuerySelector(".buttondelete")));
+            lock (Server.Store.Lock) Server.Store.Boas.Remove(boa);
+
+            Do(cut, () => RowOf(cut, "Weg Boa").QuerySelector(".buttondelete").Click());
+            toast.WaitForAssertion(() => Assert.Contains("Afbeelding niet verwijderd", toast.Markup));
+            Uploader(cut, "Weg Boa").UploadFiles(InputFileContent.CreateFromText("png", "weg-nieuw.png"));
+            toast.WaitForAssertion(() => Assert.Contains("Afbeelding niet opgeslagen", toast.Markup));
+        }
+
+        private static AngleSharp.Dom.IElement RowOf(IRenderedComponent<Boabeheer> cut, string naam) =>
+            cut.FindAll("tr.e-row").First(r => r.TextContent.Contains(naam));
+
+        /// <summary>The uploader in the row of the named BOA.</summary>
+        private static IRenderedComponent<InputFile> Uploader(IRenderedComponent<Boabeheer> cut, string naam) =>
+            cut.FindComponents<InputFile>()[cut.FindAll("tr.e-row").ToList().FindIndex(r => r.TextContent.Contains(naam))];
 
         /// <summary>Finds and acts in one step on the renderer, so no render comes in between.</summary>
         private static void Do(IRenderedComponent<Boabeheer> cut, Action action) => cut.InvokeAsync(action);

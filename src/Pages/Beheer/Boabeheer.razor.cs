@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Components.Routing;
 using Syncfusion.Blazor.Grids;
 using System.Net.Http.Json;
 using System.Net.Http;
+using RennoLia.Client.Services;
 using RennoLia.Shared;
 using RennoLia.Shared.WijkBoaData;
 using Syncfusion.Blazor.Inputs;
@@ -27,24 +28,38 @@ public partial class Boabeheer : ComponentBase
         Console.WriteLine(e.Error.Message);
         Console.WriteLine(e.Error.StackTrace);
     }
+    [Inject]
+    ToastService? ToastService { get; set; }
+
     /// <summary>
-    /// Set by RowSelectHandler; upload results are written to whichever row was last selected, not
-    /// necessarily the row whose uploader was used.
+    /// Set by RowSelectHandler; upload results go to the row whose uploader was used, which the
+    /// uploader passes to UploadSuccessHandler.
     /// </summary>
     WijkBoa? selboa = null;
-    public void UploadSuccessHandler(Syncfusion.Blazor.Inputs.SuccessEventArgs args)
+    public async Task UploadSuccessHandler(Syncfusion.Blazor.Inputs.SuccessEventArgs args, WijkBoa boa)
     {
         // A removal only clears the file name locally; no update is sent to the server.
         if (args.Operation == "remove")
         {
-            selboa!.afbeelding = "";
+            boa.afbeelding = "";
             return;
         }
         var fileName = args.File.Name;
-        selboa!.afbeelding = fileName;
+        boa.afbeelding = fileName;
         // Stores the uploaded file name on the officer record so the grid can build the image path
         // from it.
-        Http!.PutAsJsonAsync("api/BoaBeheer", selboa);
+        try
+        {
+            var response = await Http!.PutAsJsonAsync("api/BoaBeheer", boa);
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService!.ShowToast(new ToastOption { Title = "Afbeelding niet opgeslagen", Content = (int)response.StatusCode + " " + response.StatusCode, IsError = true });
+            }
+        }
+        catch (Exception ex)
+        {
+            ToastService!.ShowToast(new ToastOption { Title = "Afbeelding niet opgeslagen", Content = ex.Message, IsError = true });
+        }
     }
     private void OnFailureHandler(Syncfusion.Blazor.Inputs.FailureEventArgs args)
     {
@@ -56,8 +71,20 @@ public partial class Boabeheer : ComponentBase
 
     protected async void DeleteImage(WijkBoa wb)
     {
-        await Http!.PostAsJsonAsync("api/BoaBeheer/DeleteImage", wb);
-        // Reloads the grid rows so the default image appears after deletion.
-        await Grid!.Refresh();
+        try
+        {
+            var response = await Http!.PostAsJsonAsync("api/BoaBeheer/DeleteImage", wb);
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService!.ShowToast(new ToastOption { Title = "Afbeelding niet verwijderd", Content = (int)response.StatusCode + " " + response.StatusCode, IsError = true });
+                return;
+            }
+            // Reloads the grid rows so the default image appears after deletion.
+            await Grid!.Refresh();
+        }
+        catch (Exception ex)
+        {
+            ToastService!.ShowToast(new ToastOption { Title = "Afbeelding niet verwijderd", Content = ex.Message, IsError = true });
+        }
     }
 }
