@@ -6,6 +6,7 @@ using RennoLia.Client.Shared;
 using RennoLia.Shared;
 using RennoLia.Shared.Articles;
 using RennoLia.Shared.TwitterData;
+using RennoLia.Server;
 using RennoLia.Shared.WijkBoaData;
 using AppUser = RennoLia.Shared.ApplicationUser.ApplicationUser;
 
@@ -129,6 +130,30 @@ namespace RennoLia.Tests
             cut.WaitForElement(".e-dialog input.form-control").Change("Testsite hernoemd");
             cut.Find(".e-dialog form").Submit();
             Eventually(() => Assert.Equal("Testsite hernoemd", Server.Store.Sites.Single(s => s.cityId == site.cityId).cityName));
+        }
+
+        [Fact]
+        public void Site_edit_that_is_cancelled_or_refused_loses_nothing_and_shows_nothing_false()
+        {
+            var site = new AAParams { cityName = "Annuleersite" };
+            lock (Server.Store.Lock) { site.cityId = Store.NextId(Server.Store.Sites, s => s.cityId); Server.Store.Sites.Add(site); }
+            var toast = Render<AAToast>();
+            var cut = Render<Sitebeheer>();
+            cut.WaitForAssertion(() => Assert.Contains("Annuleersite", cut.Find("tbody").TextContent));
+
+            cut.FindAll("tbody tr").First(r => r.TextContent.Contains("Annuleersite")).QuerySelector("button").Click();
+            cut.WaitForElement(".e-dialog input.form-control").Change("Nooit opgeslagen");
+            cut.FindAll(".e-dialog button").Single(b => b.TextContent == "Annuleren").Click();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")));
+            Assert.Contains("Annuleersite", cut.Find("tbody").TextContent);
+            Assert.Equal("Annuleersite", Server.Store.Sites.Single(s => s.cityId == site.cityId).cityName);
+
+            cut.FindAll("tbody tr").First(r => r.TextContent.Contains("Annuleersite")).QuerySelector("button").Click();
+            cut.WaitForElement(".e-dialog input.form-control").Change("Geweigerd");
+            lock (Server.Store.Lock) Server.Store.Sites.Remove(site);
+            cut.Find(".e-dialog form").Submit();
+            toast.WaitForAssertion(() => Assert.Contains("Site niet opgeslagen", toast.Markup));
+            Assert.Equal("Geweigerd", cut.Find(".e-dialog input.form-control").GetAttribute("value"));
         }
 
         [Fact]

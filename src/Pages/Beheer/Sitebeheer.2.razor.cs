@@ -168,10 +168,12 @@ namespace RennoLia.Client.Pages.Beheer
             // Clicking submit runs validation first, and only calls the dialog's save callback
             // (UpdateSiteData or AddSiteData) if the form is valid.
             builder.AddMarkupContent(18, "<button type=\"submit\" class=\"btn btn-common\">Opslaan</button>\r\n                        ");
+            // type="button", so cancelling does not also submit the form.
             builder.OpenElement(19, "button");
-            builder.AddAttribute(20, "class", "btn btn-border");
-            builder.AddAttribute(21, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
-            builder.AddContent(22, "Annuleren");
+            builder.AddAttribute(20, "type", "button");
+            builder.AddAttribute(21, "class", "btn btn-border");
+            builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
+            builder.AddContent(23, "Annuleren");
             builder.CloseElement();
             builder.CloseElement();
         }

@@ -14,6 +14,9 @@ namespace RennoLia.Client.Pages.Beheer
         [Inject]
         private HttpClient Http { get; set; }
 
+        [Inject]
+        private ToastService ToastService { get; set; }
+
         public List<AAParams> siteList = new List<AAParams>();
 
         public AAParams sd = new AAParams();
@@ -37,8 +40,9 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected void EditSite(int cityID)
         {
-            // No matching cityId leaves sd null while the editor still opens.
-            sd = siteList.FirstOrDefault(x => x.cityId == cityID);
+            // No matching cityId leaves sd null while the editor still opens. The editor gets a copy,
+            // so a cancelled edit leaves the listed site as it was.
+            sd = siteList.Where(x => x.cityId == cityID).Select(x => new AAParams { cityId = x.cityId, cityName = x.cityName }).FirstOrDefault();
             // This is needed to startup the editing window
             IsEditorVisible = true;
         }
@@ -57,11 +61,16 @@ namespace RennoLia.Client.Pages.Beheer
 
         /// <summary>
         /// Reloads the list after saving so the table shows the server's copy, then hides the
-        /// editor.
+        /// editor. A refused save shows an error and keeps the editor open.
         /// </summary>
         protected async Task UpdateSiteData()
         {
-            await Http.PutAsJsonAsync("api/AAData", sd);
+            var response = await Http.PutAsJsonAsync("api/AAData", sd);
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Site niet opgeslagen", Content = (int)response.StatusCode + " " + response.StatusCode, IsError = true });
+                return;
+            }
             await GetSites();
             // This is needed to hide the editing window
             IsEditorVisible = false;
@@ -71,7 +80,12 @@ namespace RennoLia.Client.Pages.Beheer
         {
             // POST creates a new record, while UpdateSiteData uses PUT on the same route for
             // existing ones.
-            await Http.PostAsJsonAsync("api/AAData", sd);
+            var response = await Http.PostAsJsonAsync("api/AAData", sd);
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Site niet toegevoegd", Content = (int)response.StatusCode + " " + response.StatusCode, IsError = true });
+                return;
+            }
             await GetSites();
             // This is needed to hide the editing window
             IsEditorVisible = false;
