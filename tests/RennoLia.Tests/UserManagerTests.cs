@@ -5,6 +5,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using RennoLia.Client.Pages.Beheer;
+using RennoLia.Server;
+using RennoLia.Shared;
 using RennoLia.Shared.ApplicationUser;
 
 namespace RennoLia.Tests
@@ -184,6 +186,40 @@ namespace RennoLia.Tests
             cut.Find("#deleteArtModal .btn-danger").Click();
             cut.WaitForAssertion(() => Assert.DoesNotContain("Eikenlaan", cut.Find("tbody").TextContent), Wait);
             Assert.DoesNotContain(Server.Store.AddressMappings, m => m.StraatNaam.Contains("Eikenlaan"));
+        }
+
+        [Fact]
+        public void Address_mappings_show_twenty_rows_and_leave_an_unknown_wijk_or_group_empty()
+        {
+            var seeded = new List<AddressMappings> { new() { WijkId = 99, AlertGroepId = 99, StraatNaam = "Spookstraat" } };
+            seeded.AddRange(Enumerable.Range(1, 20).Select(i => new AddressMappings { WijkId = 1, AlertGroepId = 1, StraatNaam = "Telstraat " + i }));
+            lock (Server.Store.Lock)
+                foreach (var m in seeded) { m.MappingId = Store.NextId(Server.Store.AddressMappings, x => x.MappingId); Server.Store.AddressMappings.Add(m); }
+            try
+            {
+                IRenderedComponent<IComponent> cut = Render<GroupMapbeheer>();
+                cut.WaitForAssertion(() => Row(cut, "Spookstraat"), Wait);
+                Assert.Equal("", string.Concat(Row(cut, "Spookstraat").Children.Take(2).Select(td => td.TextContent)));
+                Assert.Equal(20, cut.Find("tbody").Children.Length);
+            }
+            finally
+            {
+                lock (Server.Store.Lock) Server.Store.AddressMappings.RemoveAll(seeded.Contains);
+            }
+        }
+
+        [Fact]
+        public void Cancelled_address_mapping_edit_leaves_the_mapping_as_it_was()
+        {
+            var mapping = new AddressMappings { WijkId = 3, AlertGroepId = 3, StraatNaam = "Annuleerlaan" };
+            lock (Server.Store.Lock) { mapping.MappingId = Store.NextId(Server.Store.AddressMappings, x => x.MappingId); Server.Store.AddressMappings.Add(mapping); }
+            IRenderedComponent<IComponent> cut = Render<GroupMapbeheer>();
+            cut.WaitForAssertion(() => In(Row(cut, "Annuleerlaan"), "Bewerken").Click(), Wait);
+            cut.Find(".e-dialog textarea").Change("Annuleerlaan\nNooitlaan");
+            In(cut.Find(".e-dialog"), "Annuleren").Click();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            Assert.DoesNotContain("Nooitlaan", cut.Find("tbody").TextContent);
+            Assert.Equal("Annuleerlaan", Server.Store.AddressMappings.Single(m => m.MappingId == mapping.MappingId).StraatNaam);
         }
 
         [Fact]

@@ -137,7 +137,7 @@ namespace RennoLia.Client.Pages.Beheer
                     // The limit is checked only after the row's tr has been closed, so the loop
                     // always stops on a complete row and never leaves an open element in the
                     // render tree.
-                    if (x >= maxitems) break;
+                    if (x + 1 >= maxitems) break;
                     x++;
                 }
                 __builder.CloseElement();
@@ -236,10 +236,12 @@ namespace RennoLia.Client.Pages.Beheer
                                 __builder4.OpenElement(128, "div");
                                 __builder4.AddAttribute(129, "class", "form-group");
                                 __builder4.AddMarkupContent(130, "<button type=\"submit\" class=\"btn btn-common\">Opslaan</button>\r\n                        ");
+                                // type="button", so cancelling does not also submit the form.
                                 __builder4.OpenElement(131, "button");
-                                __builder4.AddAttribute(132, "class", "btn btn-border");
-                                __builder4.AddAttribute(133, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
-                                __builder4.AddContent(134, "Annuleren");
+                                __builder4.AddAttribute(132, "type", "button");
+                                __builder4.AddAttribute(133, "class", "btn btn-border");
+                                __builder4.AddAttribute(134, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
+                                __builder4.AddContent(135, "Annuleren");
                                 __builder4.CloseElement();
                                 __builder4.CloseElement();
                             }
@@ -334,9 +336,10 @@ namespace RennoLia.Client.Pages.Beheer
                                 __builder4.AddAttribute(201, "class", "form-group");
                                 __builder4.AddMarkupContent(202, "<button type=\"submit\" class=\"btn btn-common\">Toevoegen</button>\r\n                        ");
                                 __builder4.OpenElement(203, "button");
-                                __builder4.AddAttribute(204, "class", "btn btn-border");
-                                __builder4.AddAttribute(205, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
-                                __builder4.AddContent(206, "Annuleren");
+                                __builder4.AddAttribute(204, "type", "button");
+                                __builder4.AddAttribute(205, "class", "btn btn-border");
+                                __builder4.AddAttribute(206, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
+                                __builder4.AddContent(207, "Annuleren");
                                 __builder4.CloseElement();
                                 __builder4.CloseElement();
                             }

@@ -48,9 +48,9 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected void EditMapping(int mapID)
         {
-            // Edits the object held in the list itself, so changes show in the table before the
-            // PUT is sent.
-            am = amList.FirstOrDefault(x => x.MappingId == mapID);
+            // Edits a copy, so the table shows the changes only once the PUT is saved and a cancelled
+            // edit leaves the listed mapping as it was.
+            am = amList.Where(x => x.MappingId == mapID).Select(x => new AddressMappings { MappingId = x.MappingId, WijkId = x.WijkId, AlertGroepId = x.AlertGroepId, StraatNaam = x.StraatNaam }).FirstOrDefault();
             IsEditorVisible = true;
         }
         protected void CancelClick()
@@ -84,10 +84,10 @@ namespace RennoLia.Client.Pages.Beheer
         {
             var wijkn = "";
             // An int never turns into an empty string, so this check always passes; an unknown id
-            // makes FirstOrDefault return null, and reading wijkNaam then throws.
+            // gives no name and leaves the cell empty.
             if (!string.IsNullOrEmpty(wId.ToString()))
             {
-                wijkn = wkList.Where(x => x.wijkId == wId).FirstOrDefault().wijkNaam;
+                wijkn = wkList.Where(x => x.wijkId == wId).FirstOrDefault()?.wijkNaam;
             }
 
             return wijkn;
@@ -98,9 +98,8 @@ namespace RennoLia.Client.Pages.Beheer
             var wagId= "";
             if (!string.IsNullOrEmpty(gId.ToString()))
             {
-                // Same as the district lookup: an unknown group id returns null and reading
-                // GroepNaam throws.
-                wagId= agList.Where(x => x.GroepId == gId).FirstOrDefault().GroepNaam;
+                // Same as the district lookup: an unknown group id leaves the cell empty.
+                wagId= agList.Where(x => x.GroepId == gId).FirstOrDefault()?.GroepNaam;
             }
 
             return wagId;
