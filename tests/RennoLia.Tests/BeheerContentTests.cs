@@ -57,6 +57,24 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Cancelled_feed_parameter_edit_changes_nothing()
+        {
+            var user = new AppUser { Id = "beheer-annuleer", GeoLat = "52.99", GeoLon = "6.56" };
+            lock (Server.Store.Lock) Server.Store.Users.Add(user);
+            Auth.SetClaims(new Claim("sub", user.Id));
+            var cut = Render<PolApiManager>();
+            AngleSharp.Dom.IElement Lokaal() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "nieuws/lokaal");
+            cut.WaitForAssertion(() => Assert.Equal("10", Lokaal().Children[3].TextContent));
+
+            cut.InvokeAsync(() => Lokaal().QuerySelector("button").Click());
+            cut.WaitForAssertion(() => cut.FindAll(".e-dialog select")[2].Change("25"));
+            cut.InvokeAsync(() => cut.FindAll(".e-dialog button").Single(b => b.TextContent == "Annuleren").Click());
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")));
+            Assert.Equal("10", Lokaal().Children[3].TextContent);
+            Assert.Equal(10, Server.Store.PolDataParams.Single(x => x.dataclass == "nieuws/lokaal").maxitems);
+        }
+
+        [Fact]
         public void Article_list_filters_previews_and_deletes()
         {
             var a = SeedArticle("Lijsttest zebra");

@@ -208,9 +208,10 @@ namespace RennoLia.Client.Pages.Beheer
                         // button that calls CancelClick.
                         form.AddMarkupContent(4, "<button type=\"submit\" class=\"btn btn-common\">Opslaan</button>\r\n");
                         form.OpenElement(5, "button");
-                        form.AddAttribute(6, "class", "btn btn-border");
-                        form.AddAttribute(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
-                        form.AddContent(8, "Annuleren");
+                        form.AddAttribute(6, "type", "button");
+                        form.AddAttribute(7, "class", "btn btn-border");
+                        form.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CancelClick));
+                        form.AddContent(9, "Annuleren");
                         form.CloseElement();
                         form.CloseElement();
                     }));

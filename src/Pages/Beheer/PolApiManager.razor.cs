@@ -125,8 +125,8 @@ namespace RennoLia.Client.Pages.Beheer
         protected void EditParams(PolDataEntry pe)
         {
             // Parameters are keyed by the pair dataclass and cityid; no match opens the add dialog
-            // with defaults.
-            p = pList.FirstOrDefault(x => x.dataclass == pe.dataclass && x.cityid == pe.cityid);
+            // with defaults. A match is copied, so a cancelled edit leaves the table as it was.
+            p = pList.Where(x => x.dataclass == pe.dataclass && x.cityid == pe.cityid).Select(x => new PolDataParams { dataclass = x.dataclass, cityid = x.cityid, radius = x.radius, maxitems = x.maxitems, lat = x.lat, lon = x.lon }).FirstOrDefault();
             if (p == null)
             {
                 p = new PolDataParams();
