@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using RennoLia.Client.Pages.Beheer;
+using RennoLia.Client.Shared;
 using RennoLia.Server;
 using RennoLia.Shared;
 using RennoLia.Shared.ApplicationUser;
@@ -153,6 +154,28 @@ namespace RennoLia.Tests
             cut.Find("#deleteAgModal .btn-danger").Click();
             cut.WaitForAssertion(() => Assert.DoesNotContain("Loon Noord", cut.Find("tbody").TextContent), Wait);
             Assert.DoesNotContain(Server.Store.AlertGroepen, g => g.GroepId == id);
+        }
+
+        [Fact]
+        public void Alert_group_that_mappings_use_is_kept_with_an_error()
+        {
+            var toast = Render<AAToast>();
+            IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
+            cut.WaitForAssertion(() => In(Row(cut, "Pittelo"), "Verwijderen").Click(), Wait);
+            cut.Find("#deleteAgModal .btn-danger").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Fout bij verwijderen", toast.Markup), Wait);
+            Assert.Contains(Server.Store.AlertGroepen, g => g.GroepNaam == "Pittelo");
+        }
+
+        [Fact]
+        public void Cancelled_alert_group_edit_leaves_the_group_as_it_was()
+        {
+            IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
+            cut.WaitForAssertion(() => In(Row(cut, "Marsdijk Noord"), "Bewerken").Click(), Wait);
+            cut.WaitForElement(".e-dialog input.e-input").Change("Nooit Noord");
+            cut.Find(".e-dialog .e-dlg-closeicon-btn").Click();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            Assert.DoesNotContain("Nooit Noord", cut.Find("tbody").TextContent);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using RennoLia.Client.Services;
 using RennoLia.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -10,6 +11,7 @@ namespace RennoLia.Client.Pages.Beheer;
 public class AlertGroepenBeheerBase : ComponentBase
 {
     [Inject] private HttpClient Http { get; set; }
+    [Inject] private ToastService ToastService { get; set; }
     public List<AlertGroepen> agList = new();
     public AlertGroepen ag = new();
     protected int x;
@@ -50,9 +52,9 @@ public class AlertGroepenBeheerBase : ComponentBase
     protected void EditAlertGroep(int id)
     {
         {
-            // The editor binds to this list item itself, so edits show in the list before the PUT.
-            // It is null when no group has the id.
-            ag = agList.FirstOrDefault(x => x.GroepId == id);
+            // The editor binds to a copy of this list item, so edits show in the list only after
+            // the PUT and a cancelled edit leaves it as it was. It is null when no group has the id.
+            ag = agList.Where(x => x.GroepId == id).Select(x => new AlertGroepen { GroepId = x.GroepId, GroepNaam = x.GroepNaam, PolygonData = x.PolygonData }).FirstOrDefault();
 
             IsEditorVisible = true;
         }
@@ -115,15 +117,21 @@ public class AlertGroepenBeheerBase : ComponentBase
     // dan de acutele delete via deze
     protected async Task DeleteAlertGroep(int id)
     {
-        // Failures from the delete or the reload are swallowed, so the list then stays as it was.
+        // A refused delete or a failed delete or reload shows an error; the list then stays as it
+        // was.
         try
         {
-            await Http.DeleteAsync("api/WA/" + id);
+            var response = await Http.DeleteAsync("api/WA/" + id);
+            if (!response.IsSuccessStatusCode)
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Fout bij verwijderen", Content = (int)response.StatusCode + " " + response.StatusCode, IsError = true });
+                return;
+            }
             await GetAlertGroepen();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            //  nothing to do
+            ToastService.ShowToast(new ToastOption { Title = "Fout bij verwijderen", Content = ex.Message, IsError = true });
         }
     }
 }
