@@ -271,5 +271,22 @@ namespace RennoLia.Tests
             Assert.Equal("Zoom: 17", cut.Find(".e-maps-zoom").TextContent);
             Assert.Equal("52.9936, 6.5614", cut.Find(".e-maps-marker").TextContent);
         }
+
+        [Fact]
+        public void Map_link_with_a_fractional_zoom_keeps_it_in_a_dutch_browser()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
+            try
+            {
+                Services.GetRequiredService<NavigationManager>().NavigateTo("/beheer/map?DefaultLat=52.9935&DefaultLon=6.5614&ZoomFactor=12.5");
+                IRenderedComponent<IComponent> cut = Render<Mapviewer>();
+                cut.WaitForAssertion(() => Assert.Equal("Zoom: 12.5", cut.Find(".e-maps-zoom").TextContent), Wait);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
     }
 }

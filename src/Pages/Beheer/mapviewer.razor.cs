@@ -131,9 +131,9 @@ namespace RennoLia.Client.Pages.Beheer
             }
             if (QueryHelpers.ParseQuery(NavManager.ToAbsoluteUri(NavManager.Uri).Query).TryGetValue("ZoomFactor", out var Zf))
             {
-                // ZoomFactor has no dot-to-comma swap, so a fractional value depends on the
-                // current culture.
-                zf = Convert.ToDouble(Zf);
+                // Read in invariant culture like the coordinates, so a fractional value such as
+                // 12.5 means the same in every browser language.
+                zf = Convert.ToDouble(Zf.ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
