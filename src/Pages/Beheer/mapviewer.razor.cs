@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Security.Claims;
 using System;
 using Microsoft.AspNetCore.Components;
+using RennoLia.Client.Services;
 using RennoLia.Shared;
 using System.Net.Http.Json;
 using RennoLia.Shared.Services;
@@ -43,6 +44,9 @@ namespace RennoLia.Client.Pages.Beheer
         [Inject]
 
         private GeoService GeoService { get; set; }
+        [Inject]
+
+        private ToastService ToastService { get; set; }
 
         public List<SearchData> SearchResults = new();
         /// <summary>
@@ -153,14 +157,21 @@ namespace RennoLia.Client.Pages.Beheer
                 }
         }
         /// <summary>
-        /// async void: the caller does not wait for it, and exceptions from the request are not
-        /// passed back to the caller.
+        /// async void: the caller does not wait for it, so a failed request is caught here and
+        /// shown as an error toast.
         /// </summary>
         async void SetupMarkers()
         {
-            var data = await Http.GetFromJsonAsync<List<MapMarker>>("usr/getmadata?w=" + selWijk);
-            Locations = data;
-            StateHasChanged();
+            try
+            {
+                var data = await Http.GetFromJsonAsync<List<MapMarker>>("usr/getmadata?w=" + selWijk);
+                Locations = data;
+                StateHasChanged();
+            }
+            catch (Exception ex)
+            {
+                ToastService.ShowToast(new ToastOption { Title = "Locaties niet geladen", Content = ex.Message, IsError = true });
+            }
         }
         public void onMarkerSelectChange(ChangeEventArgs args)
         {
