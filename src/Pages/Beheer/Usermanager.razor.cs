@@ -509,7 +509,7 @@ public class Usermanager : UsermanagerBase
         {
             // Added only when a close action is supplied; sequence 3 is simply missing from the
             // tree otherwise.
-            builder.AddAttribute(3, "onclose", (object)new Func<Action>(() => onClose));
+            builder.AddAttribute(3, "onclose", EventCallback.Factory.Create(this, onClose));
         }
         builder.AddAttribute(4, "IsModal", true);
         builder.AddAttribute(5, "Visible", visible);
