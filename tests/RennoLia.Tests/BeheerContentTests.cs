@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Security.Claims;
 using Bunit;
 using Microsoft.AspNetCore.Components.Forms;
@@ -54,6 +55,28 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => cut.FindAll(".e-dialog select")[2].Change("25"));
             cut.InvokeAsync(() => cut.Find(".e-dialog form").Submit());
             Eventually(() => Assert.Equal(25, Server.Store.PolDataParams.Single(x => x.dataclass == "gezocht/dossiers").maxitems));
+        }
+
+        [Fact]
+        public void New_feed_parameters_propose_the_own_location_in_a_dutch_browser()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
+            try
+            {
+                var user = new AppUser { Id = "beheer-nl", GeoLat = "52.9876", GeoLon = "6.5432" };
+                lock (Server.Store.Lock) Server.Store.Users.Add(user);
+                Auth.SetClaims(new Claim("sub", user.Id));
+                var cut = Render<PolApiManager>();
+                cut.WaitForAssertion(() => Assert.Contains("vermist", cut.Find("tbody").TextContent));
+                cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "vermist").QuerySelector("button").Click());
+                cut.WaitForAssertion(() => Assert.Equal(("52.9876", "6.5432"),
+                    (cut.Find(".e-dialog input[placeholder='Lattitude invullen']").GetAttribute("value"), cut.Find(".e-dialog input[placeholder='Longitude invullen']").GetAttribute("value"))));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

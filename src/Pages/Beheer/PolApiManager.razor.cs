@@ -96,8 +96,9 @@ namespace RennoLia.Client.Pages.Beheer
                 
                 var userdets = await Http.GetFromJsonAsync<ApplicationUser.ApplicationUser>("usr/getuser?uid=" + userUID);
 
-                loggedinuserLat = Convert.ToDouble(userdets.GeoLat);
-                loggedinuserLon = Convert.ToDouble(userdets.GeoLon);
+                // The stored coordinates use a dot decimal, whatever the browser's language.
+                loggedinuserLat = Convert.ToDouble(userdets.GeoLat, System.Globalization.CultureInfo.InvariantCulture);
+                loggedinuserLon = Convert.ToDouble(userdets.GeoLon, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 
