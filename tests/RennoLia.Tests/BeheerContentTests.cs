@@ -1,10 +1,13 @@
+using System.Globalization;
 using System.Security.Claims;
 using Bunit;
 using Microsoft.AspNetCore.Components.Forms;
 using RennoLia.Client.Pages.Beheer;
+using RennoLia.Client.Shared;
 using RennoLia.Shared;
 using RennoLia.Shared.Articles;
 using RennoLia.Shared.TwitterData;
+using RennoLia.Server;
 using RennoLia.Shared.WijkBoaData;
 using AppUser = RennoLia.Shared.ApplicationUser.ApplicationUser;
 
@@ -52,6 +55,46 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => cut.FindAll(".e-dialog select")[2].Change("25"));
             cut.InvokeAsync(() => cut.Find(".e-dialog form").Submit());
             Eventually(() => Assert.Equal(25, Server.Store.PolDataParams.Single(x => x.dataclass == "gezocht/dossiers").maxitems));
+        }
+
+        [Fact]
+        public void New_feed_parameters_propose_the_own_location_in_a_dutch_browser()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
+            try
+            {
+                var user = new AppUser { Id = "beheer-nl", GeoLat = "52.9876", GeoLon = "6.5432" };
+                lock (Server.Store.Lock) Server.Store.Users.Add(user);
+                Auth.SetClaims(new Claim("sub", user.Id));
+                var cut = Render<PolApiManager>();
+                cut.WaitForAssertion(() => Assert.Contains("vermist", cut.Find("tbody").TextContent));
+                cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "vermist").QuerySelector("button").Click());
+                cut.WaitForAssertion(() => Assert.Equal(("52.9876", "6.5432"),
+                    (cut.Find(".e-dialog input[placeholder='Lattitude invullen']").GetAttribute("value"), cut.Find(".e-dialog input[placeholder='Longitude invullen']").GetAttribute("value"))));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void Cancelled_feed_parameter_edit_changes_nothing()
+        {
+            var user = new AppUser { Id = "beheer-annuleer", GeoLat = "52.99", GeoLon = "6.56" };
+            lock (Server.Store.Lock) Server.Store.Users.Add(user);
+            Auth.SetClaims(new Claim("sub", user.Id));
+            var cut = Render<PolApiManager>();
+            AngleSharp.Dom.IElement Lokaal() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "nieuws/lokaal");
+            cut.WaitForAssertion(() => Assert.Equal("10", Lokaal().Children[3].TextContent));
+
+            cut.InvokeAsync(() => Lokaal().QuerySelector("button").Click());
+            cut.WaitForAssertion(() => cut.FindAll(".e-dialog select")[2].Change("25"));
+            cut.InvokeAsync(() => cut.FindAll(".e-dialog button").Single(b => b.TextContent == "Annuleren").Click());
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")));
+            Assert.Equal("10", Lokaal().Children[3].TextContent);
+            Assert.Equal(10, Server.Store.PolDataParams.Single(x => x.dataclass == "nieuws/lokaal").maxitems);
         }
 
         [Fact]
@@ -131,6 +174,30 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Site_edit_that_is_cancelled_or_refused_loses_nothing_and_shows_nothing_false()
+        {
+            var site = new AAParams { cityName = "Annuleersite" };
+            lock (Server.Store.Lock) { site.cityId = Store.NextId(Server.Store.Sites, s => s.cityId); Server.Store.Sites.Add(site); }
+            var toast = Render<AAToast>();
+            var cut = Render<Sitebeheer>();
+            cut.WaitForAssertion(() => Assert.Contains("Annuleersite", cut.Find("tbody").TextContent));
+
+            cut.FindAll("tbody tr").First(r => r.TextContent.Contains("Annuleersite")).QuerySelector("button").Click();
+            cut.WaitForElement(".e-dialog input.form-control").Change("Nooit opgeslagen");
+            cut.FindAll(".e-dialog button").Single(b => b.TextContent == "Annuleren").Click();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")));
+            Assert.Contains("Annuleersite", cut.Find("tbody").TextContent);
+            Assert.Equal("Annuleersite", Server.Store.Sites.Single(s => s.cityId == site.cityId).cityName);
+
+            cut.FindAll("tbody tr").First(r => r.TextContent.Contains("Annuleersite")).QuerySelector("button").Click();
+            cut.WaitForElement(".e-dialog input.form-control").Change("Geweigerd");
+            lock (Server.Store.Lock) Server.Store.Sites.Remove(site);
+            cut.Find(".e-dialog form").Submit();
+            toast.WaitForAssertion(() => Assert.Contains("Site niet opgeslagen", toast.Markup));
+            Assert.Equal("Geweigerd", cut.Find(".e-dialog input.form-control").GetAttribute("value"));
+        }
+
+        [Fact]
         public void Boa_is_added_edited_given_a_photo_and_deleted()
         {
             var cut = Render<Boabeheer>();
@@ -163,6 +230,44 @@ namespace RennoLia.Tests
             Do(cut, () => Button(cut, "Delete").Click());
             Eventually(() => Assert.DoesNotContain(Server.Store.Boas, b => b.uid == boa.uid));
         }
+
+        [Fact]
+        public void Boa_photo_goes_to_the_boa_of_the_uploader_used_not_the_selected_row()
+        {
+            var een = new WijkBoa { uid = "foto-een", naam = "Foto Boa Een", werkgebied = "Peelo", afbeelding = "" };
+            var twee = new WijkBoa { uid = "foto-twee", naam = "Foto Boa Twee", werkgebied = "Loon", afbeelding = "" };
+            lock (Server.Store.Lock) Server.Store.Boas.AddRange(new[] { een, twee });
+            var cut = Render<Boabeheer>();
+            cut.WaitForAssertion(() => Assert.Contains("Foto Boa Twee", cut.Find(".e-grid").TextContent));
+
+            Do(cut, () => RowOf(cut, "Foto Boa Een").Click());
+            Uploader(cut, "Foto Boa Twee").UploadFiles(InputFileContent.CreateFromText("png", "foto-twee.png"));
+            Eventually(() => Assert.Equal("foto-twee.png", Server.Store.Boas.Single(b => b.uid == "foto-twee").afbeelding));
+            Assert.Equal("", Server.Store.Boas.Single(b => b.uid == "foto-een").afbeelding);
+        }
+
+        [Fact]
+        public void Boa_photo_changes_for_a_boa_deleted_meanwhile_show_an_error()
+        {
+            var boa = new WijkBoa { uid = "weg-boa", naam = "Weg Boa", werkgebied = "Peelo", afbeelding = "weg.png" };
+            lock (Server.Store.Lock) Server.Store.Boas.Add(boa);
+            var toast = Render<AAToast>();
+            var cut = Render<Boabeheer>();
+            cut.WaitForAssertion(() => Assert.NotNull(RowOf(cut, "Weg Boa").QuerySelector(".buttondelete")));
+            lock (Server.Store.Lock) Server.Store.Boas.Remove(boa);
+
+            Do(cut, () => RowOf(cut, "Weg Boa").QuerySelector(".buttondelete").Click());
+            toast.WaitForAssertion(() => Assert.Contains("Afbeelding niet verwijderd", toast.Markup));
+            Uploader(cut, "Weg Boa").UploadFiles(InputFileContent.CreateFromText("png", "weg-nieuw.png"));
+            toast.WaitForAssertion(() => Assert.Contains("Afbeelding niet opgeslagen", toast.Markup));
+        }
+
+        private static AngleSharp.Dom.IElement RowOf(IRenderedComponent<Boabeheer> cut, string naam) =>
+            cut.FindAll("tr.e-row").First(r => r.TextContent.Contains(naam));
+
+        /// <summary>The uploader in the row of the named BOA.</summary>
+        private static IRenderedComponent<InputFile> Uploader(IRenderedComponent<Boabeheer> cut, string naam) =>
+            cut.FindComponents<InputFile>()[cut.FindAll("tr.e-row").ToList().FindIndex(r => r.TextContent.Contains(naam))];
 
         /// <summary>Finds and acts in one step on the renderer, so no render comes in between.</summary>
         private static void Do(IRenderedComponent<Boabeheer> cut, Action action) => cut.InvokeAsync(action);

@@ -5,6 +5,9 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using RennoLia.Client.Pages.Beheer;
+using RennoLia.Client.Shared;
+using RennoLia.Server;
+using RennoLia.Shared;
 using RennoLia.Shared.ApplicationUser;
 
 namespace RennoLia.Tests
@@ -154,6 +157,28 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Alert_group_that_mappings_use_is_kept_with_an_error()
+        {
+            var toast = Render<AAToast>();
+            IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
+            cut.WaitForAssertion(() => In(Row(cut, "Pittelo"), "Verwijderen").Click(), Wait);
+            cut.Find("#deleteAgModal .btn-danger").Click();
+            toast.WaitForAssertion(() => Assert.Contains("Fout bij verwijderen", toast.Markup), Wait);
+            Assert.Contains(Server.Store.AlertGroepen, g => g.GroepNaam == "Pittelo");
+        }
+
+        [Fact]
+        public void Cancelled_alert_group_edit_leaves_the_group_as_it_was()
+        {
+            IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
+            cut.WaitForAssertion(() => In(Row(cut, "Marsdijk Noord"), "Bewerken").Click(), Wait);
+            cut.WaitForElement(".e-dialog input.e-input").Change("Nooit Noord");
+            cut.Find(".e-dialog .e-dlg-closeicon-btn").Click();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            Assert.DoesNotContain("Nooit Noord", cut.Find("tbody").TextContent);
+        }
+
+        [Fact]
         public void Admin_adds_edits_filters_and_deletes_an_address_mapping_shown_with_its_names()
         {
             IRenderedComponent<IComponent> cut = Render<GroupMapbeheer>();
@@ -187,6 +212,40 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Address_mappings_show_twenty_rows_and_leave_an_unknown_wijk_or_group_empty()
+        {
+            var seeded = new List<AddressMappings> { new() { WijkId = 99, AlertGroepId = 99, StraatNaam = "Spookstraat" } };
+            seeded.AddRange(Enumerable.Range(1, 20).Select(i => new AddressMappings { WijkId = 1, AlertGroepId = 1, StraatNaam = "Telstraat " + i }));
+            lock (Server.Store.Lock)
+                foreach (var m in seeded) { m.MappingId = Store.NextId(Server.Store.AddressMappings, x => x.MappingId); Server.Store.AddressMappings.Add(m); }
+            try
+            {
+                IRenderedComponent<IComponent> cut = Render<GroupMapbeheer>();
+                cut.WaitForAssertion(() => Row(cut, "Spookstraat"), Wait);
+                Assert.Equal("", string.Concat(Row(cut, "Spookstraat").Children.Take(2).Select(td => td.TextContent)));
+                Assert.Equal(20, cut.Find("tbody").Children.Length);
+            }
+            finally
+            {
+                lock (Server.Store.Lock) Server.Store.AddressMappings.RemoveAll(seeded.Contains);
+            }
+        }
+
+        [Fact]
+        public void Cancelled_address_mapping_edit_leaves_the_mapping_as_it_was()
+        {
+            var mapping = new AddressMappings { WijkId = 3, AlertGroepId = 3, StraatNaam = "Annuleerlaan" };
+            lock (Server.Store.Lock) { mapping.MappingId = Store.NextId(Server.Store.AddressMappings, x => x.MappingId); Server.Store.AddressMappings.Add(mapping); }
+            IRenderedComponent<IComponent> cut = Render<GroupMapbeheer>();
+            cut.WaitForAssertion(() => In(Row(cut, "Annuleerlaan"), "Bewerken").Click(), Wait);
+            cut.Find(".e-dialog textarea").Change("Annuleerlaan\nNooitlaan");
+            In(cut.Find(".e-dialog"), "Annuleren").Click();
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".e-dialog")), Wait);
+            Assert.DoesNotContain("Nooitlaan", cut.Find("tbody").TextContent);
+            Assert.Equal("Annuleerlaan", Server.Store.AddressMappings.Single(m => m.MappingId == mapping.MappingId).StraatNaam);
+        }
+
+        [Fact]
         public void Map_shows_the_groups_the_link_centre_markers_of_a_wijk_and_a_found_address()
         {
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
@@ -211,6 +270,23 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => cut.FindAll(".e-autocomplete li").Single(li => li.TextContent == "Brink 4, 9401 HS Assen").Click(), Wait);
             Assert.Equal("Zoom: 17", cut.Find(".e-maps-zoom").TextContent);
             Assert.Equal("52.9936, 6.5614", cut.Find(".e-maps-marker").TextContent);
+        }
+
+        [Fact]
+        public void Map_link_with_a_fractional_zoom_keeps_it_in_a_dutch_browser()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
+            try
+            {
+                Services.GetRequiredService<NavigationManager>().NavigateTo("/beheer/map?DefaultLat=52.9935&DefaultLon=6.5614&ZoomFactor=12.5");
+                IRenderedComponent<IComponent> cut = Render<Mapviewer>();
+                cut.WaitForAssertion(() => Assert.Equal("Zoom: 12.5", cut.Find(".e-maps-zoom").TextContent), Wait);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

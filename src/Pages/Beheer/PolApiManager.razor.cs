@@ -96,8 +96,9 @@ namespace RennoLia.Client.Pages.Beheer
                 
                 var userdets = await Http.GetFromJsonAsync<ApplicationUser.ApplicationUser>("usr/getuser?uid=" + userUID);
 
-                loggedinuserLat = Convert.ToDouble(userdets.GeoLat);
-                loggedinuserLon = Convert.ToDouble(userdets.GeoLon);
+                // The stored coordinates use a dot decimal, whatever the browser's language.
+                loggedinuserLat = Convert.ToDouble(userdets.GeoLat, System.Globalization.CultureInfo.InvariantCulture);
+                loggedinuserLon = Convert.ToDouble(userdets.GeoLon, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 
@@ -125,8 +126,8 @@ namespace RennoLia.Client.Pages.Beheer
         protected void EditParams(PolDataEntry pe)
         {
             // Parameters are keyed by the pair dataclass and cityid; no match opens the add dialog
-            // with defaults.
-            p = pList.FirstOrDefault(x => x.dataclass == pe.dataclass && x.cityid == pe.cityid);
+            // with defaults. A match is copied, so a cancelled edit leaves the table as it was.
+            p = pList.Where(x => x.dataclass == pe.dataclass && x.cityid == pe.cityid).Select(x => new PolDataParams { dataclass = x.dataclass, cityid = x.cityid, radius = x.radius, maxitems = x.maxitems, lat = x.lat, lon = x.lon }).FirstOrDefault();
             if (p == null)
             {
                 p = new PolDataParams();
