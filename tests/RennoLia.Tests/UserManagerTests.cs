@@ -168,6 +168,24 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Alert_groups_show_twenty_rows()
+        {
+            var seeded = Enumerable.Range(1, 20).Select(i => new AlertGroepen { GroepNaam = "Telgroep " + i }).ToList();
+            lock (Server.Store.Lock)
+                foreach (var g in seeded) { g.GroepId = Store.NextId(Server.Store.AlertGroepen, x => x.GroepId); Server.Store.AlertGroepen.Add(g); }
+            try
+            {
+                IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
+                cut.WaitForAssertion(() => Row(cut, "Pittelo"), Wait);
+                Assert.Equal(20, cut.Find("tbody").Children.Length);
+            }
+            finally
+            {
+                lock (Server.Store.Lock) Server.Store.AlertGroepen.RemoveAll(seeded.Contains);
+            }
+        }
+
+        [Fact]
         public void Cancelled_alert_group_edit_leaves_the_group_as_it_was()
         {
             IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
