@@ -352,8 +352,8 @@ namespace RennoLia.Client.Shared
         protected void Doorgaan()
         {
             // The identifiers are collected with a trailing comma; for example "a1,b2," becomes
-            // "a1,b2". With no addresses found this stays as it was before.
-            TargetData = _targetData.TrimEnd(',');
+            // "a1,b2". With no addresses found this stays as it was before, null included.
+            TargetData = _targetData?.TrimEnd(',');
             // Order matters: the identifiers are pushed to the parent before the panel is hidden.
             MeVisible = false;
             this.StateHasChanged();
@@ -363,7 +363,8 @@ namespace RennoLia.Client.Shared
 
         public void StraalChange(ChangeEventArgs<int?> args)
         {
-            straal = args.Value.Value;
+            // A cleared box gives null; the last radius entered stays in use.
+            straal = args.Value ?? straal;
             this.StateHasChanged();
         }
 

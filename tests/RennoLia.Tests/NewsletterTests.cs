@@ -179,5 +179,28 @@ namespace RennoLia.Tests
             toast.WaitForAssertion(() => Assert.Contains("Nieuwsbrief verzonden", toast.Markup));
             Eventually(() => Assert.Contains("dirk@example.org, eva@example.org", Server.Store.Nieuwsbrieven.Single(n => n.Id == nb.Id).TargetData));
         }
+
+        [Fact]
+        public void Map_picker_closes_before_a_lookup_and_keeps_its_radius_when_the_box_is_cleared()
+        {
+            // Opened on its own, before any address lookup, Doorgaan closes the picker.
+            bool? visible = null;
+            var picker = Render<AAMapViewer2>(p => p.Add(m => m.MeVisible, true).Add(m => m.MeVisibleChanged, v => visible = v));
+            picker.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
+            Assert.False(visible);
+
+            SeedUser("hanna@example.org", "Loon", "Bosweg", "53.1", "6.7");
+            SeedUser("ids@example.org", "Loon", "Bosweg", "53.1002", "6.7");
+            var nb = Seed("Rond de Bosweg", type: Nieuwsbrief.TargetTypes.gebruiker);
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+            Services.GetRequiredService<NavigationManager>().NavigateTo($"/beheer/nieuwsbriefverzenden/{nb.Id}?DefaultLat=53.103&DefaultLon=6.7");
+            var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
+
+            cut.WaitForElement("button.btn-info").Click();
+            cut.WaitForElement("input.e-numerictextbox").Change("500");
+            cut.Find("input.e-numerictextbox").Change("");
+            cut.Find(".e-maps").DoubleClick();
+            cut.WaitForAssertion(() => Assert.Contains("2 Assen-Alert! deelnemers binnen een straal van 500m gevonden!", cut.Markup));
+        }
     }
 }
