@@ -385,6 +385,10 @@ namespace RennoLia.Client.Shared
                 helpertext = "Adressen controleren...";
                 // Uses the radius current at the moment of the click.
                 addrData = await GeoService.GetAddressesForRadius(lat, lon, straal);
+                // Going through the setter clears the previous selection and notifies the parent
+                // once with an empty string, also when this lookup finds no one.
+                TargetData = "";
+                DoorgaanText = "Doorgaan";
                 if (addrData == null || addrData.Count == 0)
                 {
                     msgSev = MessageSeverity.Warning;
@@ -394,10 +398,6 @@ namespace RennoLia.Client.Shared
                 {
                     msgSev = MessageSeverity.Success;
                     helpertext = addrData.Count.ToString() + " Assen-Alert! deelnemers binnen een straal van " + straal.ToString() + "m gevonden!";
-                    // Going through the setter clears the previous selection and notifies the
-                    // parent once with an empty string.
-                    TargetData = "";
-                    DoorgaanText = "Doorgaan";
                     foreach (AddressDetails d in addrData)
                     {
                         Locations.Add(new MapMarker() { Latitude = d.lat, Longitude = d.lon, MarkerType = "Circle", MarkerColor = "Green" });

@@ -181,7 +181,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Map_picker_closes_before_a_lookup_and_keeps_its_radius_when_the_box_is_cleared()
+        public void Map_picker_closes_before_a_lookup_keeps_its_radius_when_cleared_and_a_pick_without_addresses_drops_the_last()
         {
             // Opened on its own, before any address lookup, Doorgaan closes the picker.
             bool? visible = null;
@@ -201,6 +201,14 @@ namespace RennoLia.Tests
             cut.Find("input.e-numerictextbox").Change("");
             cut.Find(".e-maps").DoubleClick();
             cut.WaitForAssertion(() => Assert.Contains("2 Assen-Alert! deelnemers binnen een straal van 500m gevonden!", cut.Markup));
+
+            // A second pick that finds no one leaves nobody to send to.
+            cut.Find("input.e-numerictextbox").Change("100");
+            cut.Find(".e-maps").DoubleClick();
+            cut.WaitForAssertion(() => Assert.Contains("Geen Assen-Alert! deelnemers binnen een straal van 100m gevonden!", cut.Markup));
+            cut.Find(".container-fluid button.btn-border").Click();
+            cut.WaitForAssertion(() => cut.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click());
+            cut.WaitForAssertion(() => Assert.Contains("Geen gebruikers voor de geselecteerde doelgroep gevonden.", cut.Markup));
         }
     }
 }
