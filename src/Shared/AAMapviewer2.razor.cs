@@ -509,8 +509,7 @@ namespace RennoLia.Client.Shared
             StringValues ZoomFactorString;
             if (QueryHelpers.ParseQuery(myUri.Query).TryGetValue("ZoomFactor", out ZoomFactorString))
             {
-                // Unlike the coordinates, the zoom value is parsed in the browser's culture.
-                zf = Convert.ToDouble(ZoomFactorString);
+                zf = Convert.ToDouble(ZoomFactorString.ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

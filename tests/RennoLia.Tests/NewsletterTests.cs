@@ -181,7 +181,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Map_picker_closes_before_a_lookup_keeps_its_radius_when_cleared_and_a_pick_without_addresses_drops_the_last()
+        public void Map_picker_zoom_in_a_dutch_browser_closing_before_a_lookup_a_cleared_radius_and_a_pick_that_finds_no_one()
         {
             // Opened on its own, before any address lookup, Doorgaan closes the picker.
             bool? visible = null;
@@ -192,11 +192,12 @@ namespace RennoLia.Tests
             SeedUser("hanna@example.org", "Loon", "Bosweg", "53.1", "6.7");
             SeedUser("ids@example.org", "Loon", "Bosweg", "53.1002", "6.7");
             var nb = Seed("Rond de Bosweg", type: Nieuwsbrief.TargetTypes.gebruiker);
-            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
-            Services.GetRequiredService<NavigationManager>().NavigateTo($"/beheer/nieuwsbriefverzenden/{nb.Id}?DefaultLat=53.103&DefaultLon=6.7");
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("nl-NL");
+            Services.GetRequiredService<NavigationManager>().NavigateTo($"/beheer/nieuwsbriefverzenden/{nb.Id}?DefaultLat=53.103&DefaultLon=6.7&ZoomFactor=13.5");
             var cut = Render<NieuwsbriefSend>(p => p.Add(c => c.nbID, nb.Id));
 
             cut.WaitForElement("button.btn-info").Click();
+            cut.WaitForAssertion(() => Assert.Equal("Zoom: 13.5", cut.Find(".e-maps-zoom").TextContent));
             cut.WaitForElement("input.e-numerictextbox").Change("500");
             cut.Find("input.e-numerictextbox").Change("");
             cut.Find(".e-maps").DoubleClick();
