@@ -97,9 +97,9 @@ namespace RennoLia.Client.Shared
 
         double GetMaxValue()
         {
-            // FirstOrDefault returns null on an empty collection, so this throws when the district
-            // has no "0.0.0" rows; it is bound as the y-axis maximum.
-            return WijkDataCollection.OrderByDescending(o => o.Aantal).FirstOrDefault().Aantal;
+            // FirstOrDefault returns null on an empty collection, so the maximum is 0 when the
+            // district has no "0.0.0" rows; it is bound as the y-axis maximum.
+            return WijkDataCollection.OrderByDescending(o => o.Aantal).FirstOrDefault()?.Aantal ?? 0;
         }
         
         void SetWijkData()
@@ -111,8 +111,8 @@ namespace RennoLia.Client.Shared
 
             currentWijk = wijkObject.wijkNaam;
             // Selects the first neighbourhood again on every range change, discarding the user's
-            // earlier choice.
-            currentBuurt = buurten.FirstOrDefault().WijkBuurtTitel;
+            // earlier choice; none when the district has no neighbourhood rows.
+            currentBuurt = buurten.FirstOrDefault()?.WijkBuurtTitel;
 
             WijkDataCollection = new List<ChartData>();
             foreach (var data in chartData)

@@ -143,6 +143,41 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Mijn_wijk_of_a_wijk_whose_figures_lack_buurten_or_totals_still_charts()
+        {
+            var user = SignIn();
+            lock (Server.Store.Lock) user.WijkId = "Loon";
+            var loon = Server.Store.Wijken.Single(w => w.wijkNaam == "Loon").wijkId;
+            var all = Server.Store.WijkCijfers.ToList();
+            try
+            {
+                // No buurt rows: the wijk's chart, no buurt to choose.
+                lock (Server.Store.Lock) Server.Store.WijkCijfers.RemoveAll(r => r.WijkId == loon && r.WijkBuurtCode.StartsWith("BU"));
+                var cut = Render<MijnWijk>();
+                cut.WaitForAssertion(() => Assert.Equal(new[] { "Loon" }, cut.FindAll(".e-chart table caption").Select(c => c.TextContent)), TimeSpan.FromSeconds(5));
+                Assert.Empty(cut.FindAll("input[name='selbuurt']"));
+
+                // No totals of the wijk: an empty wijk chart beside the first buurt's.
+                lock (Server.Store.Lock)
+                {
+                    Server.Store.WijkCijfers.Clear();
+                    Server.Store.WijkCijfers.AddRange(all.Where(r => !(r.WijkId == loon && r.WijkBuurtCode.StartsWith("WK") && r.CijferCode == "0.0.0")));
+                }
+                cut = Render<MijnWijk>();
+                cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".e-chart table").Count), TimeSpan.FromSeconds(5));
+                Assert.Empty(cut.FindAll(".e-chart table")[0].QuerySelectorAll("tbody tr"));
+            }
+            finally
+            {
+                lock (Server.Store.Lock)
+                {
+                    Server.Store.WijkCijfers.Clear();
+                    Server.Store.WijkCijfers.AddRange(all);
+                }
+            }
+        }
+
+        [Fact]
         public void Guest_opening_the_portal_is_sent_to_sign_in()
         {
             var nav = Services.GetRequiredService<NavigationManager>();
