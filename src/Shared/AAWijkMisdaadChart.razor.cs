@@ -46,6 +46,7 @@ namespace RennoLia.Client.Shared
         string currentWijk;
         string currentBuurt;
         int currentMonth;
+        int currentYear;
 
         List<ChartData> WijkDataCollection { get; set; }
         List<ChartData> BuurtDataCollection { get; set; }
@@ -135,14 +136,16 @@ namespace RennoLia.Client.Shared
                 var chartData = wijkCijfers.Where(w => w.CijferCode == "0.0.0" && w.WijkBuurtTitel == buurtNaam && w.WijkBuurtCode.StartsWith("BU")).OrderBy(o => o.Maand).OrderBy(o => o.Jaar).TakeLast(chartRange).ToList();
 
                 // When the current year has no rows yet, the latest month of the previous year is
-                // used, e.g. in January with data only up to December that gives 12.
+                // used, e.g. in January with data only up to December that gives 12 of last year.
                 if(wijkCijfers.Where(w => w.Jaar == DateTime.Now.Year).Count() == 0)
                 {
                     currentMonth = wijkCijfers.Where(w => w.Jaar == DateTime.Now.Year - 1).Max(w => w.Maand);
+                    currentYear = getYear() - 1;
                 }
                 else
                 {
                     currentMonth = wijkCijfers.Where(w => w.Jaar == DateTime.Now.Year).Max(w => w.Maand);
+                    currentYear = getYear();
                 }
 
                 BuurtDataCollection = new List<ChartData>();
@@ -157,8 +160,8 @@ namespace RennoLia.Client.Shared
                 }
 
                 // Haal wijk misdaad huidige maand                                
-                afgMaandWijk = wijkCijfers.Where(w => w.CijferCode != "0.0.0" && w.WijkBuurtCode.StartsWith("WK") && w.Maand == currentMonth && w.Jaar == getYear() && w.Aantal > 0).OrderByDescending(o => o.Aantal).ToList();
-                afgMaandBuurt = wijkCijfers.Where(w => w.CijferCode != "0.0.0" && w.WijkBuurtTitel == buurtNaam && w.Maand == currentMonth && w.Jaar == getYear() && w.Aantal > 0).OrderByDescending(o => o.Aantal).ToList();
+                afgMaandWijk = wijkCijfers.Where(w => w.CijferCode != "0.0.0" && w.WijkBuurtCode.StartsWith("WK") && w.Maand == currentMonth && w.Jaar == currentYear && w.Aantal > 0).OrderByDescending(o => o.Aantal).ToList();
+                afgMaandBuurt = wijkCijfers.Where(w => w.CijferCode != "0.0.0" && w.WijkBuurtTitel == buurtNaam && w.Maand == currentMonth && w.Jaar == currentYear && w.Aantal > 0).OrderByDescending(o => o.Aantal).ToList();
 
                 // Rows with the same Titel are summed into one entry, the code prefix is stripped
                 // from the title, and only the six largest are kept; the page lists the first
