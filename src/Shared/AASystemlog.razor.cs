@@ -135,12 +135,24 @@ public partial class AASystemlog : ComponentBase, IAsyncDisposable
 					options.AccessTokenProvider = async () =>
 					{
 						var newtokenresult = await AccessTokenProvider.RequestAccessToken();
+						// Without a token (e.g. an expired session) the hub is asked without one.
 						newtokenresult.TryGetToken(out var token);
-						return token.Value;
+						return token?.Value;
 					};
 				})
 				.Build();
 			}
+			// Registered before the start and the group join, so no message sent right after them is
+			// lost. The handler's uid parameter hides the field and holds the sender's id.
+			// StateHasChanged is needed because hub callbacks are not UI events, so nothing else
+			// triggers a re-render.
+			hubConnection.On<string, string>("ReceiveMessage", (uid, message) =>
+			{
+				string msgtoshow = uid + " : " + message;
+				messages.Add(msgtoshow);
+				StateHasChanged();
+			});
+
 			// StartAsync is only valid from the Disconnected state, so the guard keeps a second
 			// start off a connection that is already running.
 			if (hubConnection.State == HubConnectionState.Disconnected)
@@ -160,16 +172,6 @@ public partial class AASystemlog : ComponentBase, IAsyncDisposable
 					await hubConnection.InvokeAsync("JoinGroup", MessageGroup);
 				}
 			}
-
-			// The handler's uid parameter hides the field and holds the sender's id.
-			// StateHasChanged is needed because hub callbacks are not UI events, so nothing else
-			// triggers a re-render.
-			hubConnection.On<string, string>("ReceiveMessage", (uid, message) =>
-			{
-				string msgtoshow = uid + " : " + message;
-				messages.Add(msgtoshow);
-				StateHasChanged();
-			});
 		}
 	}
 	private async Task SendMessage()
