@@ -35,8 +35,8 @@ namespace RennoLia.Client.Shared
         [Parameter]
         public int MaxItems { get; set; }
 
-        private List<Articles> nieuws = new List<Articles>();
-        private List<Articles> nieuwspinned = new List<Articles>();
+        private List<Articles> nieuws;
+        private List<Articles> nieuwspinned;
         private List<AmberAlerts> aaobj = new List<AmberAlerts>();
 
 
@@ -47,7 +47,7 @@ namespace RennoLia.Client.Shared
         protected override async Task OnInitializedAsync()
         {
             aaobj = await PolDataService.GetAmberAlerts();
-            nieuws = await ArticleService.GetNewsArticles();
+            nieuws = await ArticleService.GetNewsArticles() ?? new List<Articles>();
             if (nieuws != null)
             {
                 // Pinned and regular lists both keep only published items, newest first. An

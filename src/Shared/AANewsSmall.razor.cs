@@ -25,8 +25,8 @@ namespace RennoLia.Client.Shared
         /// quota.
         /// </summary>
         int x = 0;
-        private List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten> nieuwsn = new List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten>();
-        private List<RennoLia.Shared.Nieuws.Nieuwsberichten> nieuwslokaal = new List<RennoLia.Shared.Nieuws.Nieuwsberichten>();
+        private List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten> nieuwsn;
+        private List<RennoLia.Shared.Nieuws.Nieuwsberichten> nieuwslokaal;
         private List<AmberAlerts> aaobj = new List<AmberAlerts>();
 
         [Inject]
@@ -43,8 +43,8 @@ namespace RennoLia.Client.Shared
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            // The lists start as empty lists, not null, so this spinner only shows if a service
-            // call returns null. It is drawn in addition to the divs below, not instead of them.
+            // The lists start as null, so this spinner shows until both are loaded. It is drawn in
+            // addition to the divs below, not instead of them.
             if (nieuwslokaal == null || nieuwsn == null)
             {
                 builder.OpenComponent<AALoading>(0);
@@ -138,9 +138,9 @@ namespace RennoLia.Client.Shared
             // national news waits for local news.
             aaobj = await PolDataService.GetAmberAlerts();
 
-            nieuwslokaal = await PolDataService.GetLocalNews();
+            nieuwslokaal = await PolDataService.GetLocalNews() ?? new List<RennoLia.Shared.Nieuws.Nieuwsberichten>();
 
-            nieuwsn = await PolDataService.GetNationalNews();
+            nieuwsn = await PolDataService.GetNationalNews() ?? new List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten>();
         }
 
         /// <summary>

@@ -16,6 +16,8 @@ namespace RennoLia.Tests
         [Fact]
         public void Home_guest_sees_carousel_news_and_counters()
         {
+            var loaders = 0;
+            ComponentFactories.Add<AALoading>(() => { loaders++; return new AALoading(); });
             var cut = Render<RennoLia.Client.Pages.Index>();
 
             Assert.Contains("Digitale Buurtpreventie", cut.Find(".e-carousel").TextContent);
@@ -25,6 +27,9 @@ namespace RennoLia.Tests
                 Assert.Contains("Landelijke actie tegen phishing", cut.Markup);
                 Assert.Contains("Inbraakpreventie in de donkere dagen", cut.Markup);
             });
+            // Each news column showed the loader until its lists were in.
+            Assert.Equal(2, loaders);
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindComponents<AALoading>()));
             var text = cut.Markup;
             Assert.Contains("AMBER Alert: Sophie (8) vermist", text);
             // Pinned first, then the other published articles newest first; the draft is hidden.
