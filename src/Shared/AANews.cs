@@ -60,14 +60,14 @@ namespace RennoLia.Client.Shared
         }
 
         /// <summary>
-        /// Blocks on .Result inside a synchronous call. Any status other than 200 or 202, including
+        /// Awaits the request and disposes the response. Any status other than 200 or 202, including
         /// redirects and 204, counts as unavailable, as does any exception.
         /// </summary>
-        public bool IsImageAvailable(string imageUrl)
+        public async Task<bool> IsImageAvailable(string imageUrl)
         {
             try
             {
-                var result = Http.GetAsync(imageUrl).Result;
+                using var result = await Http.GetAsync(imageUrl);
                 switch (result.StatusCode)
                 {
                     case System.Net.HttpStatusCode.OK:

@@ -147,13 +147,14 @@ namespace RennoLia.Client.Shared
         /// Returns true only for 200 or 202. Any other status, or any exception from the request,
         /// gives false.
         /// </summary>
-        public bool IsImageAvailable(string imageUrl)
+        public async Task<bool> IsImageAvailable(string imageUrl)
         {
             try
             {
 
-                // Blocks on the result of the request instead of awaiting it.
-                var statusCode = Http.GetAsync(imageUrl).Result.StatusCode;
+                // Awaits the request; the response is disposed once its status is read.
+                using var response = await Http.GetAsync(imageUrl);
+                var statusCode = response.StatusCode;
 
                 if ((statusCode == HttpStatusCode.OK) || (statusCode == HttpStatusCode.Accepted))
                 { return true; }
