@@ -157,7 +157,7 @@ public partial class AATwitterData : ComponentBase
 					{
 						foreach (string hash in HashTags.Split(','))
 						{
-							if (item.Entities != null && item.Entities.Hashtags.Count > 0)
+							if (item.Entities != null && item.Entities.Hashtags != null && item.Entities.Hashtags.Count > 0)
 							{
 								foreach (var h in item.Entities.Hashtags)
 								{

@@ -5,6 +5,7 @@ using RennoLia.Client.Pages;
 using RennoLia.Client.Pages.Wijk;
 using RennoLia.Client.Shared;
 using RennoLia.Shared.ApplicationUser;
+using RennoLia.Shared.TwitterData;
 using Vermissingen = RennoLia.Client.Client.Pages.Berichten.Vermissingen;
 
 namespace RennoLia.Tests
@@ -130,6 +131,18 @@ namespace RennoLia.Tests
             wb.WaitForAssertion(() => Assert.Contains("Lotte Jansen", wb.Markup));
             Assert.Equal("/images/boas/seed-boa1.png", wb.Find("img[alt='Sanne de Vries']").GetAttribute("src"));
             Assert.DoesNotContain("Henk Visser", wb.Markup);
+        }
+
+        [Fact]
+        public void Tweets_filtered_by_hashtag_load_past_a_tweet_without_a_hashtag_list()
+        {
+            lock (Server.Store.Lock)
+                Server.Store.Tweets["WijkagentMarsdijk"].Add(new Tweet { Id = "1003", Text = "Kijk op politie.nl", CreatedAt = DateTime.UtcNow, Entities = new Entities() });
+
+            var cut = Render<AATwitterData>(p => p.Add(t => t.AccountName, "WijkagentMarsdijk").Add(t => t.HashTags, "Veiligheid"));
+
+            cut.WaitForAssertion(() => Assert.Contains("extra controle op fietsverlichting", cut.Markup));
+            Assert.DoesNotContain("Kijk op politie.nl", cut.Markup);
         }
 
         [Fact]
