@@ -46,7 +46,7 @@ namespace RennoLia.Client.Shared
 			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.2 Accountnaam</li>\r\n" +
 			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.3 Adresgegevens</li>\r\n" +
 			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.4 Telefoonnummer</li>\r\n" +
-			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.5E-mailadres</li>\r\n" +
+			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.5 E-mailadres</li>\r\n" +
 			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.6 IP-adres</li>\r\n" +
 			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.7 Locatiegegevens</li>\r\n" +
 			"\t\t\t\t\t\t\t\t<li><i class=\"fa-li fa fa-check-circle pr-3\" aria-hidden=\"true\"></i>4.8 Gegevens over jouw activiteiten op onze website</li>\r\n" +

@@ -183,7 +183,9 @@ namespace RennoLia.Tests
         [Fact]
         public async Task Privacy_terms_cookies_and_contact_pages_render_and_a_contact_message_reaches_the_server()
         {
-            Assert.Contains("Privacy verklaring", Render<AAPrivacy>().Markup);
+            var privacy = Render<AAPrivacy>();
+            Assert.Contains("Privacy verklaring", privacy.Markup);
+            Assert.Contains(privacy.FindAll("li"), li => li.TextContent == "4.5 E-mailadres");
             Assert.Contains("Gebruiksvoorwaarden", Render<AATerms>().Markup);
             var cookies = Render<AACookies>();
             Assert.Contains("Hoe gebruiken wij cookies", cookies.Markup);
