@@ -13,7 +13,7 @@ namespace RennoLia.Shared.Services
 
         public async Task SendSysMessage(string message)
         {
-            await http.PostAsJsonAsync("api/sys/message", message);
+            (await http.PostAsJsonAsync("api/sys/message", message)).EnsureSuccessStatusCode();
         }
     }
 }

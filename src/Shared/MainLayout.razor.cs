@@ -1,4 +1,5 @@
 using System;
+using RennoLia.Client.Services;
 using RennoLia.Shared.Services;
 using BytexDigital.Blazor.Components.CookieConsent;
 using Microsoft.AspNetCore.Components;
@@ -25,6 +26,7 @@ namespace RennoLia.Client.Shared
 
         [Inject] private SysService sysService { get; set; }
         [Inject] private CookieConsentService cs { get; set; }
+        [Inject] private ToastService toastService { get; set; }
 
         private ErrorBoundary errorBoundry;
 
@@ -88,10 +90,11 @@ namespace RennoLia.Client.Shared
             builder.AddAttribute(11, "ErrorContent", (RenderFragment<Exception>)(exception => content =>
             {
                 content.AddMarkupContent(12, "<div class=\"alert alert-danger\" b-gfv1emqx3n>\r\n                Er is een onbekende technische fout opgetreden. We hebben de systembeheerder op de hoogte gesteld.\r\n            </div>");
-                // The report is sent from inside the render fragment, so each re-render of the
-                // error state sends another message. The return value of SendSysMessage is not
-                // awaited or checked here.
-                sysService.SendSysMessage("Error Message: (" + exception.Message + ")\r\n Stacktrace:" + exception.StackTrace);
+                // The report is sent from inside the render fragment; as OnParametersSet leaves the
+                // error state before each new render of the layout, that is once per exception. A
+                // report that fails shows an error toast.
+                sysService.SendSysMessage("Error Message: (" + exception.Message + ")\r\n Stacktrace:" + exception.StackTrace)
+                    .ContinueWith(report => toastService.ShowToast(new ToastOption { Title = "Melding niet verzonden!", Content = "De systeembeheerder kon niet op de hoogte worden gesteld van deze fout.", IsError = true }), TaskContinuationOptions.OnlyOnFaulted);
             }));
             // Keeps errorBoundry pointing at the live boundary instance, replacing the one made in
             // OnInitialized.

@@ -1,5 +1,6 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 using RennoLia.Client.Shared;
 
 namespace RennoLia.Tests
@@ -55,6 +56,17 @@ namespace RennoLia.Tests
             cut.Render(p => p.Add(l => l.Body, b => b.AddMarkupContent(0, "<p id=\"body\">volgende</p>")));
             Assert.Equal("volgende", cut.Find("#body").TextContent);
             Assert.Empty(cut.FindAll(".alert-danger"));
+        }
+
+        [Fact]
+        public void Exception_report_that_cannot_reach_the_server_shows_a_toast()
+        {
+            Services.AddScoped(_ => new HttpClient { BaseAddress = new Uri("http://127.0.0.1:9/") });
+            var toast = Render<AAToast>();
+            var cut = Render<MainLayout>(p => p.Add(l => l.Body, b => { b.OpenComponent<Throwing>(0); b.CloseComponent(); }));
+
+            Assert.Contains("onbekende technische fout", cut.Find(".alert-danger").TextContent);
+            toast.WaitForAssertion(() => Assert.Contains("Melding niet verzonden!", toast.Markup));
         }
     }
 }
