@@ -352,8 +352,8 @@ namespace RennoLia.Client.Shared
         protected void Doorgaan()
         {
             // The identifiers are collected with a trailing comma; for example "a1,b2," becomes
-            // "a1,b2". With no addresses found this stays as it was before.
-            TargetData = _targetData.TrimEnd(',');
+            // "a1,b2". With no addresses found this stays as it was before, null included.
+            TargetData = _targetData?.TrimEnd(',');
             // Order matters: the identifiers are pushed to the parent before the panel is hidden.
             MeVisible = false;
             this.StateHasChanged();
@@ -363,7 +363,8 @@ namespace RennoLia.Client.Shared
 
         public void StraalChange(ChangeEventArgs<int?> args)
         {
-            straal = args.Value.Value;
+            // A cleared box gives null; the last radius entered stays in use.
+            straal = args.Value ?? straal;
             this.StateHasChanged();
         }
 
@@ -384,6 +385,10 @@ namespace RennoLia.Client.Shared
                 helpertext = "Adressen controleren...";
                 // Uses the radius current at the moment of the click.
                 addrData = await GeoService.GetAddressesForRadius(lat, lon, straal);
+                // Going through the setter clears the previous selection and notifies the parent
+                // once with an empty string, also when this lookup finds no one.
+                TargetData = "";
+                DoorgaanText = "Doorgaan";
                 if (addrData == null || addrData.Count == 0)
                 {
                     msgSev = MessageSeverity.Warning;
@@ -393,10 +398,6 @@ namespace RennoLia.Client.Shared
                 {
                     msgSev = MessageSeverity.Success;
                     helpertext = addrData.Count.ToString() + " Assen-Alert! deelnemers binnen een straal van " + straal.ToString() + "m gevonden!";
-                    // Going through the setter clears the previous selection and notifies the
-                    // parent once with an empty string.
-                    TargetData = "";
-                    DoorgaanText = "Doorgaan";
                     foreach (AddressDetails d in addrData)
                     {
                         Locations.Add(new MapMarker() { Latitude = d.lat, Longitude = d.lon, MarkerType = "Circle", MarkerColor = "Green" });
@@ -508,8 +509,7 @@ namespace RennoLia.Client.Shared
             StringValues ZoomFactorString;
             if (QueryHelpers.ParseQuery(myUri.Query).TryGetValue("ZoomFactor", out ZoomFactorString))
             {
-                // Unlike the coordinates, the zoom value is parsed in the browser's culture.
-                zf = Convert.ToDouble(ZoomFactorString);
+                zf = Convert.ToDouble(ZoomFactorString.ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

@@ -35,8 +35,8 @@ namespace RennoLia.Client.Shared
         [Parameter]
         public int MaxItems { get; set; }
 
-        private List<Articles> nieuws = new List<Articles>();
-        private List<Articles> nieuwspinned = new List<Articles>();
+        private List<Articles> nieuws;
+        private List<Articles> nieuwspinned;
         private List<AmberAlerts> aaobj = new List<AmberAlerts>();
 
 
@@ -47,7 +47,7 @@ namespace RennoLia.Client.Shared
         protected override async Task OnInitializedAsync()
         {
             aaobj = await PolDataService.GetAmberAlerts();
-            nieuws = await ArticleService.GetNewsArticles();
+            nieuws = await ArticleService.GetNewsArticles() ?? new List<Articles>();
             if (nieuws != null)
             {
                 // Pinned and regular lists both keep only published items, newest first. An
@@ -60,14 +60,14 @@ namespace RennoLia.Client.Shared
         }
 
         /// <summary>
-        /// Blocks on .Result inside a synchronous call. Any status other than 200 or 202, including
+        /// Awaits the request and disposes the response. Any status other than 200 or 202, including
         /// redirects and 204, counts as unavailable, as does any exception.
         /// </summary>
-        public bool IsImageAvailable(string imageUrl)
+        public async Task<bool> IsImageAvailable(string imageUrl)
         {
             try
             {
-                var result = Http.GetAsync(imageUrl).Result;
+                using var result = await Http.GetAsync(imageUrl);
                 switch (result.StatusCode)
                 {
                     case System.Net.HttpStatusCode.OK:

@@ -25,8 +25,8 @@ namespace RennoLia.Client.Shared
         /// quota.
         /// </summary>
         int x = 0;
-        private List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten> nieuwsn = new List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten>();
-        private List<RennoLia.Shared.Nieuws.Nieuwsberichten> nieuwslokaal = new List<RennoLia.Shared.Nieuws.Nieuwsberichten>();
+        private List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten> nieuwsn;
+        private List<RennoLia.Shared.Nieuws.Nieuwsberichten> nieuwslokaal;
         private List<AmberAlerts> aaobj = new List<AmberAlerts>();
 
         [Inject]
@@ -43,8 +43,8 @@ namespace RennoLia.Client.Shared
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            // The lists start as empty lists, not null, so this spinner only shows if a service
-            // call returns null. It is drawn in addition to the divs below, not instead of them.
+            // The lists start as null, so this spinner shows until both are loaded. It is drawn in
+            // addition to the divs below, not instead of them.
             if (nieuwslokaal == null || nieuwsn == null)
             {
                 builder.OpenComponent<AALoading>(0);
@@ -138,22 +138,23 @@ namespace RennoLia.Client.Shared
             // national news waits for local news.
             aaobj = await PolDataService.GetAmberAlerts();
 
-            nieuwslokaal = await PolDataService.GetLocalNews();
+            nieuwslokaal = await PolDataService.GetLocalNews() ?? new List<RennoLia.Shared.Nieuws.Nieuwsberichten>();
 
-            nieuwsn = await PolDataService.GetNationalNews();
+            nieuwsn = await PolDataService.GetNationalNews() ?? new List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten>();
         }
 
         /// <summary>
         /// Returns true only for 200 or 202. Any other status, or any exception from the request,
         /// gives false.
         /// </summary>
-        public bool IsImageAvailable(string imageUrl)
+        public async Task<bool> IsImageAvailable(string imageUrl)
         {
             try
             {
 
-                // Blocks on the result of the request instead of awaiting it.
-                var statusCode = Http.GetAsync(imageUrl).Result.StatusCode;
+                // Awaits the request; the response is disposed once its status is read.
+                using var response = await Http.GetAsync(imageUrl);
+                var statusCode = response.StatusCode;
 
                 if ((statusCode == HttpStatusCode.OK) || (statusCode == HttpStatusCode.Accepted))
                 { return true; }

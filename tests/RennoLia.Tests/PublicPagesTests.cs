@@ -5,6 +5,7 @@ using RennoLia.Client.Pages;
 using RennoLia.Client.Pages.Wijk;
 using RennoLia.Client.Shared;
 using RennoLia.Shared.ApplicationUser;
+using RennoLia.Shared.TwitterData;
 using Vermissingen = RennoLia.Client.Client.Pages.Berichten.Vermissingen;
 
 namespace RennoLia.Tests
@@ -16,6 +17,8 @@ namespace RennoLia.Tests
         [Fact]
         public void Home_guest_sees_carousel_news_and_counters()
         {
+            var loaders = 0;
+            ComponentFactories.Add<AALoading>(() => { loaders++; return new AALoading(); });
             var cut = Render<RennoLia.Client.Pages.Index>();
 
             Assert.Contains("Digitale Buurtpreventie", cut.Find(".e-carousel").TextContent);
@@ -25,6 +28,9 @@ namespace RennoLia.Tests
                 Assert.Contains("Landelijke actie tegen phishing", cut.Markup);
                 Assert.Contains("Inbraakpreventie in de donkere dagen", cut.Markup);
             });
+            // Each news column showed the loader until its lists were in.
+            Assert.Equal(2, loaders);
+            cut.WaitForAssertion(() => Assert.Empty(cut.FindComponents<AALoading>()));
             var text = cut.Markup;
             Assert.Contains("AMBER Alert: Sophie (8) vermist", text);
             // Pinned first, then the other published articles newest first; the draft is hidden.
@@ -133,6 +139,18 @@ namespace RennoLia.Tests
         }
 
         [Fact]
+        public void Tweets_filtered_by_hashtag_load_past_a_tweet_without_a_hashtag_list()
+        {
+            lock (Server.Store.Lock)
+                Server.Store.Tweets["WijkagentMarsdijk"].Add(new Tweet { Id = "1003", Text = "Kijk op politie.nl", CreatedAt = DateTime.UtcNow, Entities = new Entities() });
+
+            var cut = Render<AATwitterData>(p => p.Add(t => t.AccountName, "WijkagentMarsdijk").Add(t => t.HashTags, "Veiligheid"));
+
+            cut.WaitForAssertion(() => Assert.Contains("extra controle op fietsverlichting", cut.Markup));
+            Assert.DoesNotContain("Kijk op politie.nl", cut.Markup);
+        }
+
+        [Fact]
         public void Wijkinfo_shows_description_officers_participants_and_links()
         {
             lock (Server.Store.Lock)
@@ -170,7 +188,9 @@ namespace RennoLia.Tests
         [Fact]
         public async Task Privacy_terms_cookies_and_contact_pages_render_and_a_contact_message_reaches_the_server()
         {
-            Assert.Contains("Privacy verklaring", Render<AAPrivacy>().Markup);
+            var privacy = Render<AAPrivacy>();
+            Assert.Contains("Privacy verklaring", privacy.Markup);
+            Assert.Contains(privacy.FindAll("li"), li => li.TextContent == "4.5 E-mailadres");
             Assert.Contains("Gebruiksvoorwaarden", Render<AATerms>().Markup);
             var cookies = Render<AACookies>();
             Assert.Contains("Hoe gebruiken wij cookies", cookies.Markup);
