@@ -84,8 +84,8 @@ namespace RennoLia.Client.Shared
                 List<WijkCijfers> wijkCijfersTmp = await AADataService.GetWijkMisdaadCijfers(username).ConfigureAwait(false);
                 wijkCijfers = wijkCijfersTmp;
 
-                // First() throws when the user has no district row, so the page stays on the
-                // loading view.
+                // First() throws when the user has no district row, so the layout shows its error
+                // notice.
                 WijkCijfers selectedWijkBuurt = wijkCijfers.Where(w => w.WijkBuurtCode.StartsWith("WK")).First();
                 wijkObject = await AADataService.GetWijk(selectedWijkBuurt.WijkId);
 
