@@ -159,7 +159,7 @@ namespace RennoLia.Tests
             // The page loads its newsletter, wijken and log side by side: find and fire in one go.
             cut.WaitForElement(".e-multiselect button");
             cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
-            cut.WaitForState(() => cut.FindAll(".e-multiselect li.e-list-item").Any(li => li.TextContent.Trim() == "Marsdijk-Noord"));
+            cut.WaitForState(() => cut.FindAll(".e-multiselect li.e-list-item").Any(li => li.TextContent.Trim() == "Marsdijk-Noord") && cut.Instance.nb.Id == nb.Id);
             foreach (var buurt in new[] { "Marsdijk-Noord", "Marsdijk-Zuid" })
                 cut.InvokeAsync(() => cut.FindAll(".e-multiselect li.e-list-item").Single(li => li.TextContent.Trim() == buurt).QuerySelector("input").Change(true));
             cut.InvokeAsync(() => cut.Find(".e-multiselect button").Click());
@@ -229,7 +229,7 @@ namespace RennoLia.Tests
             bool? visible = null;
             var picker = Render<AAMapViewer2>(p => p.Add(m => m.MeVisible, true).Add(m => m.MeVisibleChanged, v => visible = v));
             picker.FindAll("button").Single(b => b.TextContent == "Doorgaan").Click();
-            Assert.False(visible);
+            picker.WaitForAssertion(() => Assert.False(visible));
 
             SeedUser("hanna@example.org", "Loon", "Bosweg", "53.1", "6.7");
             SeedUser("ids@example.org", "Loon", "Bosweg", "53.1002", "6.7");
