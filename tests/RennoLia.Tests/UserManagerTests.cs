@@ -168,9 +168,9 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Alert_groups_show_twenty_rows()
+        public void Alert_groups_show_twenty_rows_and_a_filter_all_its_hits()
         {
-            var seeded = Enumerable.Range(1, 20).Select(i => new AlertGroepen { GroepNaam = "Telgroep " + i }).ToList();
+            var seeded = Enumerable.Range(1, 21).Select(i => new AlertGroepen { GroepNaam = "Telgroep " + i }).ToList();
             lock (Server.Store.Lock)
                 foreach (var g in seeded) { g.GroepId = Store.NextId(Server.Store.AlertGroepen, x => x.GroepId); Server.Store.AlertGroepen.Add(g); }
             try
@@ -178,6 +178,10 @@ namespace RennoLia.Tests
                 IRenderedComponent<IComponent> cut = Render<AlertGroepenBeheer>();
                 cut.WaitForAssertion(() => Row(cut, "Pittelo"), Wait);
                 Assert.Equal(20, cut.Find("tbody").Children.Length);
+                var filter = cut.Find("input[placeholder^='Search group']");
+                filter.Input("telgroep");
+                filter.KeyUp(new KeyboardEventArgs());
+                cut.WaitForAssertion(() => Assert.Equal(21, cut.Find("tbody").Children.Length), Wait);
             }
             finally
             {
@@ -230,7 +234,7 @@ namespace RennoLia.Tests
         }
 
         [Fact]
-        public void Address_mappings_show_twenty_rows_and_leave_an_unknown_wijk_or_group_empty()
+        public void Address_mappings_show_twenty_rows_a_filter_all_its_hits_and_leave_an_unknown_wijk_or_group_empty()
         {
             var seeded = new List<AddressMappings> { new() { WijkId = 99, AlertGroepId = 99, StraatNaam = "Spookstraat" } };
             seeded.AddRange(Enumerable.Range(1, 20).Select(i => new AddressMappings { WijkId = 1, AlertGroepId = 1, StraatNaam = "Telstraat " + i }));
@@ -242,6 +246,11 @@ namespace RennoLia.Tests
                 cut.WaitForAssertion(() => Row(cut, "Spookstraat"), Wait);
                 Assert.Equal("", string.Concat(Row(cut, "Spookstraat").Children.Take(2).Select(td => td.TextContent)));
                 Assert.Equal(20, cut.Find("tbody").Children.Length);
+                var filter = cut.Find("input[placeholder=Straatnaam]");
+                filter.Input("straat");
+                filter.KeyUp(new KeyboardEventArgs());
+                var hits = Server.Store.AddressMappings.Count(m => m.StraatNaam.Contains("straat", StringComparison.OrdinalIgnoreCase));
+                cut.WaitForAssertion(() => Assert.Equal(hits, cut.Find("tbody").Children.Length), Wait);
             }
             finally
             {

@@ -137,7 +137,7 @@ namespace RennoLia.Client.Pages.Beheer
                     // The limit is checked only after the row's tr has been closed, so the loop
                     // always stops on a complete row and never leaves an open element in the
                     // render tree.
-                    if (x + 1 >= maxitems) break;
+                    if (x + 1 >= numitems) break;
                     x++;
                 }
                 __builder.CloseElement();
