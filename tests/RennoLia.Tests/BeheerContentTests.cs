@@ -34,16 +34,24 @@ namespace RennoLia.Tests
             cut.WaitForAssertion(() => Assert.Contains("Feed laden: twitter/BeheerTest", cut.Find(".e-grid").TextContent));
         }
 
+        /// <summary>The API manager of a signed-in admin who lives at (lat, lon).</summary>
+        private IRenderedComponent<PolApiManager> RenderPolApiManagerAt(string userId, string lat, string lon)
+        {
+            lock (Server.Store.Lock) Server.Store.Users.Add(new AppUser { Id = userId, GeoLat = lat, GeoLon = lon });
+            Auth.SetClaims(new Claim("sub", userId));
+            return Render<PolApiManager>();
+        }
+
+        private static AngleSharp.Dom.IElement FeedRow(IRenderedComponent<PolApiManager> cut, string dataclass) =>
+            cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == dataclass);
+
         [Fact]
         public void Feed_parameters_are_added_with_own_location_and_edited()
         {
-            var user = new AppUser { Id = "beheer-admin", GeoLat = "52.9876", GeoLon = "6.5432" };
-            lock (Server.Store.Lock) Server.Store.Users.Add(user);
-            Auth.SetClaims(new Claim("sub", user.Id));
-            var cut = Render<PolApiManager>();
+            var cut = RenderPolApiManagerAt("beheer-admin", "52.9876", "6.5432");
             cut.WaitForAssertion(() => Assert.Contains("gezocht/dossiers", cut.Find("tbody").TextContent));
 
-            cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "gezocht/dossiers").QuerySelector("button").Click());
+            cut.InvokeAsync(() => FeedRow(cut, "gezocht/dossiers").QuerySelector("button").Click());
             cut.WaitForAssertion(() => Assert.Equal("52.9876", cut.Find(".e-dialog input[placeholder='Lattitude invullen']").GetAttribute("value")));
             cut.InvokeAsync(() => cut.Find(".e-dialog form").Submit());
             PolDataParams p = null;
@@ -51,7 +59,7 @@ namespace RennoLia.Tests
             Assert.Equal((1, 10.0, 10, 52.9876, 6.5432), (p.cityid, p.radius, p.maxitems, p.lat, p.lon));
 
             cut.WaitForAssertion(() => Assert.Null(cut.FindAll(".e-dialog").FirstOrDefault()));
-            cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "gezocht/dossiers").QuerySelector("button").Click());
+            cut.InvokeAsync(() => FeedRow(cut, "gezocht/dossiers").QuerySelector("button").Click());
             cut.WaitForAssertion(() => cut.FindAll(".e-dialog select")[2].Change("25"));
             cut.InvokeAsync(() => cut.Find(".e-dialog form").Submit());
             Eventually(() => Assert.Equal(25, Server.Store.PolDataParams.Single(x => x.dataclass == "gezocht/dossiers").maxitems));
@@ -64,12 +72,9 @@ namespace RennoLia.Tests
             CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
             try
             {
-                var user = new AppUser { Id = "beheer-nl", GeoLat = "52.9876", GeoLon = "6.5432" };
-                lock (Server.Store.Lock) Server.Store.Users.Add(user);
-                Auth.SetClaims(new Claim("sub", user.Id));
-                var cut = Render<PolApiManager>();
+                var cut = RenderPolApiManagerAt("beheer-nl", "52.9876", "6.5432");
                 cut.WaitForAssertion(() => Assert.Contains("vermist", cut.Find("tbody").TextContent));
-                cut.InvokeAsync(() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "vermist").QuerySelector("button").Click());
+                cut.InvokeAsync(() => FeedRow(cut, "vermist").QuerySelector("button").Click());
                 cut.WaitForAssertion(() => Assert.Equal(("52.9876", "6.5432"),
                     (cut.Find(".e-dialog input[placeholder='Lattitude invullen']").GetAttribute("value"), cut.Find(".e-dialog input[placeholder='Longitude invullen']").GetAttribute("value"))));
             }
@@ -82,11 +87,8 @@ namespace RennoLia.Tests
         [Fact]
         public void Cancelled_feed_parameter_edit_changes_nothing()
         {
-            var user = new AppUser { Id = "beheer-annuleer", GeoLat = "52.99", GeoLon = "6.56" };
-            lock (Server.Store.Lock) Server.Store.Users.Add(user);
-            Auth.SetClaims(new Claim("sub", user.Id));
-            var cut = Render<PolApiManager>();
-            AngleSharp.Dom.IElement Lokaal() => cut.FindAll("tbody tr").First(r => r.Children[1].TextContent == "nieuws/lokaal");
+            var cut = RenderPolApiManagerAt("beheer-annuleer", "52.99", "6.56");
+            AngleSharp.Dom.IElement Lokaal() => FeedRow(cut, "nieuws/lokaal");
             cut.WaitForAssertion(() => Assert.Equal("10", Lokaal().Children[3].TextContent));
 
             cut.InvokeAsync(() => Lokaal().QuerySelector("button").Click());
