@@ -6,7 +6,7 @@ using RennoLia.Client.Pages.Wijk;
 using RennoLia.Client.Shared;
 using RennoLia.Shared.ApplicationUser;
 using RennoLia.Shared.TwitterData;
-using Vermissingen = RennoLia.Client.Client.Pages.Berichten.Vermissingen;
+using Vermissingen = RennoLia.Client.Pages.Vermissingen;
 
 namespace RennoLia.Tests
 {

@@ -2,7 +2,6 @@ using RennoLia.Client.Services;
 using RennoLia.Shared;
 using Microsoft.AspNetCore.Components;
 using System.Net.Http.Json;
-using static System.Collections.Specialized.BitVector32;
 
 namespace RennoLia.Client.Pages.Beheer
 {
