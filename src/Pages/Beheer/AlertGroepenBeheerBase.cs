@@ -1,11 +1,7 @@
 using RennoLia.Client.Services;
 using RennoLia.Shared;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
-using System.Net.Http;
-using Syncfusion.Blazor.Charts;
 
 namespace RennoLia.Client.Pages.Beheer;
 public class AlertGroepenBeheerBase : ComponentBase

@@ -1,16 +1,9 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.AspNetCore.Components.Routing;
 using Syncfusion.Blazor.Grids;
 using System.Net.Http.Json;
-using System.Net.Http;
 using RennoLia.Client.Services;
-using RennoLia.Shared;
 using RennoLia.Shared.WijkBoaData;
-using Syncfusion.Blazor.Inputs;
-using Syncfusion.Blazor.DropDowns;
-using System.Text.Json;
 
 
 namespace RennoLia.Client.Pages.Beheer;

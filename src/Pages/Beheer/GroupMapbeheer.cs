@@ -4,10 +4,8 @@ namespace RennoLia.Client.Pages.Beheer
     using Microsoft.AspNetCore.Authorization;
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.Components.Web;
-    using Microsoft.JSInterop;
     using Syncfusion.Blazor.Popups;
     using RennoLia.Shared;
-    using Syncfusion.Blazor.Data;
     using Microsoft.AspNetCore.Components.Forms;
     using System.Linq.Expressions;
 

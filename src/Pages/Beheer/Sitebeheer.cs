@@ -1,17 +1,10 @@
-using RennoLia.Client.Services;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using System;
-using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
-using System.Threading.Tasks;
 using Syncfusion.Blazor.Popups;
-using RennoLia.Shared;
-using System.Text.Json;
-using Microsoft.JSInterop;
 
 namespace RennoLia.Client.Pages.Beheer
 {

@@ -3,16 +3,10 @@ using RennoLia.Shared.ApplicationUser;
 using RennoLia.Client.Shared;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Microsoft.AspNetCore.WebUtilities;
-using Microsoft.Extensions.Primitives;
-using System.Web;
-using System.Text.Json;
 using Syncfusion.Blazor.Lists;
 using Syncfusion.Blazor.Popups;
-using Microsoft.Extensions.Localization;
 
 namespace RennoLia.Client.Pages.Beheer;
 
