@@ -30,16 +30,16 @@ namespace __Blazor.RennoLia.Client.Pages.Beheer.GroupMapbeheer
             builder.CloseComponent();
         }
 
-        public static void CreateInputSelect_0<TValue>(RenderTreeBuilder b, int seq, int s0, object a0, int s1, object a1, int s2, TValue a2, int s3, EventCallback<TValue> a3, int s4, Expression<Func<TValue>> a4, int s5, RenderFragment a5) => InputSelect(b, seq, s0, a0, s1, a1, s2, a2, s3, a3, s4, a4, s5, a5);
-        public static void CreateInputSelect_2<TValue>(RenderTreeBuilder b, int seq, int s0, object a0, int s1, object a1, int s2, TValue a2, int s3, EventCallback<TValue> a3, int s4, Expression<Func<TValue>> a4, int s5, RenderFragment a5) => InputSelect(b, seq, s0, a0, s1, a1, s2, a2, s3, a3, s4, a4, s5, a5);
-        public static void CreateInputSelect_5<TValue>(RenderTreeBuilder b, int seq, int s0, object a0, int s1, object a1, int s2, TValue a2, int s3, EventCallback<TValue> a3, int s4, Expression<Func<TValue>> a4, int s5, RenderFragment a5) => InputSelect(b, seq, s0, a0, s1, a1, s2, a2, s3, a3, s4, a4, s5, a5);
-        public static void CreateInputSelect_7<TValue>(RenderTreeBuilder b, int seq, int s0, object a0, int s1, object a1, int s2, TValue a2, int s3, EventCallback<TValue> a3, int s4, Expression<Func<TValue>> a4, int s5, RenderFragment a5) => InputSelect(b, seq, s0, a0, s1, a1, s2, a2, s3, a3, s4, a4, s5, a5);
+        public static void CreateInputSelect_0<TValue>(RenderTreeBuilder builder, int seq, int s0, object id, int s1, object cssClass, int s2, TValue value, int s3, EventCallback<TValue> valueChanged, int s4, Expression<Func<TValue>> valueExpression, int s5, RenderFragment childContent) => InputSelect(builder, seq, s0, id, s1, cssClass, s2, value, s3, valueChanged, s4, valueExpression, s5, childContent);
+        public static void CreateInputSelect_2<TValue>(RenderTreeBuilder builder, int seq, int s0, object id, int s1, object cssClass, int s2, TValue value, int s3, EventCallback<TValue> valueChanged, int s4, Expression<Func<TValue>> valueExpression, int s5, RenderFragment childContent) => InputSelect(builder, seq, s0, id, s1, cssClass, s2, value, s3, valueChanged, s4, valueExpression, s5, childContent);
+        public static void CreateInputSelect_5<TValue>(RenderTreeBuilder builder, int seq, int s0, object id, int s1, object cssClass, int s2, TValue value, int s3, EventCallback<TValue> valueChanged, int s4, Expression<Func<TValue>> valueExpression, int s5, RenderFragment childContent) => InputSelect(builder, seq, s0, id, s1, cssClass, s2, value, s3, valueChanged, s4, valueExpression, s5, childContent);
+        public static void CreateInputSelect_7<TValue>(RenderTreeBuilder builder, int seq, int s0, object id, int s1, object cssClass, int s2, TValue value, int s3, EventCallback<TValue> valueChanged, int s4, Expression<Func<TValue>> valueExpression, int s5, RenderFragment childContent) => InputSelect(builder, seq, s0, id, s1, cssClass, s2, value, s3, valueChanged, s4, valueExpression, s5, childContent);
 
-        public static void CreateValidationMessage_1<TValue>(RenderTreeBuilder b, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(b, seq, s0, For);
-        public static void CreateValidationMessage_3<TValue>(RenderTreeBuilder b, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(b, seq, s0, For);
-        public static void CreateValidationMessage_4<TValue>(RenderTreeBuilder b, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(b, seq, s0, For);
-        public static void CreateValidationMessage_6<TValue>(RenderTreeBuilder b, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(b, seq, s0, For);
-        public static void CreateValidationMessage_8<TValue>(RenderTreeBuilder b, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(b, seq, s0, For);
-        public static void CreateValidationMessage_9<TValue>(RenderTreeBuilder b, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(b, seq, s0, For);
+        public static void CreateValidationMessage_1<TValue>(RenderTreeBuilder builder, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(builder, seq, s0, For);
+        public static void CreateValidationMessage_3<TValue>(RenderTreeBuilder builder, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(builder, seq, s0, For);
+        public static void CreateValidationMessage_4<TValue>(RenderTreeBuilder builder, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(builder, seq, s0, For);
+        public static void CreateValidationMessage_6<TValue>(RenderTreeBuilder builder, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(builder, seq, s0, For);
+        public static void CreateValidationMessage_8<TValue>(RenderTreeBuilder builder, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(builder, seq, s0, For);
+        public static void CreateValidationMessage_9<TValue>(RenderTreeBuilder builder, int seq, int s0, Expression<Func<TValue>> For) => ValidationMessage(builder, seq, s0, For);
     }
 }
