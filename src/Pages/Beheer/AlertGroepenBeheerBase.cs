@@ -10,7 +10,7 @@ public class AlertGroepenBeheerBase : ComponentBase
     [Inject] private ToastService ToastService { get; set; }
     public List<AlertGroepen> agList = new();
     public AlertGroepen ag = new();
-    protected int x;
+    protected int rowIndex;
     
     protected int numitems;
     protected int maxitems;

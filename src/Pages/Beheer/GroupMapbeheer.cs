@@ -82,7 +82,7 @@ namespace RennoLia.Client.Pages.Beheer
             {
                 // The counter restarts on every render, so the row limit is applied from the first
                 // row each time the table is rebuilt.
-                x = 0;
+                rowIndex = 0;
                 builder.OpenElement(36, "table");
                 builder.AddAttribute(37, "class", "table");
                 builder.AddMarkupContent(38, "<thead><tr><th>Wijk</th>\r\n                <th>Alertgroep</th>\r\n                <th>Straatnaam</th>\r\n                <th></th>\r\n                <th></th></tr></thead>\r\n        ");
@@ -135,8 +135,8 @@ namespace RennoLia.Client.Pages.Beheer
                     // The limit is checked only after the row's tr has been closed, so the loop
                     // always stops on a complete row and never leaves an open element in the
                     // render tree.
-                    if (x + 1 >= numitems) break;
-                    x++;
+                    if (rowIndex + 1 >= numitems) break;
+                    rowIndex++;
                 }
                 builder.CloseElement();
                 builder.CloseElement();

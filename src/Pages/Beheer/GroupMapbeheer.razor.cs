@@ -16,7 +16,7 @@ namespace RennoLia.Client.Pages.Beheer
         public List<AlertGroepen> agList = new List<AlertGroepen>();
         public bool IsEditorVisible { get; set; } = true;
         public bool IsAddEditorVisible { get; set; } = true;
-        protected int x;
+        protected int rowIndex;
         protected int numitems, maxitems;
         public List<AddressMappings> searchData = new List<AddressMappings>();
         protected string adderrorcode;
