@@ -32,8 +32,7 @@ public class AlertGroepenBeheerBase : ComponentBase
     }
     protected async Task GetAlertGroepen()
     {
-        var result = await Http.GetFromJsonAsync<List<AlertGroepen>>("wa/GroupMap");
-        agList = result;
+        agList = await Http.GetFromJsonAsync<List<AlertGroepen>>("wa/GroupMap");
         // Filter 'searchData' lijst voorzien van data.
         if (agList != null)
         {
@@ -74,7 +73,7 @@ public class AlertGroepenBeheerBase : ComponentBase
     protected async Task AddAlertGroepData()
     {
 
-        await Http.PostAsJsonAsync<AlertGroepen>("api/WA", ag,default);
+        await Http.PostAsJsonAsync("api/WA", ag);
         await GetAlertGroepen();
         IsAddEditorVisible = false;
     }

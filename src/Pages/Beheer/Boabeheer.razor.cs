@@ -37,8 +37,7 @@ public partial class Boabeheer : ComponentBase
             boa.afbeelding = "";
             return;
         }
-        var fileName = args.File.Name;
-        boa.afbeelding = fileName;
+        boa.afbeelding = args.File.Name;
         // Stores the uploaded file name on the officer record so the grid can build the image path
         // from it.
         try

@@ -39,8 +39,7 @@ namespace RennoLia.Client.Pages.Beheer
         }
         protected async Task GetAddressMappings()
         {
-            var data = await Http.GetFromJsonAsync<List<AddressMappings>>("address/GroupMap");
-            amList = data;
+            amList = await Http.GetFromJsonAsync<List<AddressMappings>>("address/GroupMap");
             searchData = amList;
             // An unfiltered list shows maxitems rows (20), not the full count.
             numitems = maxitems;
@@ -72,13 +71,11 @@ namespace RennoLia.Client.Pages.Beheer
         }
         protected async Task GetWijken()
         {
-            var data = await Http.GetFromJsonAsync<List<Wijken>>("wijk/WijkData");
-            wkList = data;
+            wkList = await Http.GetFromJsonAsync<List<Wijken>>("wijk/WijkData");
         }
         protected async Task GetWaGroups()
         {
-            var data = await Http.GetFromJsonAsync<List<AlertGroepen>>("wa/GroupMap");
-            agList = data;
+            agList = await Http.GetFromJsonAsync<List<AlertGroepen>>("wa/GroupMap");
         }
         protected string LookupWijkNaam(int wId)
         {

@@ -33,8 +33,7 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected async Task GetSites()
         {
-            var sitedata = await Http.GetFromJsonAsync<List<AAParams>>("api/AAData");            
-            siteList = sitedata;
+            siteList = await Http.GetFromJsonAsync<List<AAParams>>("api/AAData");
         }
 
         protected void EditSite(int cityID)
