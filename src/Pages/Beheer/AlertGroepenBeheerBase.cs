@@ -104,9 +104,9 @@ public class AlertGroepenBeheerBase : ComponentBase
     }
 
     // header van delete dialoog en dan opvragen van de gegevens
-    protected void DeleteConfirm(int mpID)
+    protected void DeleteConfirm(int id)
     {
-        ag = agList.FirstOrDefault(x => x.GroepId == mpID);
+        ag = agList.FirstOrDefault(x => x.GroepId == id);
     }
 
     // dan de acutele delete via deze

@@ -79,27 +79,27 @@ namespace RennoLia.Client.Pages.Beheer
         }
         protected string LookupWijkNaam(int wId)
         {
-            var wijkn = "";
+            var wijkNaam = "";
             // An int never turns into an empty string, so this check always passes; an unknown id
             // gives no name and leaves the cell empty.
             if (!string.IsNullOrEmpty(wId.ToString()))
             {
-                wijkn = wkList.Where(x => x.wijkId == wId).FirstOrDefault()?.wijkNaam;
+                wijkNaam = wkList.Where(x => x.wijkId == wId).FirstOrDefault()?.wijkNaam;
             }
 
-            return wijkn;
+            return wijkNaam;
         }
 
         protected string LookupWaNaam(int gId)
         {
-            var wagId= "";
+            var groepNaam= "";
             if (!string.IsNullOrEmpty(gId.ToString()))
             {
                 // Same as the district lookup: an unknown group id leaves the cell empty.
-                wagId= agList.Where(x => x.GroepId == gId).FirstOrDefault()?.GroepNaam;
+                groepNaam= agList.Where(x => x.GroepId == gId).FirstOrDefault()?.GroepNaam;
             }
 
-            return wagId;
+            return groepNaam;
         }
 
         protected void AddMapping()
