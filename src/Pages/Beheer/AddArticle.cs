@@ -1,7 +1,4 @@
-using System;
-using System.Collections.Generic;
 using System.Linq.Expressions;
-using System.Threading.Tasks;
 using RennoLia.Shared.Articles;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -1,10 +1,5 @@
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
-using System;
-using System.Collections.Generic;
-using System.Net.Http;
 using System.Net.Http.Json;
-using System.Threading.Tasks;
 using RennoLia.Shared.Articles;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.RichTextEditor;

@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Components;
-using Syncfusion.Blazor;
 using System.Net.Http.Json;
-using Microsoft.AspNetCore.Components.Forms;
 using RennoLia.Shared.Articles;
 
 namespace RennoLia.Client.Pages.Beheer

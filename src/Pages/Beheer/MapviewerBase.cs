@@ -1,16 +1,10 @@
-using System.Net.Http;
 using Microsoft.AspNetCore.WebUtilities;
-using System.Collections.Generic;
-using System.Security.Claims;
-using System;
 using Microsoft.AspNetCore.Components;
 using RennoLia.Client.Services;
 using RennoLia.Shared;
 using System.Net.Http.Json;
 using RennoLia.Shared.Services;
 using Syncfusion.Blazor.DropDowns;
-using Microsoft.Extensions.Options;
-using RennoLia.Shared.Nominatim.GeoJSON;
 using Syncfusion.Blazor.Data;
 
 namespace RennoLia.Client.Pages.Beheer

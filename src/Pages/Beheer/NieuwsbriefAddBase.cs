@@ -1,7 +1,6 @@
 using RennoLia.Client.Services;
 using RennoLia.Shared.Articles;
 using Microsoft.AspNetCore.Components;
-using Syncfusion.Blazor;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.RichTextEditor;
 using System.Net.Http.Json;

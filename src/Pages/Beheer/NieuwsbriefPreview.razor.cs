@@ -1,12 +1,7 @@
 using RennoLia.Client.Services;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.WebUtilities;
-using System;
 using System.Net.Http.Json;
-using System.Threading.Tasks;
 using RennoLia.Shared;
-using Microsoft.AspNetCore.SignalR.Client;
-using RennoLia.Shared.Services;
 
 namespace RennoLia.Client.Pages.Beheer
 {

@@ -1,15 +1,9 @@
 using RennoLia.Client.Services;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.WebUtilities;
-using System;
-using System.Collections.Generic;
 using System.Net.Http.Json;
 using System.Net;
-using System.Threading.Tasks;
 using RennoLia.Shared;
-using Microsoft.AspNetCore.SignalR.Client;
 using Syncfusion.Blazor.DropDowns;
-using System.Linq;
 using RennoLia.Shared.Services;
 
 namespace RennoLia.Client.Pages.Beheer

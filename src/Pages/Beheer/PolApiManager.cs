@@ -3,11 +3,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using System;
-using System.Linq;
 using System.Linq.Expressions;
-using System.Threading.Tasks;
-using RennoLia.Shared;
 using Syncfusion.Blazor.Popups;
 
 namespace RennoLia.Client.Pages.Beheer
