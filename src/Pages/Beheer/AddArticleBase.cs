@@ -62,8 +62,7 @@ namespace RennoLia.Client.Pages.Beheer
         protected override async Task OnInitializedAsync()
 
         {
-            List<TeaserFile> TeaserFiles = await Http.GetFromJsonAsync<List<TeaserFile>>("api/Article/GetTeasers");
-            tfiles = TeaserFiles;
+            tfiles = await Http.GetFromJsonAsync<List<TeaserFile>>("api/Article/GetTeasers");
         }
 
         protected override async Task OnParametersSetAsync()
@@ -71,8 +70,7 @@ namespace RennoLia.Client.Pages.Beheer
             if (artID != 0)
             {
                 Title = "Edit";
-                Articles ad = await Http.GetFromJsonAsync<Articles>("api/Article/" + artID);
-                art = ad;
+                art = await Http.GetFromJsonAsync<Articles>("api/Article/" + artID);
                 if (art != null)
                 {
                     Pinned = art.Pinned;
@@ -107,9 +105,7 @@ namespace RennoLia.Client.Pages.Beheer
             }
             else
             {
-                var name = args.File.Name;
-
-                art.TeaserImage = name;
+                art.TeaserImage = args.File.Name;
             }
 
         }

@@ -26,8 +26,7 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected async Task GetArticles()
         {
-            var data = await Http.GetFromJsonAsync<List<Articles>>("api/Article");
-            artList = data;
+            artList = await Http.GetFromJsonAsync<List<Articles>>("api/Article");
             // Both fields point to the same list object until a filter builds a new one, so
             // clearing the search restores the full list without refetching.
             searchArtData = artList;

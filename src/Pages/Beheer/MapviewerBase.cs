@@ -85,10 +85,8 @@ namespace RennoLia.Client.Pages.Beheer
         {
             var coordinates = args.ItemData.Coordinates;
             // GeoJSON stores positions as [longitude, latitude], so index 1 is the latitude.
-            var tlat = coordinates[1];
-            var tlon = coordinates[0];
-            lat = tlat;
-            lon = tlon;
+            lat = coordinates[1];
+            lon = coordinates[0];
             // Zooms in close on the chosen place and replaces any district markers with this
             // single one.
             zf = 17;
@@ -138,8 +136,7 @@ namespace RennoLia.Client.Pages.Beheer
                 zf = 12;
 
             }
-            var data = await Http.GetFromJsonAsync<List<Wijken>>("wijk/WijkData");
-            wijkList = data;
+            wijkList = await Http.GetFromJsonAsync<List<Wijken>>("wijk/WijkData");
             if(cusLocation)
             { Locations = new List<MapMarker>();
                 Locations.Add(new MapMarker()
@@ -158,8 +155,7 @@ namespace RennoLia.Client.Pages.Beheer
         {
             try
             {
-                var data = await Http.GetFromJsonAsync<List<MapMarker>>("usr/getmadata?w=" + selWijk);
-                Locations = data;
+                Locations = await Http.GetFromJsonAsync<List<MapMarker>>("usr/getmadata?w=" + selWijk);
                 StateHasChanged();
             }
             catch (Exception ex)

@@ -20,8 +20,7 @@ namespace RennoLia.Client.Pages.Beheer
         }
         protected async Task GetNieuwsbrieven()
         {
-            var data = await Http.GetFromJsonAsync<List<RennoLia.Shared.Nieuwsbrief>>("api/Nieuwsbrief");
-            nbList = data;
+            nbList = await Http.GetFromJsonAsync<List<RennoLia.Shared.Nieuwsbrief>>("api/Nieuwsbrief");
         }
         protected void DeleteConfirm(int nbID)
         {

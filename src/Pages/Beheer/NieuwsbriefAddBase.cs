@@ -89,8 +89,7 @@ namespace RennoLia.Client.Pages.Beheer
             if (nbID != 0)
             {
                 Title = "Edit";
-                var data = await Http.GetFromJsonAsync<RennoLia.Shared.Nieuwsbrief>("api/Nieuwsbrief/" + nbID);
-                nb = data;
+                nb = await Http.GetFromJsonAsync<RennoLia.Shared.Nieuwsbrief>("api/Nieuwsbrief/" + nbID);
                 string[] sel_arts;
                 // Articles is stored as a comma-separated list of ids, for example "12,7,30" fills
                 // selArt1 to selArt3. An empty string gives one empty entry, and ids after the
@@ -129,8 +128,7 @@ namespace RennoLia.Client.Pages.Beheer
         }
         protected async Task GetArticles()
         {
-            var data = await Http.GetFromJsonAsync<List<RennoLia.Shared.Articles.Articles>>("api/Article");
-            artList = data;
+            artList = await Http.GetFromJsonAsync<List<RennoLia.Shared.Articles.Articles>>("api/Article");
         }
         protected async Task Save()
         {

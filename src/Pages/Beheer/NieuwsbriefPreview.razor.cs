@@ -41,12 +41,9 @@ namespace RennoLia.Client.Pages.Beheer
                 {
                     // The preview endpoint returns the rendered body as a plain string, not JSON,
                     // so GetStringAsync is used.
-                    string nl = await Http.GetStringAsync($"api/Nieuwsbrief/preview/{nbID}");
+                    nbBody = await Http.GetStringAsync($"api/Nieuwsbrief/preview/{nbID}");
 
-                    nbBody = nl; 
-
-                    Nieuwsbrief nieuwsbrief = await Http.GetFromJsonAsync<Nieuwsbrief>($"api/Nieuwsbrief/{nbID}");
-                    nb = nieuwsbrief;
+                    nb = await Http.GetFromJsonAsync<Nieuwsbrief>($"api/Nieuwsbrief/{nbID}");
                     // TargetData is reused here as the test-recipient address field, so it is
                     // blanked to make the user enter an address before SendPreview.
                     nb.TargetData = "";

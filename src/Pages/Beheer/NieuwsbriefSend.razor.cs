@@ -200,8 +200,7 @@ namespace RennoLia.Client.Pages.Beheer
 
             if (nbID != 0)
             {
-                Nieuwsbrief nieuwsbrief = await Http.GetFromJsonAsync<Nieuwsbrief>($"api/Nieuwsbrief/{nbID}");
-                nb = nieuwsbrief;
+                nb = await Http.GetFromJsonAsync<Nieuwsbrief>($"api/Nieuwsbrief/{nbID}");
 
                 this.ddlVal = nb.TargetType;
             }
@@ -305,8 +304,7 @@ namespace RennoLia.Client.Pages.Beheer
                 list += m.uid + ",";
             }
 
-            list = list.TrimEnd(',');
-            return list;
+            return list.TrimEnd(',');
         }
 
         public void Cancel()

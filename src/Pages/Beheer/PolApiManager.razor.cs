@@ -49,8 +49,6 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected string TranslateDateTime(DateTime dt)
         {
-            string txt = "";
-
             DateTime now = System.DateTime.Now;
 
             double ageresult = now.Subtract(dt).TotalDays;
@@ -59,14 +57,12 @@ namespace RennoLia.Client.Pages.Beheer
             // whole minutes.
             if (ageresult > 1)
             {
-                txt = " days ago";
-                return Math.Round(ageresult, 1) + txt;
+                return Math.Round(ageresult, 1) + " days ago";
             }
             else
             {
                 ageresult = now.Subtract(dt).TotalMinutes;
-                txt = " minutes ago";
-                return Math.Round(ageresult) + txt;
+                return Math.Round(ageresult) + " minutes ago";
             }
         }
 
@@ -104,22 +100,19 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected async Task GetEntries()
         {
-            var forecasts = await Http.GetFromJsonAsync<List<PolDataEntry>>("api/getpentries");
-            eList = forecasts;
+            eList = await Http.GetFromJsonAsync<List<PolDataEntry>>("api/getpentries");
             StateHasChanged();
         }
 
         protected async Task GetParams()
         {
-            var forecasts = await Http.GetFromJsonAsync<List<PolDataParams>>("api/PolDataParams");
-            pList = forecasts;
+            pList = await Http.GetFromJsonAsync<List<PolDataParams>>("api/PolDataParams");
             StateHasChanged();
         }
 
         protected async Task GetSites()
         {
-            var forecasts = await Http.GetFromJsonAsync<List<AAParams>>("api/Sites");
-            sList = forecasts;
+            sList = await Http.GetFromJsonAsync<List<AAParams>>("api/Sites");
             StateHasChanged();
         }
 
