@@ -58,7 +58,7 @@ public class AddArticle : AddArticleBase
         builder.AddAttribute(5, "Model", art);
         // OnValidSubmit calls SaveArticle only after the validator finds no errors. An invalid
         // form shows its messages instead.
-        builder.AddAttribute(6, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(SaveArticle)));
+        builder.AddAttribute(6, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, SaveArticle));
         // The EditContext argument is ignored. The fields reach the model through art directly.
         builder.AddAttribute(7, "ChildContent", (RenderFragment<EditContext>)(context => BuildFormContent));
         builder.CloseComponent();
@@ -197,7 +197,7 @@ public class AddArticle : AddArticleBase
         builder.AddAttribute(116, "Placeholder", "Plaatje selecteren");
         // The dropdown lists the entries in tfiles. Its stored value is the chosen file name, not
         // a TeaserFile.
-        builder.AddAttribute(117, "DataSource", (IEnumerable<TeaserFile>)tfiles);
+        builder.AddAttribute(117, "DataSource", tfiles);
         AddBinding(builder, 118, "Value", art.TeaserImage, value => art.TeaserImage = value, () => art.TeaserImage);
         builder.AddAttribute(121, "ChildContent", (RenderFragment)(dropdown =>
         {
@@ -249,7 +249,7 @@ public class AddArticle : AddArticleBase
             uploader.OpenComponent<UploaderEvents>(148);
             // SuccessHandler runs after the server accepts the upload and receives the server's
             // response in the event args.
-            uploader.AddAttribute(149, "Success", EventCallback.Factory.Create<SuccessEventArgs>(this, new Action<SuccessEventArgs>(SuccessHandler)));
+            uploader.AddAttribute(149, "Success", EventCallback.Factory.Create<SuccessEventArgs>(this, SuccessHandler));
             uploader.CloseComponent();
         }));
         builder.CloseComponent();
@@ -290,7 +290,7 @@ public class AddArticle : AddArticleBase
         // saves.
         builder.AddAttribute(180, "type", "button");
         builder.AddAttribute(181, "class", "btn btn-border");
-        builder.AddAttribute(182, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(Cancel)));
+        builder.AddAttribute(182, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
         builder.AddAttribute(183, Scope);
         builder.AddContent(184, "Cancel");
         builder.CloseElement();
