@@ -89,19 +89,19 @@ namespace RennoLia.Client.Pages.Beheer
 
         private async Task BuildWijkSelectionDataAsync()
         {
-            List<Wijken> l = await AADataService.GetWijken();
-            if (l != null)
+            List<Wijken> wijken = await AADataService.GetWijken();
+            if (wijken != null)
             {
-                foreach (Wijken w in l)
+                foreach (Wijken w in wijken)
                 {
                     if (!string.IsNullOrEmpty(w.wijkBuurten))
                     {
                         // One entry per neighbourhood, all sharing the district name and id; e.g.
                         // wijkBuurten "A,B" yields two entries for that district.
                         string[] buurten = w.wijkBuurten.Split(',');
-                        foreach (string s in buurten)
+                        foreach (string buurt in buurten)
                         {
-                            WijkLijst.Add(new WijkDetails { Wijk = w.wijkNaam, Buurt = s, ID = w.wijkId });
+                            WijkLijst.Add(new WijkDetails { Wijk = w.wijkNaam, Buurt = buurt, ID = w.wijkId });
                         }
                     }
                     else
@@ -283,7 +283,7 @@ namespace RennoLia.Client.Pages.Beheer
                     // A wijk selection stays in userList, as a later Continue reads it as buurt
                     // names; picked users are replaced by the resolved uids.
                     if (nb.TargetType == Nieuwsbrief.TargetTypes.gebruiker)
-                        this.userList = ConvertMailingObjectToArray(udList);
+                        this.userList = JoinUids(udList);
                 }
                 else
                 {
@@ -296,7 +296,7 @@ namespace RennoLia.Client.Pages.Beheer
         /// <summary>
         /// Joins uids with commas, e.g. uids 3 and 7 give "3,7"; an empty list gives "".
         /// </summary>
-        private string ConvertMailingObjectToArray(List<MailRecipient> mList)
+        private string JoinUids(List<MailRecipient> mList)
         {
             string list = "";
             foreach (MailRecipient m in mList)
