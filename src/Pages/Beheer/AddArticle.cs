@@ -208,7 +208,7 @@ public class AddArticle : AddArticleBase
             dropdown.AddAttribute(124, "Text", "filename");
             dropdown.CloseComponent();
             dropdown.OpenComponent<DropDownListTemplates<TeaserFile>>(125);
-            dropdown.AddAttribute(126, "ItemTemplate", (RenderFragment<TeaserFile>)(fff => item =>
+            dropdown.AddAttribute(126, "ItemTemplate", (RenderFragment<TeaserFile>)(teaser => item =>
             {
                 item.OpenElement(127, "span");
                 item.AddAttribute(128, Scope);
@@ -218,15 +218,15 @@ public class AddArticle : AddArticleBase
                 item.AddAttribute(132, "class", "timage");
                 // Each list item previews its image from the same teaser folder the main preview
                 // uses, so both paths stay consistent.
-                item.AddAttribute(133, "src", TeaserFolder + fff.filename);
-                item.AddAttribute(134, "alt", fff.filename);
+                item.AddAttribute(133, "src", TeaserFolder + teaser.filename);
+                item.AddAttribute(134, "alt", teaser.filename);
                 item.AddAttribute(135, Scope);
                 item.CloseElement();
                 item.CloseElement();
                 item.OpenElement(136, "span");
                 item.AddAttribute(137, "class", "tfile");
                 item.AddAttribute(138, Scope);
-                item.AddContent(139, fff.filename);
+                item.AddContent(139, teaser.filename);
                 item.CloseElement();
                 item.CloseElement();
             }));

@@ -32,7 +32,7 @@ namespace RennoLia.Client.Pages.Beheer
             searchArtData = artList;
         }
 
-        protected void FilterEmp()
+        protected void FilterArticles()
         {
             if (!string.IsNullOrEmpty(SearchString))
             {
