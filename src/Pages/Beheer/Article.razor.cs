@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Components;
-using Syncfusion.Blazor;
 using System.Net.Http.Json;
-using Microsoft.AspNetCore.Components.Forms;
 using RennoLia.Shared.Articles;
 
 namespace RennoLia.Client.Pages.Beheer
@@ -28,14 +26,13 @@ namespace RennoLia.Client.Pages.Beheer
 
         protected async Task GetArticles()
         {
-            var data = await Http.GetFromJsonAsync<List<Articles>>("api/Article");
-            artList = data;
+            artList = await Http.GetFromJsonAsync<List<Articles>>("api/Article");
             // Both fields point to the same list object until a filter builds a new one, so
             // clearing the search restores the full list without refetching.
             searchArtData = artList;
         }
 
-        protected void FilterEmp()
+        protected void FilterArticles()
         {
             if (!string.IsNullOrEmpty(SearchString))
             {
