@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using RennoLia.Client.Shared;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;

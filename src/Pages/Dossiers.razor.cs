@@ -3,7 +3,6 @@ using RennoLia.Shared.GezochtDossiers;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using System.Net.Http.Json;
 
 namespace RennoLia.Client.Pages
 {

@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using RennoLia.Client.Shared;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;

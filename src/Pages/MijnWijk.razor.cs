@@ -1,7 +1,6 @@
 using RennoLia.Client.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Cards;
 
 namespace RennoLia.Client.Pages

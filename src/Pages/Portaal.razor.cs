@@ -5,14 +5,11 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Cards;
 using Syncfusion.Blazor.Popups;
-using System;
 using System.Security.Claims;
-using System.Threading.Tasks;
 using RennoLia.Shared.Services;
 
 namespace RennoLia.Client.Pages

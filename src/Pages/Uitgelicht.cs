@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
 using RennoLia.Client.Shared;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;

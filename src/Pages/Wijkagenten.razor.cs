@@ -1,13 +1,5 @@
-using RennoLia.Shared;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Security.Claims;
-using Microsoft.Extensions.Localization;
 using Syncfusion.Blazor.Navigations;
 
 

@@ -1,5 +1,3 @@
-using System;
-
 namespace RennoLia.Client.Services
 {
 	public class ToastOption

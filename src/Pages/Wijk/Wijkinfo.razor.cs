@@ -1,20 +1,10 @@
 using RennoLia.Shared;
 using WijkAgentData = RennoLia.Shared.WijkAgentData;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
-using System.Collections.Generic;
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Security.Claims;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
-using Microsoft.Extensions.Localization;
 
 using RennoLia.Shared.Services;
-using Microsoft.AspNetCore.Components.Web;
 
 namespace RennoLia.Client.Pages.Wijk
 {
