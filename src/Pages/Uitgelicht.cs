@@ -74,9 +74,9 @@ namespace RennoLia.Client.Pages
                 builder.AddAttribute(29, "style", "padding-top: 10px;");
                 // The absolute share URL is built from the article id, for example id 42 gives
                 // ".../berichten/uitgelicht/42".
-                string tmpsu = "https://lannevik.example/berichten/uitgelicht/" + art.Id.ToString();
+                string shareUrl = "https://lannevik.example/berichten/uitgelicht/" + art.Id.ToString();
                 builder.OpenComponent<SocialShare>(30);
-                builder.AddAttribute(31, "currentUrl", tmpsu);
+                builder.AddAttribute(31, "currentUrl", shareUrl);
                 builder.AddAttribute(32, "shareTitle", art.Title);
                 builder.AddAttribute(33, "shareText", art.Intro);
                 builder.AddAttribute(34, "hashTags", "LanneVik,Buurtveiligheid");
@@ -99,15 +99,15 @@ namespace RennoLia.Client.Pages
                 builder.OpenComponent<AABerichtenMenu>(43);
                 builder.AddAttribute(44, "CurrentItem", "uitgelicht");
                 builder.CloseComponent();
-                foreach (RennoLia.Shared.Articles.Articles l in nieuws)
+                foreach (RennoLia.Shared.Articles.Articles article in nieuws)
                 {
                     // Skips the article already featured above, so it is not listed twice. With no
                     // featured article, every published article is listed.
-                    if (art == null || l.Id != art.Id)
+                    if (art == null || article.Id != art.Id)
                     {
-                        string tmp = "/berichten/uitgelicht/" + l.Id.ToString();
-                        string tmpsurl = "/berichten/uitgelicht/" + l.Id.ToString();
-                        string tmpteaser = "/images/teasers/" + l.TeaserImage;
+                        string articleLink = "/berichten/uitgelicht/" + article.Id.ToString();
+                        string shareUrl = "/berichten/uitgelicht/" + article.Id.ToString();
+                        string teaserPath = "/images/teasers/" + article.TeaserImage;
                         builder.OpenElement(45, "div");
                         builder.AddAttribute(46, "class", "row");
                         builder.OpenElement(47, "div");
@@ -116,14 +116,14 @@ namespace RennoLia.Client.Pages
                         builder.AddAttribute(50, "class", "team-item wow fadeInRight");
                         builder.AddAttribute(51, "data-wow-delay", "0.2s");
                         builder.OpenComponent<AANewsItemCard>(52);
-                        builder.AddAttribute(53, "ArticleLink", tmp);
+                        builder.AddAttribute(53, "ArticleLink", articleLink);
                         builder.AddAttribute(54, "Category", "Lokaal nieuws!");
                         builder.AddAttribute(55, "Hashtags", "LanneVik,Buurtveiligheid");
-                        builder.AddAttribute(56, "IntroText", l.Intro);
-                        builder.AddAttribute(57, "ShareURL", tmpsurl);
+                        builder.AddAttribute(56, "IntroText", article.Intro);
+                        builder.AddAttribute(57, "ShareURL", shareUrl);
                         builder.AddAttribute(58, "Subtitle", "");
-                        builder.AddAttribute(59, "TeaserPath", tmpteaser);
-                        builder.AddAttribute(60, "Title", l.Title);
+                        builder.AddAttribute(59, "TeaserPath", teaserPath);
+                        builder.AddAttribute(60, "Title", article.Title);
                         builder.AddAttribute(61, "OpenInNewWindow", false);
                         builder.CloseComponent();
                         builder.CloseElement();
