@@ -240,7 +240,7 @@ namespace RennoLia.Client.Pages
             builder.AddMarkupContent(2, "<div class=\"mb-2\">U kunt iets melden zonder uw naam of adres op te geven bij Meld Misdaad Anoniem via 0800 - 7000 (gratis). U kunt daar ook iets online melden en toch anoniem blijven. Via Meld Misdaad Anoniem krijgt de politie informatie en kunt u helpen om uw omgeving veiliger te maken.</div>\r\n");
             builder.AddMarkupContent(3, "<h4>Team Criminele Inlichtingen</h4>\r\n");
             builder.AddMarkupContent(4, "<div class=\"mb-1\">Wilt u informatie over een ernstig misdrijf vertrouwelijk melden? Belt u dan naar Team Criminele Inlichtingen via  088 - 661 77 34.</div>\r\n");
-            RenderChip(builder, 5, OnClickNewWindow2, items =>
+            RenderChip(builder, 5, OnClickNewWindow, items =>
                 RenderChipItem(items, 0, "Meer informatie", "https://www.politie.nl/aangifte-of-melding-doen/ik-wil-anoniem-iets-melden.html"));
         }
 
@@ -427,7 +427,7 @@ namespace RennoLia.Client.Pages
                 + "<a href=\"https://www.politiekeurmerk.nl\" target=\"_blank\">www.politiekeurmerk.nl</a><br><br>\r\n"
                 + "Klik de knop hieronder voor meer informatie over de situatie die voor u van toepassing is, dan leest u waar en op welke manier dit het beste kan.\r\n"
                 + "</div>\r\n");
-            RenderChip(builder, 2, OnClickNewWindow2, items =>
+            RenderChip(builder, 2, OnClickNewWindow, items =>
                 RenderChipItem(items, 0, "Meer informatie", "https://www.politie.nl/aangifte-of-melding-doen"));
         }
 
@@ -540,8 +540,8 @@ namespace RennoLia.Client.Pages
                     uid = user.Identity.Name;
                     if (user.HasClaim(x => x.Type == "sub"))
                     {
-                        var u = user.FindFirst("sub");
-                        if (u != null) uid = u.Value;
+                        var claim = user.FindFirst("sub");
+                        if (claim != null) uid = claim.Value;
                     }
                     if (uid != null) userObj = await AAUserService.GetUser(uid);
                     // Neighbourhood data is fetched only after the user, because it is looked up
@@ -557,7 +557,7 @@ namespace RennoLia.Client.Pages
             // chips carry as values.
             jsRuntime.InvokeAsync<object>("open", args.Value, "_self");
         }
-        private void OnClickNewWindow2(ChipEventArgs args)
+        private void OnClickNewWindow(ChipEventArgs args)
         {
             // "_blank" opens external police pages in a new tab, so the portal stays open.
             jsRuntime.InvokeAsync<object>("open", args.Value, "_blank");
