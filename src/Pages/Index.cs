@@ -44,7 +44,7 @@ namespace RennoLia.Client.Pages
             "<a href=\"authentication/login\" class=\"btn btn-border mb-1\">Ik ben al lid</a></div></div></div></div></div></div>";
 
         [Inject] private NavigationManager UriHelper { get; set; }
-        [Inject] private AADataService AADAtaService { get; set; }
+        [Inject] private AADataService AADataService { get; set; }
         private string pagedescription = "LanneVik! maakt digitale buurtpreventie via social media mogelijk in alle wijken van Assen. Dat doen we met een vaste werkwijze en spelregels en gebruiken we een aantal middelen zoals onder andere Mail, WhatsApp, Facebook en Twitter.";
         private string pagetitle = "LanneVik! - Samen maken wij Assen veilig";
         /// <summary>
@@ -206,7 +206,7 @@ namespace RennoLia.Client.Pages
         {
             // The counts are turned into strings once here. They are not refreshed later in this
             // component's lifetime.
-            aad = await AADAtaService.GetAAData();
+            aad = await AADataService.GetAAData();
             dnCount = aad.deelnemersCount.ToString();
             wgCount = aad.wagroepenCount.ToString();
             fbCount = aad.fbgroepenCount.ToString();
