@@ -145,7 +145,7 @@ namespace RennoLia.Client.Pages
             {
                 gezocht = await PolDataService.GetGezochtDossiers();
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
             if (gezocht?.Count == 0) gezocht = null;
         }
     }

@@ -117,7 +117,7 @@ namespace RennoLia.Client.Pages
                 gezochtp = await PolDataService.GetGezochtPersonen();
 
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
             if (gezocht?.Count == 0) gezocht = null;
 
         }

@@ -33,7 +33,6 @@ namespace RennoLia.Client.Services
         {
             foreach (var prop in account.AdditionalProperties)
             {
-                var key = prop.Key;
                 var value = prop.Value;
                 if (value != null &&
                     (value is JsonElement element && element.ValueKind == JsonValueKind.Array))
