@@ -3,7 +3,6 @@ using RennoLia.Shared.GezochtDossiers;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using System.Net.Http.Json;
 
 namespace RennoLia.Client.Pages
 {
@@ -146,7 +145,7 @@ namespace RennoLia.Client.Pages
             {
                 gezocht = await PolDataService.GetGezochtDossiers();
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
             if (gezocht?.Count == 0) gezocht = null;
         }
     }

@@ -3,7 +3,6 @@ using RennoLia.Shared.Gezocht;
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using System.Net.Http.Json;
 
 namespace RennoLia.Client.Pages
 {
@@ -118,7 +117,7 @@ namespace RennoLia.Client.Pages
                 gezochtp = await PolDataService.GetGezochtPersonen();
 
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
             if (gezocht?.Count == 0) gezocht = null;
 
         }

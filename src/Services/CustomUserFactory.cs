@@ -1,10 +1,7 @@
 using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
 using Microsoft.AspNetCore.Components.WebAssembly.Authentication.Internal;
-using System;
-using System.Linq;
 using System.Security.Claims;
 using System.Text.Json;
-using System.Threading.Tasks;
 
 namespace RennoLia.Client.Services
 {
@@ -36,7 +33,6 @@ namespace RennoLia.Client.Services
         {
             foreach (var prop in account.AdditionalProperties)
             {
-                var key = prop.Key;
                 var value = prop.Value;
                 if (value != null &&
                     (value is JsonElement element && element.ValueKind == JsonValueKind.Array))
