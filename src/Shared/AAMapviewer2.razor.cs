@@ -11,8 +11,6 @@ using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Maps;
 using Syncfusion.Blazor.Notifications;
 using System.Collections.ObjectModel;
-using System.Text.Json;
-using System.Web;
 
 
 

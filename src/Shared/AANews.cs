@@ -3,13 +3,6 @@ using RennoLia.Shared.Services;
 using RennoLia.Shared.VermistAmber;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Syncfusion.Blazor.Grids;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Threading.Tasks;
 using System.Web;
 
 namespace RennoLia.Client.Shared

@@ -1,14 +1,7 @@
-using RennoLia.Shared;
-using RennoLia.Shared.Nieuws;
-using RennoLia.Shared.NieuwsNationaal;
 using RennoLia.Shared.Services;
 using RennoLia.Shared.VermistAmber;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.WebAssembly.Http;
-using Microsoft.JSInterop;
-using Syncfusion.Blazor.Data;
-using Syncfusion.Blazor.Navigations;
 using System.Net;
 using System.Web;
 

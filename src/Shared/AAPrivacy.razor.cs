@@ -1,8 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.JSInterop;
-using RennoLia.Shared;
-using RennoLia.Shared.Services;
 
 namespace RennoLia.Client.Shared
 {

@@ -2,7 +2,6 @@ using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
@@ -10,12 +9,7 @@ using Syncfusion.Blazor.Lists;
 using RennoLia.Shared;
 using WijkAgentData = RennoLia.Shared.WijkAgentData;
 using WijkBoaData = RennoLia.Shared.WijkBoaData;
-using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
-using System.Security.Claims;
-using System.Threading.Tasks;
 
 namespace RennoLia.Client.Shared
 {
