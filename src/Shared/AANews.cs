@@ -241,16 +241,16 @@ namespace RennoLia.Client.Shared
             builder.AddAttribute(8, "data-wow-delay", "0.2s");
             builder.AddAttribute(9, CssScope);
             builder.OpenComponent<AANewsItemCard>(10);
-            builder.AddAttribute(11, nameof(AANewsItemCard.ArticleLink), (object)link);
-            builder.AddAttribute(12, nameof(AANewsItemCard.Category), (object)category);
-            builder.AddAttribute(13, nameof(AANewsItemCard.Hashtags), (object)hashtags);
-            builder.AddAttribute(14, nameof(AANewsItemCard.IntroText), (object)intro);
-            builder.AddAttribute(15, nameof(AANewsItemCard.ShareURL), (object)shareUrl);
+            builder.AddAttribute(11, nameof(AANewsItemCard.ArticleLink), link);
+            builder.AddAttribute(12, nameof(AANewsItemCard.Category), category);
+            builder.AddAttribute(13, nameof(AANewsItemCard.Hashtags), hashtags);
+            builder.AddAttribute(14, nameof(AANewsItemCard.IntroText), intro);
+            builder.AddAttribute(15, nameof(AANewsItemCard.ShareURL), shareUrl);
             // Subtitle is always empty for feed cards.
-            builder.AddAttribute(16, nameof(AANewsItemCard.Subtitle), (object)"");
-            builder.AddAttribute(17, nameof(AANewsItemCard.TeaserPath), (object)teaser);
-            builder.AddAttribute(18, nameof(AANewsItemCard.Title), (object)title);
-            builder.AddAttribute(19, nameof(AANewsItemCard.OpenInNewWindow), (object)openInNewWindow);
+            builder.AddAttribute(16, nameof(AANewsItemCard.Subtitle), "");
+            builder.AddAttribute(17, nameof(AANewsItemCard.TeaserPath), teaser);
+            builder.AddAttribute(18, nameof(AANewsItemCard.Title), title);
+            builder.AddAttribute(19, nameof(AANewsItemCard.OpenInNewWindow), openInNewWindow);
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();

@@ -142,10 +142,10 @@ namespace RennoLia.Client.Shared
             // The SocialShare parameters are passed by string name. Renaming a parameter there
             // breaks this only at runtime, not at compile time.
             builder.OpenComponent<SocialShare>(61);
-            builder.AddAttribute(62, "currentUrl", (object)ShareURL);
-            builder.AddAttribute(63, "shareTitle", (object)Title);
-            builder.AddAttribute(64, "shareText", (object)IntroText);
-            builder.AddAttribute(65, "hashTags", (object)Hashtags);
+            builder.AddAttribute(62, "currentUrl", ShareURL);
+            builder.AddAttribute(63, "shareTitle", Title);
+            builder.AddAttribute(64, "shareText", IntroText);
+            builder.AddAttribute(65, "hashTags", Hashtags);
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(66, "\r\n                            ");

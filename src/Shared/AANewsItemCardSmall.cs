@@ -146,10 +146,10 @@ namespace RennoLia.Client.Shared
             builder.AddAttribute(64, CssScope);
             // The parameter names are strings matched at runtime against SocialShare's parameters.
             builder.OpenComponent<SocialShare>(65);
-            builder.AddAttribute(66, "currentUrl", (object)ShareURL);
-            builder.AddAttribute(67, "shareTitle", (object)Title);
-            builder.AddAttribute(68, "shareText", (object)IntroText);
-            builder.AddAttribute(69, "hashTags", (object)Hashtags);
+            builder.AddAttribute(66, "currentUrl", ShareURL);
+            builder.AddAttribute(67, "shareTitle", Title);
+            builder.AddAttribute(68, "shareText", IntroText);
+            builder.AddAttribute(69, "hashTags", Hashtags);
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(70, "\r\n                            ");
