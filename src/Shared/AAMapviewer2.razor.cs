@@ -125,7 +125,7 @@ namespace RennoLia.Client.Shared
             builder.AddAttribute(7, "class", "form-group");
             builder.AddMarkupContent(8, "<label for=\"Title\" class=\"control-label\">Straal (in meter)</label>");
             builder.OpenComponent<SfNumericTextBox<int?>>(9);
-            builder.AddAttribute(10, "Value", (int?)straal);
+            builder.AddAttribute(10, "Value", straal);
             builder.AddAttribute(11, "ChildContent", (RenderFragment)(numericBuilder =>
             {
                 numericBuilder.OpenComponent<NumericTextBoxEvents<int?>>(12);
@@ -151,7 +151,7 @@ namespace RennoLia.Client.Shared
             builder.AddAttribute(22, "Autofill", true);
             // SearchResults is refilled in place by OnFilterSearchBar, so the same list instance
             // stays bound here.
-            builder.AddAttribute(23, "DataSource", (IEnumerable<SearchData>)SearchResults);
+            builder.AddAttribute(23, "DataSource", SearchResults);
             builder.AddAttribute(24, "Query", DataQuery);
             builder.AddAttribute(25, "ChildContent", (RenderFragment)(searchBuilder =>
             {
@@ -259,7 +259,7 @@ namespace RennoLia.Client.Shared
                             markerBuilder.AddAttribute(77, "Visible", true);
                             // Locations stays null until the user double-clicks or picks a search
                             // result, so the marker layer starts empty.
-                            markerBuilder.AddAttribute(78, "DataSource", (IEnumerable<object>)Locations);
+                            markerBuilder.AddAttribute(78, "DataSource", Locations);
                             markerBuilder.AddAttribute(79, "Height", 25d);
                             markerBuilder.AddAttribute(80, "Width", 25d);
                             markerBuilder.AddAttribute(81, "AnimationDuration", 5d);
@@ -467,11 +467,9 @@ namespace RennoLia.Client.Shared
         {
             // Coordinates follow GeoJSON order, longitude first then latitude, hence index 1 for
             // latitude and 0 for longitude.
-            List<double> LA = args.ItemData.Coordinates;
-            double _lat = LA[1];
-            double _lon = LA[0];
-            lat = _lat;
-            lon = _lon;
+            List<double> coordinates = args.ItemData.Coordinates;
+            lat = coordinates[1];
+            lon = coordinates[0];
             zf = 17;
             // Replaces all markers with a single marker at the found place; earlier address
             // markers and colours are dropped.
