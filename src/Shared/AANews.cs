@@ -30,7 +30,7 @@ namespace RennoLia.Client.Shared
 
         private List<Articles> nieuws;
         private List<Articles> nieuwspinned;
-        private List<AmberAlerts> aaobj = new List<AmberAlerts>();
+        private List<AmberAlerts> amberAlerts = new List<AmberAlerts>();
 
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace RennoLia.Client.Shared
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            aaobj = await PolDataService.GetAmberAlerts();
+            amberAlerts = await PolDataService.GetAmberAlerts();
             nieuws = await ArticleService.GetNewsArticles() ?? new List<Articles>();
             if (nieuws != null)
             {
@@ -143,9 +143,9 @@ namespace RennoLia.Client.Shared
             builder.OpenElement(18, "div");
             builder.AddAttribute(19, "class", "mx-auto");
             builder.AddAttribute(20, CssScope);
-            if (aaobj != null)
+            if (amberAlerts != null)
             {
-                foreach (var alert in aaobj)
+                foreach (var alert in amberAlerts)
                 {
                     // Fallback teaser for alerts without a small image.
                     string teaser = "https://jalvavel-alert.example/assets/img/amber-alert.svg";

@@ -17,10 +17,10 @@ namespace RennoLia.Client.Shared
         /// Shared counter for both lists, reset before each loop so each list gets its own MaxItems
         /// quota.
         /// </summary>
-        int x = 0;
+        int shownCount = 0;
         private List<RennoLia.Shared.NieuwsNationaal.Nieuwsberichten> nieuwsn;
         private List<RennoLia.Shared.Nieuws.Nieuwsberichten> nieuwslokaal;
-        private List<AmberAlerts> aaobj = new List<AmberAlerts>();
+        private List<AmberAlerts> amberAlerts = new List<AmberAlerts>();
 
         [Inject]
         private HttpClient Http { get; set; } = null!;
@@ -47,17 +47,17 @@ namespace RennoLia.Client.Shared
             builder.OpenElement(1, "div");
             if (nieuwslokaal != null)
             {
-                x = 0;
+                shownCount = 0;
                 foreach (var bericht in nieuwslokaal)
                 {
                     RenderNewsItem(builder, "Lokaal nieuws!", bericht.url, bericht.introductie,
                         bericht.gebied + " - " + bericht.publicatieDatum, bericht.afbeelding.url, bericht.titel);
 
-                    x++;
+                    shownCount++;
                     // Compared with == after the increment, so a MaxItems of 0 or less never
                     // matches and the whole list is shown. With MaxItems 3 and ten items, three
                     // are shown.
-                    if (x == MaxItems)
+                    if (shownCount == MaxItems)
                     {
                         break;
                     }
@@ -72,14 +72,14 @@ namespace RennoLia.Client.Shared
             builder.OpenElement(19, "div");
             if (nieuwsn != null)
             {
-                x = 0;
+                shownCount = 0;
                 foreach (var bericht in nieuwsn)
                 {
                     RenderNewsItem(builder, "Nationaal nieuws!", bericht.url, bericht.introductie,
                         bericht.gebied + " - " + bericht.publicatieDatum, bericht.afbeelding.url, bericht.titel);
 
-                    x++;
-                    if (x == MaxItems)
+                    shownCount++;
+                    if (shownCount == MaxItems)
                     {
                         break;
                     }
@@ -129,7 +129,7 @@ namespace RennoLia.Client.Shared
         {
             // The three calls run one after another, so local news waits for the alerts call and
             // national news waits for local news.
-            aaobj = await PolDataService.GetAmberAlerts();
+            amberAlerts = await PolDataService.GetAmberAlerts();
 
             nieuwslokaal = await PolDataService.GetLocalNews() ?? new List<RennoLia.Shared.Nieuws.Nieuwsberichten>();
 
