@@ -385,9 +385,9 @@ namespace RennoLia.Client.Shared
                 var uid = user.Identity.Name;
                 if (user.HasClaim(x => x.Type == "sub") == true)
                 {
-                    var c = user.FindFirst("sub");
-                    if (c != null)
-                        uid = c.Value;
+                    var subClaim = user.FindFirst("sub");
+                    if (subClaim != null)
+                        uid = subClaim.Value;
                 }
                 wd = await AADataService.GetWijkDataForUser(uid);
                 walijst = wd.wjkAgenten;
@@ -395,8 +395,8 @@ namespace RennoLia.Client.Shared
                 wijkCijfers = await AADataService.GetWijkMisdaadCijfers(uid);
                 // The district id comes from the first row whose WijkBuurtCode starts with "WK".
                 // At least one such row must exist, or First throws.
-                var mc = wijkCijfers.Where(w => w.WijkBuurtCode.StartsWith("WK")).First();
-                wijkObject = await AADataService.GetWijk(mc.WijkId);
+                var districtRow = wijkCijfers.Where(w => w.WijkBuurtCode.StartsWith("WK")).First();
+                wijkObject = await AADataService.GetWijk(districtRow.WijkId);
                 currentWijk = wijkObject.wijkNaam;
                 var currentJaar = System.DateTime.Now.Year;
                 // The year falls back to the previous one only when no row at all carries the
