@@ -3,13 +3,6 @@ using RennoLia.Shared.Services;
 using RennoLia.Shared.VermistAmber;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Syncfusion.Blazor.Grids;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Threading.Tasks;
 using System.Web;
 
 namespace RennoLia.Client.Shared
@@ -37,7 +30,7 @@ namespace RennoLia.Client.Shared
 
         private List<Articles> nieuws;
         private List<Articles> nieuwspinned;
-        private List<AmberAlerts> aaobj = new List<AmberAlerts>();
+        private List<AmberAlerts> amberAlerts = new List<AmberAlerts>();
 
 
         /// <summary>
@@ -46,7 +39,7 @@ namespace RennoLia.Client.Shared
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            aaobj = await PolDataService.GetAmberAlerts();
+            amberAlerts = await PolDataService.GetAmberAlerts();
             nieuws = await ArticleService.GetNewsArticles() ?? new List<Articles>();
             if (nieuws != null)
             {
@@ -150,9 +143,9 @@ namespace RennoLia.Client.Shared
             builder.OpenElement(18, "div");
             builder.AddAttribute(19, "class", "mx-auto");
             builder.AddAttribute(20, CssScope);
-            if (aaobj != null)
+            if (amberAlerts != null)
             {
-                foreach (var alert in aaobj)
+                foreach (var alert in amberAlerts)
                 {
                     // Fallback teaser for alerts without a small image.
                     string teaser = "https://jalvavel-alert.example/assets/img/amber-alert.svg";
@@ -248,16 +241,16 @@ namespace RennoLia.Client.Shared
             builder.AddAttribute(8, "data-wow-delay", "0.2s");
             builder.AddAttribute(9, CssScope);
             builder.OpenComponent<AANewsItemCard>(10);
-            builder.AddAttribute(11, nameof(AANewsItemCard.ArticleLink), (object)link);
-            builder.AddAttribute(12, nameof(AANewsItemCard.Category), (object)category);
-            builder.AddAttribute(13, nameof(AANewsItemCard.Hashtags), (object)hashtags);
-            builder.AddAttribute(14, nameof(AANewsItemCard.IntroText), (object)intro);
-            builder.AddAttribute(15, nameof(AANewsItemCard.ShareURL), (object)shareUrl);
+            builder.AddAttribute(11, nameof(AANewsItemCard.ArticleLink), link);
+            builder.AddAttribute(12, nameof(AANewsItemCard.Category), category);
+            builder.AddAttribute(13, nameof(AANewsItemCard.Hashtags), hashtags);
+            builder.AddAttribute(14, nameof(AANewsItemCard.IntroText), intro);
+            builder.AddAttribute(15, nameof(AANewsItemCard.ShareURL), shareUrl);
             // Subtitle is always empty for feed cards.
-            builder.AddAttribute(16, nameof(AANewsItemCard.Subtitle), (object)"");
-            builder.AddAttribute(17, nameof(AANewsItemCard.TeaserPath), (object)teaser);
-            builder.AddAttribute(18, nameof(AANewsItemCard.Title), (object)title);
-            builder.AddAttribute(19, nameof(AANewsItemCard.OpenInNewWindow), (object)openInNewWindow);
+            builder.AddAttribute(16, nameof(AANewsItemCard.Subtitle), "");
+            builder.AddAttribute(17, nameof(AANewsItemCard.TeaserPath), teaser);
+            builder.AddAttribute(18, nameof(AANewsItemCard.Title), title);
+            builder.AddAttribute(19, nameof(AANewsItemCard.OpenInNewWindow), openInNewWindow);
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();
