@@ -30,7 +30,7 @@ public partial class AATwitterData : ComponentBase
 	/// <summary>
 	/// Counts tweets for the MaxItems cap and is reset at the start of each render.
 	/// </summary>
-	int x = 0;
+	int tweetCount = 0;
 
 	public AATwitterData()
 	{
@@ -43,7 +43,7 @@ public partial class AATwitterData : ComponentBase
 			builder.OpenElement(0, "section");
 			builder.AddAttribute(1, "id", "services");
 			builder.AddAttribute(2, "class", "section-padding");
-			x = 0;
+			tweetCount = 0;
 			foreach (var tweet in tw)
 			{
 				// Replies are skipped here as well as when loading, so a reply never renders even
@@ -126,11 +126,11 @@ public partial class AATwitterData : ComponentBase
 					builder.CloseElement();
 					builder.CloseElement();
 				}
-				x++;
+				tweetCount++;
 				// The count includes skipped tweets. It starts at 1 after the first tweet, so a
 				// MaxItems of 0 or less never matches and shows everything. A MaxItems of 3 stops
 				// after the third tweet.
-				if (x == MaxItems)
+				if (tweetCount == MaxItems)
 				{
 					break;
 				}

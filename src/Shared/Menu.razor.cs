@@ -29,30 +29,30 @@ namespace RennoLia.Client.Shared
 		/// renders, so each call keeps its own fixed number and a new call needs a number not used
 		/// elsewhere in this method.
 		/// </summary>
-		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 		{
-			__builder.OpenElement(0, "div");
-			__builder.AddAttribute(1, "class", "container");
-			__builder.OpenElement(2, "div");
-			__builder.AddAttribute(3, "class", "row p-3 mb-2 bg-warning text-white");
-			__builder.AddMarkupContent(4, "<div class=\"col-8 text-left\">Nieuwe aanmeldingen toevoegen aan WhatsApp</div>\r\n\t\t");
-			__builder.OpenElement(5, "div");
-			__builder.AddAttribute(6, "class", "col-4");
+			builder.OpenElement(0, "div");
+			builder.AddAttribute(1, "class", "container");
+			builder.OpenElement(2, "div");
+			builder.AddAttribute(3, "class", "row p-3 mb-2 bg-warning text-white");
+			builder.AddMarkupContent(4, "<div class=\"col-8 text-left\">Nieuwe aanmeldingen toevoegen aan WhatsApp</div>\r\n\t\t");
+			builder.OpenElement(5, "div");
+			builder.AddAttribute(6, "class", "col-4");
 			// The count goes in through AddContent, not inside the markup string, so it is
 			// re-rendered as a value each time the component updates.
-			__builder.AddContent(7, waitingtobeadded);
-			__builder.CloseElement();
-			__builder.CloseElement();
-			__builder.AddMarkupContent(8, "\r\n\t");
-			__builder.OpenElement(9, "div");
-			__builder.AddAttribute(10, "class", "row p-3 mb-2  bg-info text-white");
-			__builder.AddMarkupContent(11, "<div class=\"col-8 text-left\">Nieuwe aanmeldingen waarvan adresgegevens niet kloppen</div>\r\n\t\t");
-			__builder.OpenElement(12, "div");
-			__builder.AddAttribute(13, "class", "col-4");
-			__builder.AddContent(14, addressproblems);
-			__builder.CloseElement();
-			__builder.CloseElement();
-			__builder.CloseElement();
+			builder.AddContent(7, waitingtobeadded);
+			builder.CloseElement();
+			builder.CloseElement();
+			builder.AddMarkupContent(8, "\r\n\t");
+			builder.OpenElement(9, "div");
+			builder.AddAttribute(10, "class", "row p-3 mb-2  bg-info text-white");
+			builder.AddMarkupContent(11, "<div class=\"col-8 text-left\">Nieuwe aanmeldingen waarvan adresgegevens niet kloppen</div>\r\n\t\t");
+			builder.OpenElement(12, "div");
+			builder.AddAttribute(13, "class", "col-4");
+			builder.AddContent(14, addressproblems);
+			builder.CloseElement();
+			builder.CloseElement();
+			builder.CloseElement();
 		}
 		/// <summary>
 		/// The two calls are awaited one after the other, so the page waits for both round trips.
@@ -71,19 +71,19 @@ namespace RennoLia.Client.Shared
     /// </summary>
     public class AABeheerMenu : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<AuthorizeView>(0);
-            __builder.AddAttribute(1, "Roles", (object)"Admin");
+            builder.OpenComponent<AuthorizeView>(0);
+            builder.AddAttribute(1, "Roles", (object)"Admin");
             // The context argument (the authentication state) is not read. The fragment is the
             // same static markup for every admin.
-            __builder.AddAttribute(2, "Authorized", (RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (__builder2) =>
+            builder.AddAttribute(2, "Authorized", (RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (content) =>
             {
                 // These links are absolute (leading slash), so they resolve the same from any
                 // page.
-                __builder2.AddMarkupContent(3, "<div class=\"container-fluid mb-2\"><div class=\"row justify-content-center row-cols-auto\" style=\"background-color:aliceblue;\"><div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/articles\"><i class=\"fa fa-newspaper\"></i></a></div>\r\n                    <small>Artikelen</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/sitemanager\"><i class=\"fa fa-map-marker\"></i></a></div>\r\n                    <small>Sitemanager</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/wijkmanager\"><i class=\"fa fa-building\"></i></a></div>\r\n                    <small>Wijkmanager</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/alertgroepen\"><i class=\"fa fa-whatsapp\"></i></a></div>\r\n                    <small>Alertgroepen</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/groupmappings\"><i class=\"fa fa-sitemap\"></i></a></div>\r\n                    <small>Addressmappings</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/gebruikers\"><i class=\"fa fa-user\"></i></a></div>\r\n                    <small>Gebruikers</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/polapimanager\"><i class=\"fa fa-plug\"></i></a></div>\r\n                    <small>API Manager</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/map\"><i class=\"fa fa-map\"></i></a></div>\r\n                    <small>Kaart</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/nieuwsbrief\"><i class=\"fa fa-newspaper\"></i></a></div>\r\n                    <small>Mailings</small></div></div></div>");
+                content.AddMarkupContent(3, "<div class=\"container-fluid mb-2\"><div class=\"row justify-content-center row-cols-auto\" style=\"background-color:aliceblue;\"><div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/articles\"><i class=\"fa fa-newspaper\"></i></a></div>\r\n                    <small>Artikelen</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/sitemanager\"><i class=\"fa fa-map-marker\"></i></a></div>\r\n                    <small>Sitemanager</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/wijkmanager\"><i class=\"fa fa-building\"></i></a></div>\r\n                    <small>Wijkmanager</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/alertgroepen\"><i class=\"fa fa-whatsapp\"></i></a></div>\r\n                    <small>Alertgroepen</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/groupmappings\"><i class=\"fa fa-sitemap\"></i></a></div>\r\n                    <small>Addressmappings</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/gebruikers\"><i class=\"fa fa-user\"></i></a></div>\r\n                    <small>Gebruikers</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/polapimanager\"><i class=\"fa fa-plug\"></i></a></div>\r\n                    <small>API Manager</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/map\"><i class=\"fa fa-map\"></i></a></div>\r\n                    <small>Kaart</small></div>\r\n                <div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/beheer/nieuwsbrief\"><i class=\"fa fa-newspaper\"></i></a></div>\r\n                    <small>Mailings</small></div></div></div>");
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
     }
     /// <summary>
@@ -96,55 +96,55 @@ namespace RennoLia.Client.Shared
         [Parameter]
         public string CurrentItem { get; set; } = default!;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "container-fluid mb-2");
-            __builder.OpenElement(2, "div");
-            __builder.AddAttribute(3, "class", "row justify-content-center row-cols-auto");
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "container-fluid mb-2");
+            builder.OpenElement(2, "div");
+            builder.AddAttribute(3, "class", "row justify-content-center row-cols-auto");
             // Each key must match the last path segment of its link exactly, including case. A
             // mismatch makes the current page show up in its own menu.
             if (CurrentItem != "nieuws")
             {
                 // Relative links ("berichten/...") resolve against the document base href, not the
                 // current page path.
-                __builder.AddMarkupContent(4, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/nieuws\" title=\"Nieuws\"><i class=\"fa fa-newspaper\"></i></a></div>\r\n\t\t\t<small>Nieuws</small></div>");
+                builder.AddMarkupContent(4, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/nieuws\" title=\"Nieuws\"><i class=\"fa fa-newspaper\"></i></a></div>\r\n\t\t\t<small>Nieuws</small></div>");
             }
             if (CurrentItem != "uitgelicht")
             {
-                __builder.AddMarkupContent(5, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/uitgelicht\" title=\"Uitgelicht\"><i class=\"fa fa-user-shield\"></i></a></div>\r\n\t\t\t<small>Uitgelicht</small></div>");
+                builder.AddMarkupContent(5, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/uitgelicht\" title=\"Uitgelicht\"><i class=\"fa fa-user-shield\"></i></a></div>\r\n\t\t\t<small>Uitgelicht</small></div>");
             }
             if (CurrentItem != "gezocht")
             {
-                __builder.AddMarkupContent(6, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/gezocht\" title=\"Gezocht\"><i class=\"fa fa-id-card\"></i></a></div>\r\n\t\t\t<small>Gezocht</small></div>");
+                builder.AddMarkupContent(6, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/gezocht\" title=\"Gezocht\"><i class=\"fa fa-id-card\"></i></a></div>\r\n\t\t\t<small>Gezocht</small></div>");
             }
             if (CurrentItem != "eigenaargezocht")
             {
-                __builder.AddMarkupContent(7, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/eigenaargezocht\" title=\"Eigenaar gezocht\"><i class=\"fa fa-bicycle\"></i></a></div>\r\n\t\t\t<small>Eigenaar gezocht</small></div>");
+                builder.AddMarkupContent(7, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/eigenaargezocht\" title=\"Eigenaar gezocht\"><i class=\"fa fa-bicycle\"></i></a></div>\r\n\t\t\t<small>Eigenaar gezocht</small></div>");
             }
             if (CurrentItem != "vermissingen")
             {
-                __builder.AddMarkupContent(8, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/vermissingen\" title=\"Vermissingen\"><i class=\"fa fa-street-view\"></i></a></div>\r\n\t\t\t<small>Vermissingen</small></div>");
+                builder.AddMarkupContent(8, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/vermissingen\" title=\"Vermissingen\"><i class=\"fa fa-street-view\"></i></a></div>\r\n\t\t\t<small>Vermissingen</small></div>");
             }
             if (CurrentItem != "dossiers")
             {
-                __builder.AddMarkupContent(9, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/dossiers\" title=\"Dossiers\"><i class=\"fa fa-file-invoice\"></i></a></div>\r\n\t\t\t<small>Dossiers</small></div>");
+                builder.AddMarkupContent(9, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"berichten/dossiers\" title=\"Dossiers\"><i class=\"fa fa-file-invoice\"></i></a></div>\r\n\t\t\t<small>Dossiers</small></div>");
             }
             // The portal entry appears only for signed-in users. Without Roles, any authenticated
             // user counts as authorized.
-            __builder.OpenComponent<AuthorizeView>(10);
-            __builder.AddAttribute(11, "Authorized", (RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (__builder2) =>
+            builder.OpenComponent<AuthorizeView>(10);
+            builder.AddAttribute(11, "Authorized", (RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (content) =>
             {
                 // The lambda reads CurrentItem when it runs, so the current parameter value is
                 // used on each render.
                 if (CurrentItem != "mijnportaal")
                 {
-                    __builder2.AddMarkupContent(12, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/mijnportaal\" title=\"Mijn Portaal\"><i class=\"fa fa-user\"></i></a></div>\r\n\t\t\t\t\t<small>Mijn portaal</small></div>");
+                    content.AddMarkupContent(12, "<div class=\"col newsmenu-item\"><div class=\"icon\"><a href=\"/mijnportaal\" title=\"Mijn Portaal\"><i class=\"fa fa-user\"></i></a></div>\r\n\t\t\t\t\t<small>Mijn portaal</small></div>");
                 }
             }));
-            __builder.CloseComponent();
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.CloseComponent();
+            builder.CloseElement();
+            builder.CloseElement();
         }
         /// <summary>
         /// Empty override. It has the same effect as leaving the base behaviour in place.
