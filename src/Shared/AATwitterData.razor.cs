@@ -32,10 +32,6 @@ public partial class AATwitterData : ComponentBase
 	/// </summary>
 	int tweetCount = 0;
 
-	public AATwitterData()
-	{
-	}
-
 	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
 		if (tw != null && tw.Count > 0)

@@ -81,8 +81,7 @@ namespace RennoLia.Client.Shared
                     }
                 }
 
-                List<WijkCijfers> wijkCijfersTmp = await AADataService.GetWijkMisdaadCijfers(username).ConfigureAwait(false);
-                wijkCijfers = wijkCijfersTmp;
+                wijkCijfers = await AADataService.GetWijkMisdaadCijfers(username).ConfigureAwait(false);
 
                 // First() throws when the user has no district row, so the layout shows its error
                 // notice.

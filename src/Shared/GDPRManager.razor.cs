@@ -52,8 +52,8 @@ namespace RennoLia.Client.Shared
             // the top. It takes no parameters here, so it runs with its own defaults.
             builder.OpenComponent<GDPRManager>(22);
             builder.CloseComponent();
-            // Closes the paragraph and then the info-text div. The four closes from 156 to 158
-            // must stay paired with the opens from 151 to 155.
+            // Closes the paragraph and then the info-text div. These two closes must stay paired
+            // with the two opens above.
             builder.CloseElement();
             builder.CloseElement();
             builder.AddMarkupContent(23, "\r\n\t\t\t\t\t\t\t");

@@ -74,7 +74,7 @@ namespace RennoLia.Client.Shared
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
             builder.OpenComponent<AuthorizeView>(0);
-            builder.AddAttribute(1, "Roles", (object)"Admin");
+            builder.AddAttribute(1, "Roles", "Admin");
             // The context argument (the authentication state) is not read. The fragment is the
             // same static markup for every admin.
             builder.AddAttribute(2, "Authorized", (RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (content) =>
