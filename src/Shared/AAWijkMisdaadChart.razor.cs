@@ -1,23 +1,7 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Linq.Expressions;
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Security.Authentication;
-using System.Threading.Tasks;
-using System.Web;
 using RennoLia.Shared;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.AspNetCore.WebUtilities;
-using Syncfusion.Blazor.Charts;
-using Syncfusion.Blazor.Grids;
 using RennoLia.Shared.Services;
-using Syncfusion.Blazor.Navigations;
-using Syncfusion.Blazor.Popups;
-using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Buttons;
 
 namespace RennoLia.Client.Shared

@@ -1,7 +1,5 @@
 using BytexDigital.Blazor.Components.CookieConsent;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.WebUtilities;
-using System.Web;
 
 namespace RennoLia.Client.Shared
 {

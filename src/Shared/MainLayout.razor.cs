@@ -1,4 +1,3 @@
-using System;
 using RennoLia.Client.Services;
 using RennoLia.Shared.Services;
 using BytexDigital.Blazor.Components.CookieConsent;
@@ -6,7 +5,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Microsoft.JSInterop;
 
 namespace RennoLia.Client.Shared
 {

@@ -1,14 +1,6 @@
 using RennoLia.Shared.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.AspNetCore.Components.Forms;
-using Microsoft.AspNetCore.SignalR.Client;
-using Syncfusion.Blazor.Navigations;
-using System.Net;
-using System.Security.Claims;
-using System.Text.Json.Serialization;
-using System.Threading.Tasks;
-using System.Web;
 
 namespace RennoLia.Client.Shared
 {
